@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Three-point end: drops the ball, moves the camera, and shows mission complete after one second.
+/// </summary>
+public class ThreePointEnd : BaseGameState {
+	private float t;
+	private bool once;
+	private int result;
+
+
+	public ThreePointEnd(GameStateController sm) : base(sm) { }
+
+	public override void OnEnterState() 
+	{ 
+		Game.Instance.Team1[0].DropBall();
+		Game.Instance.cameraController.ChangeState(ECameraState.CS_3P_END);
+		t=1f;
+		once = false;
+	}
+
+	public override void OnUpdate() 
+	{
+		if(Game.Instance.isPaused)
+			return;
+		if(once)
+		{
+			return;
+		}
+		t-=Time.deltaTime;
+		if(t<=0f)
+		{
+			once=true;
+			
+			Game.Instance.uiGame.missionComplete.gameObject.SetActive(true);
+		}
+	}
+
+	public override void OnExitState() {
+
+	}
+
+
+	public override void OnGUIButtonPressed(string buttonNamePressed) { }
+}
