@@ -117,7 +117,7 @@ public class God : MonoBehaviour {
 
 		store = this.gameObject.AddComponent<Store>();
 
-		itemCollection = ItemCollection.loadFromResources("player_items", "EE9767195ED18124F040340532D21E3E");
+		itemCollection = ItemCollection.loadFromResources("player_items", "23C271CDDBABD9D967C8686526BF4E2C");
 		
 		logros = this.gameObject.AddComponent<Logros>();
 		
@@ -166,7 +166,7 @@ public class God : MonoBehaviour {
 	}
 	
 	private List<Mission> loadDefaultMissions(){
-		String hashStoredValue = "5414DB6539CA4BC8BF72DBB1AEBA93CA";
+		String hashStoredValue = "624B9BA6EF38A571E6B17F0C112D2043";
 		
 		string json = GameStates.GetTextFile("Misiones_Datos");
 		
