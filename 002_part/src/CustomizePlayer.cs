@@ -19,12 +19,12 @@ public class CustomizePlayer : MonoBehaviour
 
 	/// <summary>
 	/// A null avatar means the undefined player, which is shown as the generic male model. So an
-	/// existing CUSTOM male model is kept for it and anything else is rebuilt.
+	/// existing GENERIC male model is kept for it and anything else is rebuilt.
 	/// </summary>
 	private bool ShouldInstantiate( AvatarEdit avatar )
 	{
 		if( model == null ) return true;
-		if ( avatar == null && ( model.modelType != AvatarEdit.MODEL.CUSTOM || !model.isMale ) ){
+		if ( avatar == null && ( model.modelType != AvatarEdit.MODEL.GENERIC || !model.isMale ) ){
 			return true;
 		}else if( avatar == null ){
 			return false;
@@ -48,7 +48,7 @@ public class CustomizePlayer : MonoBehaviour
 			string model_path = "Prefabs/Players/Models/GenericMaleModel";
 			if( avatar == null ){
 				model_path = "Prefabs/Players/Models/GenericMaleModel";
-			}else if( avatar.model == AvatarEdit.MODEL.CUSTOM ){
+			}else if( avatar.model == AvatarEdit.MODEL.GENERIC ){
 				model_path = "Prefabs/Players/Models/" + (avatar.isMale?"GenericMaleModel":"GenericFemaleModel");
 			}
 			else if( avatar.model == AvatarEdit.MODEL.KAREEEM )
@@ -196,13 +196,13 @@ public class CustomizePlayer : MonoBehaviour
 
 	/// <summary>
 	/// A non-null player must have a non-null avatar, because its model is read directly. Only
-	/// CUSTOM avatars get generic dressing; named models keep their own look.
+	/// GENERIC avatars get generic dressing; named models keep their own look.
 	/// </summary>
 	public void Customize( Player p )
 	{
 		if (p != null) {			// CUSTOMIZE
 			GetModel(p.avatar);
-			if( p.avatar.model == AvatarEdit.MODEL.CUSTOM ){
+			if( p.avatar.model == AvatarEdit.MODEL.GENERIC ){
 				model.CustomizeGeneric( p );
 			}
 		} else {					// SET UNDEFINED

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Identifiers used when reporting achievements and scores to the game services backend.
 /// </summary>
-public class GameServicesSwipe2 : GameServices {
+public class GameServicesSwipe2 : GoogleGameServices {
 
 	/// <summary>
 	/// These values are identifier names, not the ids issued by the platform; any code that reports

@@ -419,7 +419,7 @@ public class God : MonoBehaviour {
 	/// level 5.
 	/// </summary>
 	public static bool IsCharged(bool superCharged = false){
-		foreach (TeamMember tm in usuari.userTeam.players) { 
+		foreach (Player tm in usuari.userTeam.players) { 
 			if (tm !=null) {
 				
 				int numStr = 0; 

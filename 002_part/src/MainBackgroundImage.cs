@@ -34,7 +34,7 @@ public class MainBackgroundImage : MonoBehaviour
 		lastTimeCombination = -100;
 		Texture loadedTexture = null;
 		// If no branch matches, the texture stays null and the plane's main texture is cleared.
-		if (LocationLoader.sceneToLoad == LocationLoader.SCENE.SWAG_CAMPUS) {
+		if (LocationLoader.sceneToLoad == LocationLoader.SCENE.SWAG) {
 			loadedTexture = Resources.Load (pathForSwag, typeof(Texture)) as Texture;			
 		}
 		if (LocationLoader.sceneToLoad == LocationLoader.SCENE.STADIUM) {

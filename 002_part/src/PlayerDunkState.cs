@@ -71,7 +71,7 @@ public class PlayerDunkState : BasePlayerState
                 if (playerController.isDunkMinigame)
                 {
                     // Hide tutorial info
-                    Game.Instance.uiGame.tutorial.HideArrow();
+                    Game.Instance.uiGame.tutorial.OnEnd();
 
                     // Update current dunk minigame
                     playerController.isDunkMinigame = false;

@@ -164,8 +164,8 @@ public class PlayerModel : MonoBehaviour
 
 	public void CustomizeHair(AvatarEdit avatar)
 	{
-		// Only the male model has hair meshes; other models keep their current hair value.
-		if (avatar.model != AvatarEdit.MODEL.MODEL_MAN)
+		// Only the generic model has hair meshes; other models keep their current hair value.
+		if (avatar.model != AvatarEdit.MODEL.GENERIC)
 						return;
 
 		hair = avatar.hair;

@@ -184,15 +184,15 @@ public class Store : MonoBehaviour {
 		{
 			hardCurrencyHash = getHashedNumber(God.usuari.HardCurrency);
 			hardCurrencyRecord = encodeCurrencyRecord(God.usuari.HardCurrency);
-			God.gameStates.SaveState<string>("hardCurrencyHash", hardCurrencyHash);
-			God.gameStates.SaveState<string>("hardCurrencyRecord", hardCurrencyRecord);
+			God.gameStates.SaveState("hardCurrencyHash", hardCurrencyHash);
+			God.gameStates.SaveState("hardCurrencyRecord", hardCurrencyRecord);
 		}
 		else
 		{
 			softCurrencyHash = getHashedNumber(God.usuari.SoftCurrency);
 			softCurrencyRecord = encodeCurrencyRecord(God.usuari.SoftCurrency);
-			God.gameStates.SaveState<string>("softCurrencyHash", softCurrencyHash);
-			God.gameStates.SaveState<string>("softCurrencyRecord", softCurrencyRecord);
+			God.gameStates.SaveState("softCurrencyHash", softCurrencyHash);
+			God.gameStates.SaveState("softCurrencyRecord", softCurrencyRecord);
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class ThreePointIntro : BaseGameState {
 			Game.Instance.Team2[i].score = 0;
 		}
 
-		if(Game.Instance.gameObjectives.objective.intents.type!=ObjectiveIntents.EIntent.IT_NONE)
+		if(Game.Instance.gameObjectives.objective.intents.type!=GameObjective.IntentsRestriction.EIntentsRestriction.NONE)
 		{
 			int maximoIntentos=Game.Instance.gameObjectives.objective.intents.intentsRestriction;
 			// The attempt limit is clamped to 0..25 and spread across racks five at a time;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using NewServerData;
 
 public class TutorialDraft : MonoBehaviour,ITutorial 
 {

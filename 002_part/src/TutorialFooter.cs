@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using NewServerData;
 
 /// <summary>
 /// Resets every footer button to enabled, then changes some per phase and step. Every referenced

@@ -45,9 +45,9 @@ public class UIArcade : BaseUI
         // Check if there is something to upgrade
         EPowerType[] powerups = new EPowerType[] { EPowerType.P_PRECISION, EPowerType.P_FREE_THROW, EPowerType.P_BONUS_SCORE, EPowerType.P_BULLETTIME, EPowerType.P_TELETRANSPORT, EPowerType.P_RAMPAGE };
         for (int idx = 0; idx < 6; ++idx) {
-            int powerupActualLevel = God.usuari.powerupLevels[(int)powerups[idx]];
-            if (powerupActualLevel < 5) {
-                int price = powerupPrices[idx][powerupActualLevel - 1].val;
+            int powerupActualLevel = God.usuari.powerupLevels[Array.FindIndex(PowerUpData.powerUps, p => p.powerType == powerups[idx])];
+            if (powerupActualLevel < 4) {
+                int price = powerupPrices[idx][powerupActualLevel].val;
 
 
                 // Can it be upgraded?

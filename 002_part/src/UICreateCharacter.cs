@@ -42,7 +42,7 @@ public class UICreateCharacter : BaseUI
             return;
         }
 
-        UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose2, "_tutorial_start_game");
+        UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose2, "_tutorial_start_game", string.Empty);
         UIGenericPopup.Instance.HideLoading();
 
         p = new Player();

@@ -126,7 +126,7 @@ public class UIGenericPopup : MonoBehaviour {
 		
 		// Index 0 holds the soft-currency icon; any other currency type uses index 1.
 		Sprite s; 
-		if( price.type == StoreValues.CurrencyType.SOFT )
+		if( price.type == StoreValues.CoinType.SoftCoin )
 			s = currecy_icons[0];
 		else
 			s = currecy_icons[1];
@@ -170,7 +170,7 @@ public class UIGenericPopup : MonoBehaviour {
 		textTtitle.text = title;
 		
 		Sprite s; 
-		if( price.type == StoreValues.CurrencyType.SOFT )
+		if( price.type == StoreValues.CoinType.SoftCoin )
 			s = currecy_icons[0];
 		else
 			s = currecy_icons[1];

@@ -49,6 +49,7 @@ public class UIGenericPopupLifes : MonoBehaviour
         CANCEL,
         BUY,
         VIDEO,
+        FACEBOOK,
     }
 
     public void OnOk()

@@ -31,7 +31,7 @@ public class UIGenericPurchasePopupBox : MonoBehaviour {
         imgIcon.sprite = spriteCoin;
         available_coins_icon.sprite = spriteCoin;
         typeCurrency = type;
-        if (type == StoreValues.CoinType.COINS) {
+        if (type == StoreValues.CoinType.SoftCoin) {
             available_coins.text = LocaleManager.formatNumber(God.usuari.SoftCurrency);
         } else {
             available_coins.text = LocaleManager.formatNumber(God.usuari.HardCurrency);

@@ -312,7 +312,7 @@ public class UIMCRewardItem : MonoBehaviour
 						                                 string.Empty,
 						                                 delegate()
             		    		{
-									UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose1, "tutorial_27");
+									UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose1, "tutorial_27", string.Empty);
             		                               });
 					}
 				}

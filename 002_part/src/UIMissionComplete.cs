@@ -90,9 +90,9 @@ public class UIMissionComplete : BaseUI {
     }
 
     public void OnButtonFBClicked() {
-        int nworld;
-        int nmission;
-        God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, out nworld, out nmission);
+        int nworld = 0;
+        int nmission = 0;
+        God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, ref nworld, ref nmission);
         Tracker.trackArcade("Share", "Facebook-" + nworld + "-" + nmission);
 
         string titol = LocaleManager.getLiteral("end_game_facebook_title");
@@ -112,9 +112,9 @@ public class UIMissionComplete : BaseUI {
         });
     }
     public void OnButtonGPlusClicked() {
-        int nworld;
-        int nmission;
-        God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, out nworld, out nmission);
+        int nworld = 0;
+        int nmission = 0;
+        God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, ref nworld, ref nmission);
         Tracker.trackArcade("Share", "GooglePlus-" + nworld + "-" + nmission);
 
         string text = LocaleManager.getLiteral("end_game_share_title");
@@ -186,9 +186,9 @@ public class UIMissionComplete : BaseUI {
 
         buttonChallenge.gameObject.SetActive(false);
         
-            int nworld;
-            int nmission;
-            God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, out nworld, out nmission);
+            int nworld = 0;
+            int nmission = 0;
+            God.instance.FindCurrentWorldAndMissionByMAtchNumber(Game.Instance.match.NumeroMissio, ref nworld, ref nmission);
 
         if (Game.Instance.matchData.GameType == MatchData.EGameType.Multiplayer) {
             buttonRetrySmall.gameObject.SetActive(false);
@@ -295,7 +295,7 @@ public class UIMissionComplete : BaseUI {
 
                     // The reward currency follows the type of ENTER_MULTIPLAYER_BRONZE. The entry
                     // reward goes to SoftReward or HardReward and the other one is zeroed.
-                    if (StoreValues.ENTER_MULTIPLAYER_BRONZE.type == StoreValues.EUpgradeType.SOFT) {
+                    if (StoreValues.ENTER_MULTIPLAYER_BRONZE.type == StoreValues.CoinType.SoftCoin) {
                         Game.Instance.match.SoftReward[0] = matchMulti.Entry.reward;
                         Game.Instance.match.HardReward[0] = 0;
                     } else {
@@ -322,10 +322,10 @@ public class UIMissionComplete : BaseUI {
                 }
 
                 if (matchMulti.Entry.tipo == MultiplayerEntry.rand_new) {
-                    God.UpdateMission(Mission.EMissionType.ChallengeAnnonymusForGloryOverall);
+                    God.UpdateMission(Mission.EMissionType.ChallengeAnnonymusForGloryOverall, 1);
                 }
             } else {
-                God.UpdateMission(Mission.EMissionType.ChallengeFriendAndWinOverall);
+                God.UpdateMission(Mission.EMissionType.ChallengeFriendAndWinOverall, 1);
             }
 
             UIPlayerSelect.multiEntryGlory = null;
@@ -335,7 +335,7 @@ public class UIMissionComplete : BaseUI {
             int rew = 0;
             // hasToGiveReward here decides the event's result value. The same check on eventMatch
             // further down decides whether medals and Begin run.
-            bool giveReward = God.eventsData.hasToGiveReward(out rew, eventRewardCompleted);
+            bool giveReward = God.eventsData.hasToGiveReward(ref rew, eventRewardCompleted);
             if (giveReward) {
                 result = rew;
             } else {
@@ -503,7 +503,7 @@ public class UIMissionComplete : BaseUI {
 
         if (ServerData.isCloudConnected()) {
             string score = string.Empty;
-            if (Game.Instance.gameObjectives.objective.score.type != StoreValues.EUpgradeType.INVALID) {
+            if (Game.Instance.gameObjectives.objective.score.type != GameObjective.ScoreObjective.EScoreObjective.NONE) {
                 score = LocaleManager.formatNumber(Game.Instance.Team1[0].score);
             } else if (Game.Instance.gameObjectives.objective.shots.type == GameObjective.ShotsObjective.EShotsObjective.MINIMUM || Game.Instance.gameObjectives.objective.shots.type == GameObjective.ShotsObjective.EShotsObjective.GEATER_THAN_OPONENT) {
                 score = LocaleManager.formatNumber(Game.Instance.Team1[0].shotsIn);
@@ -534,7 +534,7 @@ public class UIMissionComplete : BaseUI {
                 });
 
                 int rew = 0;
-                bool giveReward = eventMatch.hasToGiveReward(out rew, eventRewardCompleted);
+                bool giveReward = eventMatch.hasToGiveReward(ref rew, eventRewardCompleted);
                 if (!giveReward) {
                     awaitingEventReward = false;
                 } else {
@@ -710,9 +710,9 @@ public class UIMissionComplete : BaseUI {
         God.gameStates.savePlayer(Game.Instance.matchData.ControllerPlayer);
         SceneJumper.EndGame(Game.Instance.match, result, true);
 
-        int nworld;
-        int nmission;
-        God.instance.GetPlayerCurrentWorldAndMission(out nworld, out nmission);
+        int nworld = 0;
+        int nmission = 0;
+        God.instance.GetPlayerCurrentWorldAndMission(ref nworld, ref nmission);
     }
 
     public void FillSocial() {

@@ -41,7 +41,7 @@ public class UIPSConsumableItem : MonoBehaviour {
 		StoreValues.Price price;
 		// This price is only what the popup shows. Any type other than 2x or precision is priced
 		// as speed.
-		if (God.usuari.Items [_index].Type == ItemConsumable.EItemConsumable.IC_2x) {
+		if (God.usuari.Items [_index].Type == ItemConsumable.EItemConsumable.IC_2X) {
 			price = StoreValues.CONSUMABLE_2X;
 		} else if (God.usuari.Items [_index].Type == ItemConsumable.EItemConsumable.IC_PRECISION) {
 			price = StoreValues.CONSUMABLE_PRECISION;
@@ -131,7 +131,7 @@ public class UIPSConsumableItem : MonoBehaviour {
 
 			else{
 				StoreValues.Price price;
-				if (God.usuari.Items [_i].Type == ItemConsumable.EItemConsumable.IC_2x) {
+				if (God.usuari.Items [_i].Type == ItemConsumable.EItemConsumable.IC_2X) {
 					price = StoreValues.CONSUMABLE_2X;
 				} else if (God.usuari.Items [_i].Type == ItemConsumable.EItemConsumable.IC_PRECISION) {
 					price = StoreValues.CONSUMABLE_PRECISION;

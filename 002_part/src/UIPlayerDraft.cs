@@ -33,6 +33,11 @@ public class UIPlayerDraft : BaseUI
     {
     }
 
+    public override EHomeSrcreen GetScreen()
+    {
+        return EHomeSrcreen.HS_PLAYER_DRAFT;
+    }
+
     public void initPossibleBuys()
     {
         UIGenericPopup.Instance.ShowLoading();

@@ -758,7 +758,7 @@ public class UIPlayerEdit : BaseUI {
 					// Only a face part differing from the one saved on entry is charged; putting
 					// the original back shows plain equip.
 					purchaseButtonText.text = string.Empty + StoreValues.CUSTOMIZE_HAIR[(int)God.usuari.userTeam.players[currentPlayer].rank].val;
-					if(StoreValues.CUSTOMIZE_HAIR[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.ECurrency.SOFT)
+					if(StoreValues.CUSTOMIZE_HAIR[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.CoinType.SoftCoin)
 					{
 						purchaseCurrencyIcon.sprite = currencyIcons[0];
 					}
@@ -783,7 +783,7 @@ public class UIPlayerEdit : BaseUI {
 					purchaseButton.gameObject.SetActive(true);
 					unlockButton.gameObject.SetActive(false);
 					purchaseButtonText.text = string.Empty + StoreValues.CUSTOMIZE_EYES[(int)God.usuari.userTeam.players[currentPlayer].rank].val;
-					if(StoreValues.CUSTOMIZE_EYES[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.ECurrency.SOFT)
+					if(StoreValues.CUSTOMIZE_EYES[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.CoinType.SoftCoin)
 					{
 						purchaseCurrencyIcon.sprite = currencyIcons[0];
 					}
@@ -808,7 +808,7 @@ public class UIPlayerEdit : BaseUI {
 					purchaseButton.gameObject.SetActive(true);
 					unlockButton.gameObject.SetActive(false);
 					purchaseButtonText.text = string.Empty + StoreValues.CUSTOMIZE_MOUTH[(int)God.usuari.userTeam.players[currentPlayer].rank].val;
-					if(StoreValues.CUSTOMIZE_MOUTH[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.ECurrency.SOFT)
+					if(StoreValues.CUSTOMIZE_MOUTH[(int)God.usuari.userTeam.players[currentPlayer].rank].type == StoreValues.CoinType.SoftCoin)
 					{
 						purchaseCurrencyIcon.sprite = currencyIcons[0];
 					}

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		internal bool activeSelfFlag = true;
 		internal bool keepOnLoad;
 		internal bool isAsset;
-		internal int placeholderDepth;
 		Transform tr;
 
 		public GameObject() : this("New Game Object") { }

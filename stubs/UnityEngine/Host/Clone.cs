@@ -34,7 +34,6 @@ namespace HeadlessUnity {
 			}
 			pending.RemoveAll(c => map.ContainsValue(c));
 			result.name = src.name + "(Clone)";
-			result.placeholderDepth = 0;
 			if (parent != null) result.transform.SetParent(parent, false);
 			if (position.HasValue) result.transform.position = position.Value;
 			if (rotation.HasValue) result.transform.rotation = rotation.Value;
@@ -50,7 +49,6 @@ namespace HeadlessUnity {
 			go.activeSelfFlag = src.activeSelf;
 			go.tag = src.tag;
 			go.layer = src.layer;
-			go.placeholderDepth = src.placeholderDepth;
 			Transform t = go.transform, st = src.transform;
 			t.localPosition = st.localPosition;
 			t.localRotation = st.localRotation;

@@ -9,9 +9,13 @@ using Object = UnityEngine.Object;
 
 namespace HeadlessUnity {
 
+	/// <summary>An engine component that advances once a frame, after Update and the coroutines (Animator, ParticleSystem, ...).</summary>
+	public interface IFrameUpdate {
+		void FrameUpdate();
+	}
+
 	public static partial class Host {
 		public const float FrameTime = 1f / 30f;
-		const int MaxPlaceholderDepth = 2;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Component> pending = new List<Component>();
@@ -192,6 +196,10 @@ namespace HeadlessUnity {
 			ForEachBehaviour(mb => Call(mb, "Update"));
 			ForEachBehaviour(RunInvocations);
 			ForEachBehaviour(mb => AdvanceRoutines(mb, null));
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is IFrameUpdate && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) Guard(((IFrameUpdate)c).FrameUpdate);
 			ForEachBehaviour(mb => Call(mb, "LateUpdate"));
 			ForEachBehaviour(mb => Call(mb, "OnGUI"));
 			ForEachBehaviour(mb => AdvanceRoutines(mb, typeof(WaitForEndOfFrame)));
@@ -426,19 +434,20 @@ namespace HeadlessUnity {
 			return null;
 		}
 
-		/// <summary>A blank object for an unassigned reference: a child GameObject named after the field holding the component asked, or a blank asset.</summary>
+		/// <summary>
+		/// A blank object for an unassigned reference to an engine type: a child GameObject named after the field holding the
+		/// component asked, or a blank asset. A reference to one of the game's own scripts stays null, as Unity leaves an
+		/// unassigned one, since the code tests such references for null; builders set the ones the scene holds.
+		/// </summary>
 		static Object Placeholder(Type ft, string name, GameObject owner) {
-			if (ft.IsAbstract || ft.IsInterface) return null;
+			if (ft.IsAbstract || ft.IsInterface || ft.Assembly != typeof(Host).Assembly) return null;
 			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) {
-				if (owner == null || owner.placeholderDepth >= MaxPlaceholderDepth) return null;
+				if (owner == null) return null;
 				GameObject go = new GameObject(name);
 				go.isAsset = owner.isAsset;
-				go.placeholderDepth = owner.placeholderDepth + 1;
 				go.transform.SetParent(owner.transform, false);
 				if (ft == typeof(GameObject)) return go;
 				if (typeof(Transform).IsAssignableFrom(ft)) return go.transform;
-				// The game's own scripts wait inactive, so no logic of theirs runs until the code shows them.
-				if (ft.Assembly != typeof(Host).Assembly) go.activeSelfFlag = false;
 				return go.AddComponent(ft);
 			}
 			if (ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.UI (Unity engine): the UI components keep their state; the host's typed commands click, toggle and type into them.
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
-
-	public abstract class UIBehaviour : MonoBehaviour { }
 
 	public abstract class Graphic : UIBehaviour {
 		public Color color { get; set; } = Color.white;
@@ -64,7 +63,7 @@ namespace UnityEngine.UI {
 		public Graphic targetGraphic { get; set; }
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public virtual bool IsInteractable() { return interactable; }
-		public virtual void Select() { }
+		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 
 	public class Button : Selectable {
@@ -124,6 +123,8 @@ namespace UnityEngine.UI {
 				onValueChanged.Invoke(v);
 			}
 		}
+		public int caretPosition { get; set; }
+		public void MoveTextEnd(bool shift) { caretPosition = value.Length; }
 		public void ActivateInputField() { isFocused = true; }
 		public void DeactivateInputField() { isFocused = false; }
 	}
@@ -132,10 +133,11 @@ namespace UnityEngine.UI {
 namespace UnityEngine {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public class Font : Object { }
-	public class Material : Object { }
-	public class Texture : Object {
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+	public class Canvas : Behaviour {
+		public RenderMode renderMode { get; set; }
+		public Camera worldCamera { get; set; }
 	}
-	public class Sprite : Object { }
 }

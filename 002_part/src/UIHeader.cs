@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Top bar of the menus and of the match-end and pause screens: coins, gems, lives and the
+/// roulette balls. Callers refresh it after every change of those values.
+/// </summary>
+public class UIHeader : MonoBehaviour {
+	public Text textSoftCurrency;
+	public Text textHardCurrency;
+	public Text textLifes;
+	public Text textGoodBalls;
+	public Text textBadBalls;
+
+	void Start() {
+		UpdateData();
+	}
+
+	public void UpdateData() {
+		if (God.usuari == null)
+			return;
+		textSoftCurrency.text = LocaleManager.formatNumber(God.usuari.SoftCurrency);
+		textHardCurrency.text = LocaleManager.formatNumber(God.usuari.HardCurrency);
+		textLifes.text = God.usuari.Lifes + "/" + God.maxLifes;
+		textGoodBalls.text = God.usuari.GoodRouletteBalls.ToString();
+		textBadBalls.text = God.usuari.BadRouletteBalls.ToString();
+	}
+}
