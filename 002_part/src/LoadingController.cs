@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The "LoadingScreen" scene: shows for a moment, then loads sceneToLoad.
+/// The "LoadingScreen" scene: shows for a moment, then loads sceneToLoad (the character creation
+/// first, when no player was created yet).
 /// </summary>
 public class LoadingController : MonoBehaviour
 {
@@ -23,6 +24,11 @@ public class LoadingController : MonoBehaviour
 		if (loading || Time.realtimeSinceStartup - startTime < delay)
 			return;
 		loading = true;
-		Application.LoadLevel(sceneToLoad);
+		// A new user creates the first player before the menu opens.
+		if (sceneToLoad == "main_menu" && PlayerPrefs.GetInt("first_player_created", 0) != 1) {
+			Application.LoadLevel("CreateCharScene");
+		} else {
+			Application.LoadLevel(sceneToLoad);
+		}
 	}
 }

@@ -27,8 +27,8 @@ public class UIMail : BaseUI {
 			row.transform.SetParent(content.transform, false);
 			row.SetActive(true);
 			string from = m.sender != null ? m.sender.NamePlayer + ": " : string.Empty;
-			row.GetComponentInChildren<Text>().text = from + LocaleManager.getLiteral(m.texto);
-			row.GetComponentInChildren<Button>().onClick.AddListener(delegate { OnMessage(m); });
+			row.GetComponentInChildren<Text>(true).text = from + LocaleManager.getLiteral(m.texto);
+			row.GetComponentInChildren<Button>(true).onClick.AddListener(delegate { OnMessage(m); });
 		}
 	}
 

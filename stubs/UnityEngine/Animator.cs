@@ -20,6 +20,7 @@ namespace UnityEngine {
 			public bool loop;
 			public int hash;
 			public readonly List<AnimEvent> events = new List<AnimEvent>();
+			public readonly List<KeyValuePair<string, bool>> actives = new List<KeyValuePair<string, bool>>();
 		}
 		internal class AnimEvent { public float time; public string method; public object argument; }
 		internal class Cond { public string parameter; public Condition mode; public float threshold; }
@@ -45,6 +46,13 @@ namespace UnityEngine {
 		/// <summary>An animation event of a state: at that time in seconds the method is sent to the Animator's GameObject.</summary>
 		public RuntimeAnimatorController Event(string state, float time, string method, object argument = null) {
 			Find(state).events.Add(new AnimEvent { time = time, method = method, argument = argument });
+			return this;
+		}
+
+		/// <summary>A curve of the state's clip on a GameObject's active flag: entering the state sets the object at that path under
+		/// the Animator ("" for the Animator's own) active or inactive.</summary>
+		public RuntimeAnimatorController Active(string state, string path, bool active) {
+			Find(state).actives.Add(new KeyValuePair<string, bool>(path, active));
 			return this;
 		}
 
@@ -192,6 +200,7 @@ namespace UnityEngine {
 				float from = time;
 				time += dt;
 				dt = 0f;
+				if (entered) SetActives(s);
 				SendEvents(s, from, time, entered);
 				entered = false;
 				if (current != s || s.loop || s.next == null || time < s.length) break;
@@ -236,6 +245,13 @@ namespace UnityEngine {
 				if (!ok) return false;
 			}
 			return true;
+		}
+
+		void SetActives(RuntimeAnimatorController.StateDef s) {
+			foreach (KeyValuePair<string, bool> a in s.actives) {
+				Transform t = a.Key == string.Empty ? transform : transform.Find(a.Key);
+				if (t != null) t.gameObject.SetActive(a.Value);
+			}
 		}
 
 		/// <summary>Sends the events whose time falls in (from, to], or [from, to] just after entering; a looping state repeats them every cycle.</summary>

@@ -69,8 +69,8 @@ namespace UnityEngine {
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public void Invoke(string methodName, float time) { invocations.Add(new Host.Invocation { method = methodName, at = Time.time + time, repeat = -1f }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { invocations.Add(new Host.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate }); }
+		public void Invoke(string methodName, float time) { invocations.Add(new Host.Invocation { method = methodName, at = Time.time + time, repeat = -1f }); Host.Invoking(this); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { invocations.Add(new Host.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate }); Host.Invoking(this); }
 		public void CancelInvoke() { invocations.Clear(); }
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
 		public bool IsInvoking() { return invocations.Count > 0; }

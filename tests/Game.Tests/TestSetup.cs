@@ -8,9 +8,14 @@ using Xunit;
 namespace Game.Tests {
 	/// <summary>Points the saved data at a fresh temporary folder.</summary>
 	static class TestSetup {
-		public static string NewDataDir() {
-			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		public static string TempDir(string kind) {
+			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + kind + "-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		public static string NewDataDir() {
+			string dir = TempDir("save");
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 			UnityEngine.PlayerPrefs.Reload();
 			return dir;

@@ -60,6 +60,7 @@ namespace HeadlessUnity {
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.Attach(go);
 				go.components.Add(copy);
+				Track(copy);
 				if (c is Behaviour) ((Behaviour)copy).enabled = ((Behaviour)c).enabled;
 				map[c] = copy;
 			}

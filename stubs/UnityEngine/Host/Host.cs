@@ -18,6 +18,17 @@ namespace HeadlessUnity {
 		public const float FrameTime = 1f / 30f;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
+		// The components of scene objects each part of the frame visits, in creation order: the behaviours
+		// not started yet, those with each per-frame message, the ones with coroutines or Invokes, the
+		// engine components that advance every frame, and the colliders and bodies of the physics step.
+		static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
+		static readonly string[] frameMessages = { "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
+		static readonly List<MonoBehaviour>[] byMessage = { new List<MonoBehaviour>(), new List<MonoBehaviour>(), new List<MonoBehaviour>(), new List<MonoBehaviour>() };
+		static readonly List<MonoBehaviour> withRoutines = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> withInvokes = new List<MonoBehaviour>();
+		static readonly List<IFrameUpdate> tickers = new List<IFrameUpdate>();
+		internal static readonly List<Component> physical = new List<Component>();
+		static bool disposed;
 		static readonly List<Component> pending = new List<Component>();
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
@@ -102,7 +113,22 @@ namespace HeadlessUnity {
 		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset); }
 
+		internal static void Track(Component c) {
+			if (c.gameObject.isAsset) return;
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null) {
+				unstarted.Add(mb);
+				for (int i = 0; i < frameMessages.Length; i++)
+					if (FindMethod(mb.GetType(), frameMessages[i]) != null) byMessage[i].Add(mb);
+			}
+			if (c is IFrameUpdate) tickers.Add((IFrameUpdate)c);
+			if (c is Collider || c is Rigidbody) physical.Add(c);
+		}
+
+		internal static void Invoking(MonoBehaviour mb) { if (!withInvokes.Contains(mb)) withInvokes.Add(mb); }
+
 		internal static void ComponentAdded(Component c) {
+			Track(c);
 			if (building > 0) { pending.Add(c); return; }
 			Fill(c);
 			if (!c.gameObject.isAsset) Wake(c);
@@ -173,6 +199,7 @@ namespace HeadlessUnity {
 				mb.CancelInvoke();
 			}
 			c.destroyed = true;
+			disposed = true;
 		}
 
 		// ---- the frame loop ----
@@ -188,21 +215,23 @@ namespace HeadlessUnity {
 			while (frameActions.Count > 0) Guard(frameActions.Dequeue());
 			while (fixedTime + Time.fixedDeltaTime <= Time.time) {
 				fixedTime += Time.fixedDeltaTime;
-				ForEachBehaviour(mb => Call(mb, "FixedUpdate"));
+				ForEachBehaviour(byMessage[0], mb => Call(mb, "FixedUpdate"));
 				Physics.Simulate(Time.fixedDeltaTime);
-				ForEachBehaviour(mb => AdvanceRoutines(mb, typeof(WaitForFixedUpdate)));
+				ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, typeof(WaitForFixedUpdate)));
 			}
 			StartPending();
-			ForEachBehaviour(mb => Call(mb, "Update"));
-			ForEachBehaviour(RunInvocations);
-			ForEachBehaviour(mb => AdvanceRoutines(mb, null));
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && !go.isAsset && go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is IFrameUpdate && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) Guard(((IFrameUpdate)c).FrameUpdate);
-			ForEachBehaviour(mb => Call(mb, "LateUpdate"));
-			ForEachBehaviour(mb => Call(mb, "OnGUI"));
-			ForEachBehaviour(mb => AdvanceRoutines(mb, typeof(WaitForEndOfFrame)));
+			ForEachBehaviour(byMessage[1], mb => Call(mb, "Update"));
+			// As in Unity, Invoke goes on while the object is inactive or the script disabled.
+			foreach (MonoBehaviour mb in withInvokes.ToArray())
+				if (!mb.destroyed) RunInvocations(mb);
+			ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, null));
+			foreach (IFrameUpdate u in tickers.ToArray()) {
+				Component c = (Component)u;
+				if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled) && c.gameObject.activeInHierarchy) Guard(u.FrameUpdate);
+			}
+			ForEachBehaviour(byMessage[2], mb => Call(mb, "LateUpdate"));
+			ForEachBehaviour(byMessage[3], mb => Call(mb, "OnGUI"));
+			ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, typeof(WaitForEndOfFrame)));
 			EndFrame();
 		}
 
@@ -216,7 +245,7 @@ namespace HeadlessUnity {
 			bool any = true;
 			while (any) {
 				any = false;
-				ForEachBehaviour(mb => {
+				ForEachBehaviour(unstarted, mb => {
 					if (mb.started) return;
 					mb.started = true;
 					any = true;
@@ -226,14 +255,10 @@ namespace HeadlessUnity {
 			}
 		}
 
-		static void ForEachBehaviour(Action<MonoBehaviour> action) {
-			foreach (GameObject go in objects.ToArray()) {
-				if (go.destroyed || go.isAsset || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray()) {
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && !mb.destroyed && mb.enabled && go.activeInHierarchy) action(mb);
-				}
-			}
+		/// <summary>The enabled behaviours of active objects in the list.</summary>
+		static void ForEachBehaviour(List<MonoBehaviour> list, Action<MonoBehaviour> action) {
+			foreach (MonoBehaviour mb in list.ToArray())
+				if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) action(mb);
 		}
 
 		static void EndFrame() {
@@ -245,6 +270,15 @@ namespace HeadlessUnity {
 				toDestroy.Clear();
 				foreach (Object o in batch) DestroyNow(o);
 			}
+			if (disposed) {
+				disposed = false;
+				foreach (List<MonoBehaviour> l in byMessage) l.RemoveAll(c => c.destroyed);
+				tickers.RemoveAll(c => ((Component)c).destroyed);
+				physical.RemoveAll(c => c.destroyed);
+			}
+			unstarted.RemoveAll(c => c.started || c.destroyed);
+			withRoutines.RemoveAll(c => c.routines.Count == 0 || c.destroyed);
+			withInvokes.RemoveAll(c => c.invocations.Count == 0 || c.destroyed);
 			if (sceneToLoad != null) {
 				string name = sceneToLoad;
 				sceneToLoad = null;
@@ -254,10 +288,10 @@ namespace HeadlessUnity {
 
 		// ---- calls by name ----
 
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		static MethodInfo FindMethod(Type type, string name) {
-			string key = type.FullName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -350,11 +384,13 @@ namespace HeadlessUnity {
 			r.stack.Push(e);
 			Coroutine handle = new Coroutine { routine = r };
 			mb.routines.Add(r);
+			if (!withRoutines.Contains(mb)) withRoutines.Add(mb);
 			Advance(r);
 			return handle;
 		}
 
 		static void AdvanceRoutines(MonoBehaviour mb, Type phase) {
+			if (mb.routines.Count == 0) return;
 			foreach (Routine r in mb.routines.ToArray()) {
 				if (r.stopped || r.done) { mb.routines.Remove(r); continue; }
 				if (r.frame == Time.frameCount && phase == null) continue;

@@ -54,12 +54,10 @@ namespace UnityEngine {
 		internal static void Simulate(float dt) {
 			List<Collider> cols = new List<Collider>();
 			List<Rigidbody> bodies = new List<Rigidbody>();
-			foreach (GameObject go in Host.SceneObjects()) {
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components) {
-					if (c is Collider && ((Collider)c).enabled) cols.Add((Collider)c);
-					else if (c is Rigidbody) bodies.Add((Rigidbody)c);
-				}
+			foreach (Component c in Host.physical) {
+				if (c.destroyed || !c.gameObject.activeInHierarchy) continue;
+				if (c is Collider && ((Collider)c).enabled) cols.Add((Collider)c);
+				else if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			}
 			List<Rigidbody> owners = cols.ConvertAll(c => c.attachedRigidbody);
 			for (int i = cols.Count - 1; i >= 0; i--)

@@ -1,0 +1,122 @@
+using System;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	// Jobs 1, 2, 30 and 31, played from the start with typed commands.
+	public class StartTests {
+		// The first launch's way to the menu: the coach's welcome closed, the first player kept as offered.
+		static readonly string[] CreateFirstPlayer = { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" };
+
+		static string[] Then(string[] first, params string[] more) {
+			string[] all = new string[first.Length + more.Length];
+			first.CopyTo(all, 0);
+			more.CopyTo(all, first.Length);
+			return all;
+		}
+
+		static void NoExceptions(string output) {
+			Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+		}
+
+		/// <summary>The saved user, read back from the run's save folder as the game stores it.</summary>
+		static JObject SavedUser(GameRun run) {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
+			PlayerPrefs.Reload();
+			string json = PlayerPrefsEncrypted.GetString("usuari", "");
+			return json == "" ? null : JObject.Parse(json);
+		}
+
+		/// <summary>Sets the saved play time before a launch, as if the user had played that long.</summary>
+		static void SetPlayTime(GameRun run, int seconds) {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
+			PlayerPrefs.Reload();
+			PlayerPrefsEncrypted.SetInt("swipe2 - gameTotalSpentTime", seconds);
+			PlayerPrefs.Save();
+		}
+
+		[Fact]
+		public void FirstLaunchCreatesAndSavesTheUserAndTheNextLaunchLoadsIt() {
+			using (GameRun run = new GameRun()) {
+				string first = run.Play(Then(CreateFirstPlayer, "show"));
+				Assert.Contains("[GameServices] signed in", first);
+				Assert.Contains("scene main_menu", first);
+				Assert.Contains("Text UI/Header/TextLives: \"10/10\"", first);
+				JObject user = SavedUser(run);
+				Assert.NotNull(user);
+				string name = (string)user["userTeam"]["players"][0]["name"];
+
+				string second = run.Play("touch 360 640", "wait 1", "show", "tap ButtonTeam", "wait 1", "show");
+				Assert.StartsWith("scene main_menu", second.Substring(second.IndexOf("scene ")));
+				Assert.DoesNotContain("[GameServices] signed in", second);
+				Assert.Contains("\"" + name + "\"", second);
+				Assert.Equal((string)user["saveName"], (string)SavedUser(run)["saveName"]);
+				NoExceptions(first + second);
+			}
+		}
+
+		[Fact]
+		public void TheCreatedPlayerIsSavedWithItsLookNameAndNumber() {
+			using (GameRun run = new GameRun()) {
+				string output = run.Play("wait 5", "tap ButtonCoachOk", "tap ButtonFemale", "tap ButtonBlack",
+					"type InputName Ann", "type InputNumber 23", "tap ButtonContinue", "wait 3", "show");
+				JToken player = SavedUser(run)["userTeam"]["players"][0];
+				Assert.Equal("Ann", (string)player["name"]);
+				Assert.Equal("23", (string)player["numero"]);
+				Assert.False((bool)player["avatar"]["isMale"]);
+				Assert.True((bool)player["avatar"]["isBlack"]);
+				Assert.Contains("scene main_menu", output);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void RatePromptComesAfterTwelveMinutesAndAGoodAnswerIsKept() {
+			using (GameRun run = new GameRun()) {
+				SetPlayTime(run, 700);
+				string first = run.Play(Then(CreateFirstPlayer, "wait 20", "show", "tap ButtonGood", "wait 2", "show"));
+				string[] shows = first.Split("scene main_menu");
+				Assert.Equal(3, shows.Length);
+				Assert.Contains("BoxRate/ButtonGood", shows[1]);
+				Assert.Contains("[Native] store page opened", shows[1]);
+				Assert.DoesNotContain("BoxRate", shows[2]);
+
+				// Past the second prompt's time, a kept GOOD answer asks no more.
+				SetPlayTime(run, 3000);
+				string later = run.Play("touch 360 640", "wait 5", "show");
+				Assert.DoesNotContain("BoxRate", later);
+				NoExceptions(first + later);
+			}
+		}
+
+		[Fact]
+		public void RatePromptComesAgainWhenItWasPutOff() {
+			using (GameRun run = new GameRun()) {
+				SetPlayTime(run, 700);
+				run.Play(Then(CreateFirstPlayer, "wait 20", "tap ButtonLater", "wait 2"));
+				SetPlayTime(run, 3000);
+				string later = run.Play("touch 360 640", "wait 5", "show");
+				Assert.Contains("BoxRate/ButtonGood", later);
+			}
+		}
+
+		[Fact]
+		public void BackKeyClosesPopupsGoesBackAndAsksToQuitOnTheHomeScreen() {
+			using (GameRun run = new GameRun()) {
+				string output = run.Play("wait 5", "key Escape", "wait 1", "show", "tap ButtonContinue", "wait 3",
+					"tap ButtonOptions", "wait 1", "key Escape", "wait 1", "show", "key Escape", "wait 1", "show", "tap ButtonOk", "wait 1", "show");
+				string[] shows = output.Split(new[] { "scene " }, StringSplitOptions.None);
+				Assert.StartsWith("CreateCharScene", shows[1]);
+				Assert.DoesNotContain("ButtonCoachOk", shows[1]);
+				Assert.Contains("ButtonContinue", shows[1]);
+				Assert.StartsWith("main_menu", shows[2]);
+				Assert.Contains("UI/Body/Arcade/ButtonPlay", shows[2]);
+				Assert.Contains("\"Do you want to quit the game?\"", shows[3]);
+				Assert.Contains("Application.Quit", output);
+				Assert.Equal(4, shows.Length);
+				NoExceptions(output);
+			}
+		}
+	}
+}
