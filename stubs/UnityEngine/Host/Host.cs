@@ -217,21 +217,21 @@ namespace HeadlessUnity {
 				fixedTime += Time.fixedDeltaTime;
 				ForEachBehaviour(byMessage[0], mb => Call(mb, "FixedUpdate"));
 				Physics.Simulate(Time.fixedDeltaTime);
-				ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, typeof(WaitForFixedUpdate)));
+				AdvanceRoutines(typeof(WaitForFixedUpdate));
 			}
 			StartPending();
 			ForEachBehaviour(byMessage[1], mb => Call(mb, "Update"));
 			// As in Unity, Invoke goes on while the object is inactive or the script disabled.
 			foreach (MonoBehaviour mb in withInvokes.ToArray())
 				if (!mb.destroyed) RunInvocations(mb);
-			ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, null));
+			AdvanceRoutines(null);
 			foreach (IFrameUpdate u in tickers.ToArray()) {
 				Component c = (Component)u;
 				if (!c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled) && c.gameObject.activeInHierarchy) Guard(u.FrameUpdate);
 			}
 			ForEachBehaviour(byMessage[2], mb => Call(mb, "LateUpdate"));
 			ForEachBehaviour(byMessage[3], mb => Call(mb, "OnGUI"));
-			ForEachBehaviour(withRoutines, mb => AdvanceRoutines(mb, typeof(WaitForEndOfFrame)));
+			AdvanceRoutines(typeof(WaitForEndOfFrame));
 			EndFrame();
 		}
 
@@ -389,8 +389,13 @@ namespace HeadlessUnity {
 			return handle;
 		}
 
+		/// <summary>Coroutines go on while their behaviour is disabled; deactivating its object stops them.</summary>
+		static void AdvanceRoutines(Type phase) {
+			foreach (MonoBehaviour mb in withRoutines.ToArray())
+				if (!mb.destroyed && mb.gameObject.activeInHierarchy) AdvanceRoutines(mb, phase);
+		}
+
 		static void AdvanceRoutines(MonoBehaviour mb, Type phase) {
-			if (mb.routines.Count == 0) return;
 			foreach (Routine r in mb.routines.ToArray()) {
 				if (r.stopped || r.done) { mb.routines.Remove(r); continue; }
 				if (r.frame == Time.frameCount && phase == null) continue;
