@@ -86,7 +86,7 @@ public class SceneJumper
 				}
 			}
 		}
-		else if(m.MatchData.GameType == MatchData.EGameType.Events)
+		else
 		{
 			LocationLoader.sceneToLoad = (LocationLoader.SCENE)m.MatchData.Playground;
 		}

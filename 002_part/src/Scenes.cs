@@ -22,6 +22,7 @@ public static partial class Scenes {
 		Host.RegisterScene("LoadingScreen", BuildLoadingScreen);
 		Host.RegisterScene("CreateCharScene", BuildCreateCharScene);
 		Host.RegisterScene("main_menu", BuildMainMenu);
+		Host.RegisterScene("game_singleplayer", BuildSinglePlayer);
 		RegisterPrefabs();
 	}
 

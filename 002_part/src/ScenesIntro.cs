@@ -319,7 +319,6 @@ public static partial class Scenes {
 	/// </summary>
 	static void BuildCreateCharScene() {
 		Locations("Location");
-		Node("aroParent");
 		CustomizePlayer closet = PlayerCloset("Player");
 
 		GameObject go = Node("CreateCharacter");

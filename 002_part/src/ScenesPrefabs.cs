@@ -102,14 +102,18 @@ public static partial class Scenes {
 	}
 
 	/// <summary>
-	/// A court backdrop: the scenery and the floor (its top at y = 0).
+	/// A court backdrop: the scenery, the floor (its top at y = 0; the ball knows it by the name
+	/// "Court") and the hoop's animated parent "aroParent" (its "movedunk" clip shakes it).
 	/// </summary>
 	static GameObject CourtPrefab(string path) {
 		GameObject root = Node(path.Substring(path.LastIndexOf('/') + 1));
 		Node<MeshRenderer>("Scenery", root);
-		BoxCollider floor = Node<BoxCollider>("Floor", root);
+		BoxCollider floor = Node<BoxCollider>("Court", root);
 		floor.size = new Vector3(60f, 1f, 60f);
 		floor.center = new Vector3(0f, -0.5f, 0f);
+		GameObject aro = Node("aroParent", root);
+		aro.transform.position = BasketSpot;
+		Anim(aro, new RuntimeAnimatorController("Aro").State("idle").State("movedunk", 0.5f, false, null, "idle"));
 		return root;
 	}
 
@@ -137,7 +141,8 @@ public static partial class Scenes {
 			m.hairs[i] = Node<MeshRenderer>("Hair" + i, root);
 			m.hairs[i].gameObject.SetActive(false);
 		}
-		Node("Ball", root).transform.localPosition = new Vector3(0f, 1.2f, 0.6f);
+		// The hand at the release of a jump shot.
+		Node("Ball", root).transform.localPosition = new Vector3(0f, 2.1f, 0.5f);
 		root.AddComponent<PlayerAnimEvents>();
 		return root;
 	}

@@ -46,5 +46,11 @@ public class UIGlory : BaseUI {
 		textCampaignName.text = LocaleManager.getLiteral(campaign.Name);
 		textCampaignNumber.text = (campaignIndex + 1).ToString();
 		textProgress.text = won + "/" + campaign.Matches.Count;
+
+		// After a swipe another campaign is in the centre: only its road shows.
+		foreach (ArcadeController a in mainArcade.GetComponentsInChildren<ArcadeController>(true))
+			a.SetRoad(false);
+		if (gameObject.activeInHierarchy)
+			mainArcade.SetRoad(true);
 	}
 }

@@ -4,6 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace Game.Tests {
 	/// <summary>
@@ -15,6 +18,20 @@ namespace Game.Tests {
 		readonly Process server;
 		public readonly string DataDir = TestSetup.TempDir("save");
 		public readonly string ServerUrl;
+
+		/// <summary>The first launch's way to the menu: the coach's welcome closed, the first player kept as offered.</summary>
+		public static readonly string[] FirstLaunch = { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" };
+
+		public static string[] Then(string[] first, params string[] more) {
+			string[] all = new string[first.Length + more.Length];
+			first.CopyTo(all, 0);
+			more.CopyTo(all, first.Length);
+			return all;
+		}
+
+		public static void NoExceptions(string output) {
+			Xunit.Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+		}
 
 		public GameRun() {
 			int port = FreePort();
@@ -42,6 +59,38 @@ namespace Game.Tests {
 				reader.Join();
 				return output;
 			}
+		}
+
+		/// <summary>A value the game saved (PlayerPrefsEncrypted), read from this run's save folder; null when absent.</summary>
+		public JToken Saved(string key) {
+			Prefs();
+			string json = PlayerPrefsEncrypted.GetString(key, "");
+			return json == "" ? null : JToken.Parse(json);
+		}
+
+		/// <summary>Changes a saved value before the next launch, as the game would have saved it.</summary>
+		public void Save(string key, JToken value) {
+			Prefs();
+			PlayerPrefsEncrypted.SetString(key, value.ToString(Formatting.None));
+			PlayerPrefs.Save();
+		}
+
+		/// <summary>Saved progress of a user who finished the tutorial and won the first missions of the road with gold.</summary>
+		public void Progress(int missionsWon) {
+			JObject user = (JObject)Saved("usuari");
+			user["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED;
+			Save("usuari", user);
+			JArray arcade = (JArray)Saved("arcade");
+			int n = 0;
+			foreach (JToken campaign in arcade)
+				foreach (JToken match in campaign["Matches"])
+					if (n++ < missionsWon) match["MatchData"]["Result"] = new JObject { ["Res1"] = 1, ["Res2"] = 0, ["result"] = (int)MatchResult.TypeResult.Gold };
+			Save("arcade", arcade);
+		}
+
+		void Prefs() {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+			PlayerPrefs.Reload();
 		}
 
 		static ProcessStartInfo Dotnet(string dll, string args = "") {

@@ -6,34 +6,23 @@ using Xunit;
 namespace Game.Tests {
 	// Jobs 1, 2, 30 and 31, played from the start with typed commands.
 	public class StartTests {
-		// The first launch's way to the menu: the coach's welcome closed, the first player kept as offered.
-		static readonly string[] CreateFirstPlayer = { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" };
+		static readonly string[] CreateFirstPlayer = GameRun.FirstLaunch;
 
 		static string[] Then(string[] first, params string[] more) {
-			string[] all = new string[first.Length + more.Length];
-			first.CopyTo(all, 0);
-			more.CopyTo(all, first.Length);
-			return all;
+			return GameRun.Then(first, more);
 		}
 
 		static void NoExceptions(string output) {
-			Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+			GameRun.NoExceptions(output);
 		}
 
-		/// <summary>The saved user, read back from the run's save folder as the game stores it.</summary>
 		static JObject SavedUser(GameRun run) {
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-			PlayerPrefs.Reload();
-			string json = PlayerPrefsEncrypted.GetString("usuari", "");
-			return json == "" ? null : JObject.Parse(json);
+			return (JObject)run.Saved("usuari");
 		}
 
 		/// <summary>Sets the saved play time before a launch, as if the user had played that long.</summary>
 		static void SetPlayTime(GameRun run, int seconds) {
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-			PlayerPrefs.Reload();
-			PlayerPrefsEncrypted.SetInt("swipe2 - gameTotalSpentTime", seconds);
-			PlayerPrefs.Save();
+			run.Save("swipe2 - gameTotalSpentTime", seconds);
 		}
 
 		[Fact]

@@ -81,9 +81,11 @@ namespace HeadlessUnity {
 			Step();
 		}
 
+		// A touch or a drag ends with a frame with the finger up, as between two gestures on a device.
 		static void Touch(Vector2 p) {
 			Input.Enqueue(new Input.FrameInput { pointer = true, position = p, phase = TouchPhase.Began });
 			Input.Enqueue(new Input.FrameInput { pointer = true, position = p, phase = TouchPhase.Ended });
+			Step();
 			Step();
 			Step();
 		}
@@ -94,7 +96,7 @@ namespace HeadlessUnity {
 				TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : TouchPhase.Moved;
 				Input.Enqueue(new Input.FrameInput { pointer = true, position = Vector2.Lerp(from, to, (float)i / frames), phase = phase });
 			}
-			for (int i = 0; i <= frames; i++) Step();
+			for (int i = 0; i <= frames + 1; i++) Step();
 		}
 
 		static void Key(KeyCode key) {
@@ -113,7 +115,7 @@ namespace HeadlessUnity {
 					Behaviour b = c as Behaviour;
 					if (b == null || !b.enabled) continue;
 					string path = go.transform.Path();
-					if (c is Text) Console.WriteLine("  Text " + path + ": \"" + ((Text)c).text.Replace("\n", "\\n") + "\"");
+					if (c is Text) Console.WriteLine("  Text " + path + ": \"" + (((Text)c).text ?? "").Replace("\n", "\\n") + "\"");
 					else if (c is Button) Console.WriteLine("  Button " + path + (((Button)c).interactable ? "" : " (disabled)"));
 					else if (c is Toggle) Console.WriteLine("  Toggle " + path + ": " + (((Toggle)c).isOn ? "on" : "off"));
 					else if (c is InputField) Console.WriteLine("  InputField " + path + ": \"" + ((InputField)c).text + "\"");
