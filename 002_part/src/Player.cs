@@ -241,11 +241,10 @@ public class Player
             God.avatarController = new AvatarEditController();
         }
 
-        // The controller is pointed at the current avatar before the random avatar is generated
-        // from it.
-        God.avatarController.avataredit = avatar;
-
-        avatar = God.avatarController.getRandomCreatedAvatar();
+        // The player's own avatar is rendered and its images cached; its name, number and
+        // clothing were copied from it.
+        God.avatarController.applyEdit(avatar);
+        God.avatarController.save();
     }
 
     public Dictionary<int, int> clothingPurchases;

@@ -36,8 +36,8 @@ public static class FB {
 	public static string UserId { get { return IsLoggedIn ? FacebookStore.Me.id : string.Empty; } }
 	public static string AccessToken { get { return IsLoggedIn ? "local-token-" + UserId : string.Empty; } }
 
-	/// <summary>The SDK keeps its login in the app's data, so a login lasts until Logout, across launches.</summary>
-	static string SessionFile { get { return Path.Combine(Application.persistentDataPath, "facebook_session"); } }
+	/// <summary>The SDK keeps its login in the app's prefs (beside persistentDataPath), so a login lasts until Logout, across launches.</summary>
+	static string SessionFile { get { return Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "facebook_session"); } }
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null) {
 		initialized = true;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in a JSON file in Application.persistentDataPath.
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in a JSON file in the app's data folder, beside Application.persistentDataPath (not in it), as on a device.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 		static Store store;
 
-		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
+		static string FilePath { get { return Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "playerprefs.json"); } }
 
 		static Store Data {
 			get {

@@ -82,11 +82,13 @@ namespace UnityEngine {
 		public static string bundleIdentifier { get { return "com.game.basket"; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
-		/// <summary>The folder named by GAME_DATA_DIR, by default "savedata" under the current folder.</summary>
+		/// <summary>"files" in the app's data folder, named by GAME_DATA_DIR (by default "savedata" under the current
+		/// folder); as on Android, the prefs are kept beside it in the data folder, not in it.</summary>
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), "savedata");
+				dir = Path.Combine(dir, "files");
 				Directory.CreateDirectory(dir);
 				return dir;
 			}

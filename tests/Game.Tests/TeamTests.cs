@@ -1,0 +1,83 @@
+using System;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	// Jobs 20 and 21 from the main menu: player edit, the team, the draft and the legendary draft.
+	public class TeamTests {
+		// A first launch whose user skips the tutorial on the coach's welcome.
+		static readonly string[] SkipTutorial = { "wait 5", "tap ButtonSkip", "wait 3" };
+		static readonly string[] Team = { "tap ButtonTeam", "wait 1" };
+		static readonly string[] LaunchToTeam = Then(new[] { "touch 360 640", "wait 1" }, Team);
+
+		static string[] Then(string[] first, params string[] more) {
+			string[] all = new string[first.Length + more.Length];
+			first.CopyTo(all, 0);
+			more.CopyTo(all, first.Length);
+			return all;
+		}
+
+		/// <summary>The saved user as the game stores it; a change given is saved back, as between launches.</summary>
+		static JObject SavedUser(GameRun run, Action<JObject> change = null) {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
+			PlayerPrefs.Reload();
+			JObject user = JObject.Parse(PlayerPrefsEncrypted.GetString("usuari", ""));
+			if (change != null) {
+				change(user);
+				PlayerPrefsEncrypted.SetString("usuari", user.ToString(Newtonsoft.Json.Formatting.None));
+				PlayerPrefs.Save();
+			}
+			return user;
+		}
+
+		[Fact]
+		public void AShirtBoughtAndANewNameAndNumberAreThereAfterARestart() {
+			using (GameRun run = new GameRun()) {
+				run.Play(SkipTutorial);
+				// Shirts are sold from level 2, as if the player had won a match.
+				int shirt = (int)SavedUser(run, u => u["userTeam"]["players"][0]["level"] = 2)["userTeam"]["players"][0]["avatar"]["shirtNumber"];
+
+				string edit = run.Play(Then(LaunchToTeam, "tap ButtonPlayer1", "wait 1", "tap ButtonShirt", "tap ButtonRight", "show",
+					"tap ButtonBuyItem", "wait 1", "tap ButtonEditName", "type InputName Zed", "wait 2", "tap ButtonEditNumber", "type InputNumber 42", "wait 1"));
+				Assert.Contains("ButtonBuyItem/Text: \"300\"", edit);
+
+				string after = run.Play(Then(LaunchToTeam, "show", "tap ButtonPlayer1", "wait 1", "show"));
+				Assert.Contains("TextCoins: \"300\"", after);
+				Assert.Contains("Slot1/TextName: \"Zed\"", after);
+				Assert.Contains("InputNumber: \"42\"", after);
+				JToken player = SavedUser(run)["userTeam"]["players"][0];
+				int bought = (int)player["avatar"]["shirtNumber"];
+				Assert.NotEqual(shirt, bought);
+				Assert.Equal(1, (int)player["clothingPurchases"][bought.ToString()]);
+				Assert.Equal("Zed", (string)player["name"]);
+				Assert.Equal("42", (string)player["numero"]);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", edit + after);
+			}
+		}
+
+		[Fact]
+		public void ABronzePlayerBoughtJoinsAsOfferedAndAnUnpaidLegendJoinsNoOne() {
+			using (GameRun run = new GameRun()) {
+				string output = run.Play(Then(SkipTutorial, Then(Team, "tap ButtonDraft", "wait 1", "show", "tap ButtonBronze", "wait 2", "show",
+					"tap ButtonLegendary", "wait 1", "tap ButtonBuyLegendary", "wait 3")));
+				string offered = Regex.Match(output, "Bronze/TextName: \"(.+)\"").Groups[1].Value;
+				Assert.Contains("Bronze/TextCost: \"600\"", output);
+				Assert.Contains("Slot2/TextName: \"" + offered + "\"", output);
+				Assert.Contains("TextCoins: \"0\"", output);
+				Assert.Contains("diamond_player -> cancelled", output);
+
+				Assert.Contains("TextTeamCount: \"2/5\"", output);
+				JObject user = SavedUser(run);
+				JToken player = user["userTeam"]["players"][1];
+				Assert.Equal(offered, (string)player["name"]);
+				Assert.Equal((string)player["avatar"]["number"], (string)player["numero"]);
+				Assert.Equal(1, (int)player["clothingPurchases"][(string)player["avatar"]["shirtNumber"]]);
+				Assert.Equal(0, (int)user["SoftCurrency"]);
+				Assert.Equal(JTokenType.Null, user["userTeam"]["players"][2].Type);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+			}
+		}
+	}
+}
