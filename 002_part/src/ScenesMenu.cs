@@ -78,6 +78,7 @@ public static partial class Scenes {
 		uiHeader.textSoftCurrency = Label("TextCoins", header);
 		uiHeader.textHardCurrency = Label("TextGems", header);
 		uiHeader.textLifes = Label("TextLives", header);
+		uiHeader.textLifesTime = Label("TextLivesTime", header);
 		uiHeader.textGoodBalls = Label("TextGoldBalls", header);
 		uiHeader.textBadBalls = Label("TextSilverBalls", header);
 

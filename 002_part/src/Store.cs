@@ -98,15 +98,16 @@ public class Store : MonoBehaviour {
 						{
 							// no tenim hard mostrem finestra de comprar
 							UIGenericPopup.Instance.ShowShop();
+							if (callback != null) callback(false);
 						}
 						else
 						{
 							// The conversion empties all soft coins and pays the gap in hard
-							// coins. Because both currencies change, the hash is refreshed for the
-							// soft currency only.
+							// coins; both currencies change, so both hashes are refreshed.
 							God.usuari.changeCurrency(false, -God.usuari.SoftCurrency);
 							God.usuari.changeCurrency(true, -quantity_hard);
 							if (callback != null) callback(true);
+							keepCurrencyState(true);
 							updateCurrencyData(isHardCurrency);
 
 							// tract

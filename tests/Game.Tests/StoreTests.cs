@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	// Jobs 15 (lives) and 19 (currency and shop), played from the start with typed commands.
+	public class StoreTests {
+		static readonly string[] CreateFirstPlayer = { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" };
+		// The first match of the second campaign (playground 1: one life).
+		static readonly string[] PickMatch = { "touch 360 640", "wait 3", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" };
+
+		static string[] Then(string[] first, params string[] more) {
+			string[] all = new string[first.Length + more.Length];
+			first.CopyTo(all, 0);
+			more.CopyTo(all, first.Length);
+			return all;
+		}
+
+		/// <summary>Reads a saved value of the run's save folder and, given an edit, writes it back as the game stores it.</summary>
+		static JToken Saved(GameRun run, string key, Action<JToken> edit = null) {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
+			PlayerPrefs.Reload();
+			JToken saved = JToken.Parse(PlayerPrefsEncrypted.GetString(key, ""));
+			if (edit != null) {
+				edit(saved);
+				PlayerPrefsEncrypted.SetString(key, saved.ToString(Newtonsoft.Json.Formatting.None));
+				PlayerPrefs.Save();
+			}
+			return saved;
+		}
+
+		static void FinishTutorial(GameRun run) {
+			Saved(run, "usuari", u => u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED);
+		}
+
+		[Fact]
+		public void MatchesSpendLivesThatComeBackWithTimeAndWithNoneLeftThePopupOffersGemsThenAVideo() {
+			using (GameRun run = new GameRun()) {
+				run.Play(CreateFirstPlayer);
+				FinishTutorial(run);
+				Saved(run, "arcade", a => {
+					foreach (JToken m in a[0]["Matches"]) m["MatchData"]["Result"] = JObject.Parse("{\"Res1\":1,\"Res2\":0,\"result\":1}");
+				});
+				// No lives left a life's time and ten seconds ago: one has come back.
+				long now = DateTimeOffset.Now.ToUnixTimeSeconds();
+				Saved(run, "usuari", u => { u["lifes"] = 0; u["lifesCheckin"] = now - God.timePerLife - 10; });
+
+				string played = run.Play(Then(PickMatch, "show", "tap ButtonPlay", "wait 2"));
+				Assert.Contains("Text UI/Header/TextLives: \"1/10\"", played);
+				Assert.Matches("TextLivesTime: \"4m [45]\\ds\"", played);
+				Assert.Contains("couldn't be loaded", played);
+				Assert.Equal(0, (int)Saved(run, "usuari")["lifes"]);
+
+				string popup = run.Play(Then(PickMatch, "tap ButtonPlay", "wait 1", "show", "tap ButtonCancel", "wait 30",
+					"tap ButtonPlay", "wait 1", "show", "tap ButtonVideo", "wait 1", "show"));
+				string[] shows = popup.Split("scene main_menu");
+				Assert.Contains("BoxLifes/ButtonBuy", shows[1]);
+				Assert.Contains("\"Out of lives\"", shows[1]);
+				Assert.Contains("BoxLifes/ButtonVideo", shows[2]);
+				Assert.Contains("[Ads] rewarded video GetLifeVideo watched", popup);
+				Assert.Contains("TextLives: \"1/10\"", shows[3]);
+				JToken user = Saved(run, "usuari");
+				Assert.Equal(1, (int)user["lifes"]);
+				Assert.Equal(1, (int)user["givenLifes"]);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", played + popup);
+			}
+		}
+
+		[Fact]
+		public void PurchasesAndTheConversionLowerTheSavedBalancesForGoodAndAnUnpaidGemPackGrantsNothing() {
+			using (GameRun run = new GameRun()) {
+				run.Play(CreateFirstPlayer);
+				FinishTutorial(run);
+
+				// 20 gems from a promo code, a bronze player for the 600 coins, another paid with 18 gems.
+				string bought = run.Play("touch 360 640", "wait 3", "tap ButtonOptions", "wait 1", "type InputPromoCode HARD20",
+					"tap ButtonPromoCode", "wait 2", "key Escape", "wait 1", "tap ButtonTeam", "wait 1",
+					"tap ButtonDraft", "wait 2", "tap ButtonBronze", "wait 2", "tap ButtonDraft", "wait 2", "tap ButtonBronze", "wait 1", "show",
+					"tap ButtonOk", "wait 1", "show");
+				string[] shows = bought.Split("scene main_menu");
+				Assert.Contains("TextCoins: \"0\"", shows[1]);
+				Assert.Contains("BoxConversion/CostHard: \"+   18\"", shows[1]);
+				Assert.Contains("TextGems: \"2\"", shows[2]);
+				JToken user = Saved(run, "usuari");
+				Assert.Equal(0, (int)user["SoftCurrency"]);
+				Assert.Equal(2, (int)user["HardCurrency"]);
+				Assert.Equal(3, user["userTeam"]["players"].Count(p => p.Type != JTokenType.Null));
+
+				// After a restart a 4-gem boost finds only the 2 gems left and opens the shop, whose pack is not paid.
+				string shop = run.Play(Then(PickMatch, "tap ButtonBuyPrecision", "wait 1", "tap ButtonOk", "wait 1", "show",
+					"tap ButtonPack1", "wait 2", "tap ButtonClose", "wait 1", "show"));
+				shows = shop.Split("scene main_menu");
+				Assert.Contains("Popup/Shop/ButtonPack1", shows[1]);
+				Assert.Contains("[Billing] purchase com.melrotia.swipebasketball2.coins_tier1 -> cancelled", shop);
+				Assert.Contains("TextGems: \"2\"", shows[2]);
+				user = Saved(run, "usuari");
+				Assert.Equal(2, (int)user["HardCurrency"]);
+				Assert.Equal(0, (int)user["Items"][(int)ItemConsumable.EItemConsumable.IC_PRECISION]["Quantity"]);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", bought + shop);
+			}
+		}
+	}
+}
