@@ -7,26 +7,20 @@ using Xunit;
 namespace Game.Tests {
 	// Jobs 15 (lives) and 19 (currency and shop), played from the start with typed commands.
 	public class StoreTests {
-		static readonly string[] CreateFirstPlayer = { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" };
+		static readonly string[] CreateFirstPlayer = GameRun.FirstLaunch;
 		// The first match of the second campaign (playground 1: one life).
 		static readonly string[] PickMatch = { "touch 360 640", "wait 3", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" };
 
 		static string[] Then(string[] first, params string[] more) {
-			string[] all = new string[first.Length + more.Length];
-			first.CopyTo(all, 0);
-			more.CopyTo(all, first.Length);
-			return all;
+			return GameRun.Then(first, more);
 		}
 
 		/// <summary>Reads a saved value of the run's save folder and, given an edit, writes it back as the game stores it.</summary>
 		static JToken Saved(GameRun run, string key, Action<JToken> edit = null) {
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-			PlayerPrefs.Reload();
-			JToken saved = JToken.Parse(PlayerPrefsEncrypted.GetString(key, ""));
+			JToken saved = run.Saved(key);
 			if (edit != null) {
 				edit(saved);
-				PlayerPrefsEncrypted.SetString(key, saved.ToString(Newtonsoft.Json.Formatting.None));
-				PlayerPrefs.Save();
+				run.Save(key, saved);
 			}
 			return saved;
 		}
@@ -39,18 +33,15 @@ namespace Game.Tests {
 		public void MatchesSpendLivesThatComeBackWithTimeAndWithNoneLeftThePopupOffersGemsThenAVideo() {
 			using (GameRun run = new GameRun()) {
 				run.Play(CreateFirstPlayer);
-				FinishTutorial(run);
-				Saved(run, "arcade", a => {
-					foreach (JToken m in a[0]["Matches"]) m["MatchData"]["Result"] = JObject.Parse("{\"Res1\":1,\"Res2\":0,\"result\":1}");
-				});
+				run.Progress(5);
 				// No lives left a life's time and ten seconds ago: one has come back.
 				long now = DateTimeOffset.Now.ToUnixTimeSeconds();
 				Saved(run, "usuari", u => { u["lifes"] = 0; u["lifesCheckin"] = now - God.timePerLife - 10; });
 
-				string played = run.Play(Then(PickMatch, "show", "tap ButtonPlay", "wait 2"));
+				string played = run.Play(Then(PickMatch, "show", "tap ButtonPlay", "wait 2", "show"));
 				Assert.Contains("Text UI/Header/TextLives: \"1/10\"", played);
 				Assert.Matches("TextLivesTime: \"4m [45]\\ds\"", played);
-				Assert.Contains("couldn't be loaded", played);
+				Assert.Contains("scene game_singleplayer", played);
 				Assert.Equal(0, (int)Saved(run, "usuari")["lifes"]);
 
 				string popup = run.Play(Then(PickMatch, "tap ButtonPlay", "wait 1", "show", "tap ButtonCancel", "wait 30",
