@@ -148,6 +148,7 @@ public static partial class Scenes {
 		lifes.textPrice = Label("Cost", box);
 		lifes.buttonBuy = Btn("ButtonBuy", box, lifes.OnBuy, "Refill").gameObject;
 		lifes.buttonVideo = Btn("ButtonVideo", box, lifes.OnViewVideo, "Watch a video").gameObject;
+		Btn("ButtonFacebook", box, lifes.OnFacebook, "Ask friends");
 		Btn("ButtonCancel", box, lifes.OnCancel, "Cancel");
 		p.boxLifes = lifes;
 

@@ -88,4 +88,13 @@ public class UIGenericPopupLifes : MonoBehaviour
         if (callback != null)
             callback(ActionType.VIDEO);
     }
+    public void OnFacebook()
+    {
+        if (once)
+            return;
+
+        once = true;
+        if (callback != null)
+            callback(ActionType.FACEBOOK);
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the UniWebView 2 plug-in (a web view over the game): records the page it is given and reports it loaded on the next frame; nothing is drawn.
+// Stand-in for the UniWebView 2 plug-in (a web view over the game): records the page it is given and reports it loaded on the next frame; while shown, the page is a child "WebView" showing its address, with its close link (Button "LinkClose", uniwebview://close).
 using System;
 using System.Collections.Generic;
 using HeadlessUnity;
@@ -67,9 +67,27 @@ public class UniWebView : MonoBehaviour {
 		if (InsetsForScreenOreitation != null)
 			insets = InsetsForScreenOreitation(this, Screen.height >= Screen.width ? UniWebViewOrientation.Portrait : UniWebViewOrientation.LandScape);
 		visible = true;
+		if (page == null) {
+			page = new GameObject("WebView");
+			page.transform.SetParent(transform, false);
+			pageText = page.AddComponent<UnityEngine.UI.Text>();
+			GameObject link = new GameObject("LinkClose");
+			link.transform.SetParent(page.transform, false);
+			link.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => Navigate("uniwebview://close"));
+		}
+		pageText.text = url;
+		page.SetActive(true);
 	}
 
-	public void Hide() { visible = false; }
+	public void Hide() {
+		visible = false;
+		if (page != null) page.SetActive(false);
+	}
+
+	GameObject page;
+	UnityEngine.UI.Text pageText;
+
+	void OnDestroy() { if (page != null) Destroy(page); }
 
 	/// <summary>No script runs here: the page answers with an empty result on the next frame.</summary>
 	public void EvaluatingJavaScript(string javaScript) {

@@ -1,0 +1,121 @@
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	// Jobs 25-28 from the menu: Facebook, options, cloud sync and interstitial ads. (The match results
+	// screen and its post-game key point are left to the match scene's tests.)
+	public class ServicesTests {
+		static string[] Start(params string[] more) {
+			return Then(new[] { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" }, more);
+		}
+
+		static string[] Then(string[] first, params string[] more) {
+			string[] all = new string[first.Length + more.Length];
+			first.CopyTo(all, 0);
+			more.CopyTo(all, first.Length);
+			return all;
+		}
+
+		static void NoExceptions(string output) {
+			Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+		}
+
+		static void OpenPrefs(GameRun run) {
+			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
+			PlayerPrefs.Reload();
+		}
+
+		static JObject SavedUser(GameRun run) {
+			OpenPrefs(run);
+			return JObject.Parse(PlayerPrefsEncrypted.GetString("usuari", "{}"));
+		}
+
+		[Fact]
+		public void AfterAFacebookLoginFromTheOptionsTheFriendsAreListed() {
+			using (GameRun run = new GameRun()) {
+				string output = run.Play(Start("tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3", "tap ButtonBack", "wait 1",
+					"tap ButtonMultiplayer", "wait 2", "tap ButtonForFun", "wait 1", "show"));
+				Assert.Contains("[FB] Login", output);
+				// The friends who play, as the server knows them; Robin does not play.
+				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Alex\"", output);
+				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Jordan\"", output);
+				Assert.DoesNotContain("Robin", output);
+				OpenPrefs(run);
+				Assert.Contains("100000000000003", PlayerPrefsEncrypted.GetString("userFriends", ""));
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void SettingsAreKeptAfterARestartAndAGoodPromoCodePaysOnce() {
+			using (GameRun run = new GameRun()) {
+				string first = run.Play(Start("tap ButtonOptions", "wait 1", "tap ToggleSound", "tap ToggleQuality", "tap ToggleHand",
+					"type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2", "show",
+					"type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2", "show", "tap ButtonOk", "wait 1",
+					"type InputPromoCode NOSUCHCODE", "tap ButtonPromoCode", "wait 2", "show"));
+				string[] shows = first.Split("scene main_menu");
+				Assert.Contains("TextCoins: \"1,100\"", shows[1]);
+				Assert.DoesNotContain("Invalid code", shows[1]);
+				Assert.Contains("TextCoins: \"1,100\"", shows[2]);
+				Assert.Contains("Invalid code", shows[2]);
+				Assert.Contains("Invalid code", shows[3]);
+
+				string second = run.Play("touch 360 640", "wait 3", "tap ButtonOptions", "wait 1", "tap ButtonSupport", "wait 1", "show",
+					"tap LinkClose", "wait 1", "show");
+				shows = second.Split("scene main_menu");
+				Assert.Contains("ToggleSound: off", shows[1]);
+				Assert.Contains("TextQuality: \"Low quality\"", shows[1]);
+				Assert.Contains("TextHand: \"Left-handed\"", shows[1]);
+				Assert.Contains("TextCoins: \"1,100\"", shows[1]);
+				Assert.Contains("WebView: \"http://corp.gamestudio.example/support.php?", shows[1]);
+				Assert.DoesNotContain("WebView", shows[2]);
+				NoExceptions(first + second);
+			}
+		}
+
+		[Fact]
+		public void ANewerCloudSaveOnTheServerReplacesTheLocalUser() {
+			using (GameRun run = new GameRun()) {
+				// The first device: a Facebook login, then a promo code whose coins upload the user.
+				run.Play(Start("tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3",
+					"type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2"));
+				JObject cloud = SavedUser(run);
+
+				// A new device: another user, then the same Facebook login.
+				Directory.Delete(run.DataDir, true);
+				Directory.CreateDirectory(run.DataDir);
+				string output = run.Play(Start("tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3", "show", "tap ButtonOk", "wait 2", "show"));
+				string[] shows = output.Split("scene main_menu");
+				Assert.Contains("Saved game found", shows[1]);
+				Assert.Contains("TextCoins: \"600\"", shows[1]);
+				Assert.Contains("TextCoins: \"1,100\"", shows[2]);
+				JObject user = SavedUser(run);
+				Assert.Equal((string)cloud["saveName"], (string)user["saveName"]);
+				Assert.Equal((string)cloud["userTeam"]["players"][0]["name"], (string)user["userTeam"]["players"][0]["name"]);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void AnInterstitialShowsAtNavigationWhenARuleAllowsItAndNotWhenNoneDoes() {
+			using (GameRun run = new GameRun()) {
+				// Three navigations (the draft's loading, its way back, the draft again): the bundled
+				// rule shows every third.
+				string[] navigate = { "tap ButtonTeam", "wait 1", "tap ButtonDraft", "wait 2", "tap ButtonBack", "wait 1", "tap ButtonDraft", "wait 2" };
+				string first = run.Play(Start(navigate));
+				Assert.Contains("[Ads] interstitial interstitial_navigation shown", first);
+
+				// Rules cached from the server that name no navigation key point.
+				OpenPrefs(run);
+				PlayerPrefs.SetString("interstitial_config", "1,Any,PostGame,,,,,,,Y,admob,interstitial_postgame,N");
+				PlayerPrefs.Save();
+				string second = run.Play(Then(Then(new[] { "touch 360 640", "wait 3" }, navigate), "show"));
+				Assert.Contains("Draft/PossibleBuys", second);
+				Assert.DoesNotContain("shown", second);
+				NoExceptions(first + second);
+			}
+		}
+	}
+}
