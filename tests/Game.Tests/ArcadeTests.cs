@@ -8,8 +8,9 @@ namespace Game.Tests {
 	// results, and the hidden test match, played from the start with typed commands.
 	public class ArcadeTests {
 		// The first mission of the road, from a new user's home screen: the road, the level, player
-		// select, then the loading, the intro and the goal countdown.
-		static readonly string[] ToFirstMatch = Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 9");
+		// select, then the loading, the intro (a tap skips it) and the goal countdown.
+		static readonly string[] ToFirstMatch = Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2",
+			"touch 360 640", "wait 4");
 		// The right length from the start spot, 4.5 m from the basket; the user's second shot, from
 		// where he runs next, needs a longer one.
 		const string GoodSwipe = "swipe 360 300 360 620";
