@@ -193,6 +193,7 @@ public static partial class Scenes {
 		h.textSoftCurrency = Label("TextCoins", go);
 		h.textHardCurrency = Label("TextGems", go);
 		h.textLifes = Label("TextLives", go);
+		h.textLifesTime = Label("TextLivesTime", go);
 		h.textGoodBalls = Label("TextGoldBalls", go);
 		h.textBadBalls = Label("TextSilverBalls", go);
 		return h;
