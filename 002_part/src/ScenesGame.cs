@@ -146,7 +146,7 @@ public static partial class Scenes {
 		tutorial.uiGame = ui;
 		tutorial.prefabMano = (GameObject)Resources.Load(ManoPath);
 
-		ui.header = Header(go);
+		ui.header = Header(Node("Header", go));
 		ui.scoreText = Label("TextScore", go);
 		ui.possessionFive = Label("TextPossession", go);
 		ui.powers = Node("Powers", go);
@@ -187,9 +187,11 @@ public static partial class Scenes {
 		return ui;
 	}
 
-	static UIHeader Header(GameObject parent) {
-		UIHeader h = Node<UIHeader>("Header", parent);
-		GameObject go = h.gameObject;
+	/// <summary>
+	/// The balances on go: coins, gems, lives and the time to the next one, the roulette balls.
+	/// </summary>
+	static UIHeader Header(GameObject go) {
+		UIHeader h = go.AddComponent<UIHeader>();
 		h.textSoftCurrency = Label("TextCoins", go);
 		h.textHardCurrency = Label("TextGems", go);
 		h.textLifes = Label("TextLives", go);
@@ -210,7 +212,7 @@ public static partial class Scenes {
 			.State("PauseIn", 0.3f, true).Active("PauseIn", "Panel", true)
 			.State("PauseOut", 0.3f, false, null, "PauseDisabled").Event("PauseOut", 0.3f, "OnEventStartResumCountDown"));
 		GameObject panel = Inactive(Node("Panel", go));
-		p.header = Header(panel);
+		p.header = Header(Node("Header", panel));
 		p.textMissionName = Label("TextMission", panel);
 		p.textMissionDes = Label("TextMissionDescription", panel);
 		Btn("ButtonContinue", panel, p.OnButtonContinue);

@@ -73,14 +73,8 @@ public static partial class Scenes {
 		TutorialFooter gates = footer.AddComponent<TutorialFooter>();
 
 		// Header: the balances, the gem shop and the options.
-		UIHeader uiHeader = header.AddComponent<UIHeader>();
+		UIHeader uiHeader = Header(header);
 		home.uiHeader = uiHeader;
-		uiHeader.textSoftCurrency = Label("TextCoins", header);
-		uiHeader.textHardCurrency = Label("TextGems", header);
-		uiHeader.textLifes = Label("TextLives", header);
-		uiHeader.textLifesTime = Label("TextLivesTime", header);
-		uiHeader.textGoodBalls = Label("TextGoldBalls", header);
-		uiHeader.textBadBalls = Label("TextSilverBalls", header);
 
 		// The screens: body objects under Body, footer groups under Footer.
 		UIArcade uiArcade = Node<UIArcade>("Arcade", body);
