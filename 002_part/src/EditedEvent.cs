@@ -78,9 +78,5 @@ public class EditedEvent {
 	public enum playerTypeReward{None, Bronze, Silver, Gold, Diamond};
 	public enum Quality{Bronze, Silver, Gold};
 	public enum Objective{Score, Timed};
-	/// <summary>
-	/// The numeric value of each entry is used as an index into PowerUpData.powerUps, so None must
-	/// stay at 0 and new entries must follow the table order.
-	/// </summary>
 	public enum PowerUps{None, Precision, FreeThrow, BonusPoints, BulletTime, Teletransport, Rampage}
 }

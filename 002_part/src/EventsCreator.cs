@@ -16,6 +16,7 @@ public class EventsCreator : MonoBehaviour {
 	/// Appends to RealEvents without clearing it, so calling this twice leaves duplicates. Event
 	/// ids start at 1 in list order, so reordering Events changes every id.
 	/// </summary>
+	[ContextMenu("Export events")]
 	public void exportEvents() {
 		int nEvent = 0;
 		foreach(EditedEvent _event in Events) {
@@ -234,20 +235,14 @@ public class EventsCreator : MonoBehaviour {
 					break;
 				}
 
-				// The enum cast indexes PowerUpData.powerUps directly, so the enum order must
-				// match that table. The level is then written onto the object taken from the
-				// table.
 				if(editedMatch.enemyPower1 != EditedEvent.PowerUps.None) {
-					matchWT.MatchData.EnemyPlayer.activePowers[0] = PowerUpData.powerUps[(int)editedMatch.enemyPower1];
-					matchWT.MatchData.EnemyPlayer.activePowers[0].level = editedMatch.power1Level;
+					matchWT.MatchData.EnemyPlayer.activePowers[0] = enemyPower(editedMatch.enemyPower1, editedMatch.power1Level);
 				}
 				if(editedMatch.enemyPower2 != EditedEvent.PowerUps.None) {
-					matchWT.MatchData.EnemyPlayer.activePowers[1] = PowerUpData.powerUps[(int)editedMatch.enemyPower2];
-					matchWT.MatchData.EnemyPlayer.activePowers[1].level = editedMatch.power2Level;
+					matchWT.MatchData.EnemyPlayer.activePowers[1] = enemyPower(editedMatch.enemyPower2, editedMatch.power2Level);
 				}
 				if(editedMatch.enemyPower3 != EditedEvent.PowerUps.None) {
-					matchWT.MatchData.EnemyPlayer.activePowers[2] = PowerUpData.powerUps[(int)editedMatch.enemyPower3];
-					matchWT.MatchData.EnemyPlayer.activePowers[2].level = editedMatch.power3Level;
+					matchWT.MatchData.EnemyPlayer.activePowers[2] = enemyPower(editedMatch.enemyPower3, editedMatch.power3Level);
 				} 
 				
 				// These stats override whatever the chosen create*Player preset set, so the preset
@@ -313,5 +308,14 @@ public class EventsCreator : MonoBehaviour {
 		}
 
 		return matchWT;
+	}
+
+	/// <summary>
+	/// A copy, at that level, of the table's power of that kind: PowerUps lists the powers in
+	/// another order than PowerUpData.powerUps (Teletransport first there, Rampage last).
+	/// </summary>
+	private PowerUp enemyPower(EditedEvent.PowerUps power, int level) {
+		PowerUp p = PowerUpData.powerUps[power == EditedEvent.PowerUps.Teletransport ? 0 : power == EditedEvent.PowerUps.Rampage ? 5 : (int)power];
+		return new PowerUp(p.rank, p.name, level, p.levelCosts, p.levelDurations, p.levelPowers, p.powerType);
 	}
 }

@@ -39,8 +39,8 @@ public class UIEvents: BaseUI {
     //inits
     float updateTime;
     /// <summary>
-    /// Row clones for the ranking tiers, created on first fill and reused afterwards. The array is
-    /// sized once, so later events with more tiers than the first one would overrun it.
+    /// Row clones for the ranking tiers, created on first fill and reused afterwards; the array
+    /// grows when a later event has more tiers.
     /// </summary>
     GameObject[] ranksClones=null;
 
@@ -377,8 +377,8 @@ public class UIEvents: BaseUI {
     /// </summary>
     public void parseRewardsMulti() {
         ranksObj.SetActive(true);
-        if (ranksClones == null) {
-            ranksClones = new GameObject[God.eventsData.multiAwardSoft.Length];
+        if (ranksClones == null || ranksClones.Length < God.eventsData.multiAwardSoft.Length) {
+            System.Array.Resize(ref ranksClones, God.eventsData.multiAwardSoft.Length);
         }
         for (int i = 0; i < God.eventsData.multiAwardSoft.Length; i++) {
             // Existing clones are reused and only refilled, so repeated refreshes do not stack

@@ -516,7 +516,7 @@ public class UIMissionComplete : BaseUI {
             // keeps the footer hidden.
             if (Game.Instance.matchData.GameType == MatchData.EGameType.Events) {
                 awaitingEventReward = true;
-                MatchEvent eventMatch = (MatchEvent)Game.Instance.match;
+                MatchEvent eventMatch = God.eventsData;
                 // double.Parse runs on the formatted score text. If no objective type matched
                 // above, score is still empty and Parse throws. Any grouping separator that
                 // formatNumber adds must also be readable by the current culture's parser.
