@@ -37,8 +37,8 @@ public static class OldCampaignCreator {
 		campaign.Matches[1] = new Match ();
 		campaign.Matches[1] = getMatch02 ();
 		campaign.Matches[2] = new Match ();
-		// Slot 2 takes getMatch04, so this campaign holds mission numbers 0, 1, 3, 4 and 5 and has
-		// no mission 2.
+		// Slot 2 takes getMatch04; the mission numbers follow the slots, 0 to 4, so that the fifth,
+		// the one on one, is the world's boss (SceneJumper).
 		campaign.Matches[2] = getMatch04 ();
 		campaign.Matches[3] = new Match ();
 		campaign.Matches[3] = getMatch05 ();
@@ -145,10 +145,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch04(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 3;
+		match1.NumeroMissio = 2;
 
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 3;
+		match1.MatchData.MatchID = 2;
 		match1.MatchData.matchType = MatchData.MatchType.ShootContest;
 		match1.MatchData.Playground = 0;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -177,10 +177,10 @@ public static class OldCampaignCreator {
 	public static Match getMatch05(){
 		Match match1 = new Match();
 
-		match1.NumeroMissio = 4;
+		match1.NumeroMissio = 3;
 
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 4;
+		match1.MatchData.MatchID = 3;
 		match1.MatchData.matchType = MatchData.MatchType.ThreePoints;
 		match1.MatchData.Playground = 0;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -207,10 +207,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch06(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 5;
+		match1.NumeroMissio = 4;
 		
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 5;
+		match1.MatchData.MatchID = 4;
 		match1.MatchData.matchType = MatchData.MatchType.OneonOne;
 		match1.MatchData.Playground = 0;
 		match1.MatchData.EnemyPlayer = new Player ().createBronzePlayer ();
@@ -231,7 +231,7 @@ public static class OldCampaignCreator {
 
 
 	/// <summary>
-	/// Second campaign, on playground and background 1; mission numbers continue from 6 to 10 after
+	/// Second campaign, on playground and background 1; mission numbers continue from 5 to 9 after
 	/// the tutorial.
 	/// </summary>
 	public static Campaign getCampaign1(){
@@ -269,10 +269,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch11(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 6;
+		match1.NumeroMissio = 5;
 
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 6;
+		match1.MatchData.MatchID = 5;
 		match1.MatchData.matchType = MatchData.MatchType.ShootContest;
 		match1.MatchData.Playground = 1;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -298,10 +298,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch12(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 7;
+		match1.NumeroMissio = 6;
 		
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 7;
+		match1.MatchData.MatchID = 6;
 		match1.MatchData.matchType = MatchData.MatchType.ShootContest;
 		match1.MatchData.Playground = 1;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -329,10 +329,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch13(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 8;
+		match1.NumeroMissio = 7;
 		
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 8;
+		match1.MatchData.MatchID = 7;
 		match1.MatchData.matchType = MatchData.MatchType.ShootContest;
 		match1.MatchData.Playground = 1;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -359,10 +359,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch14(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 9;
+		match1.NumeroMissio = 8;
 		
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 9;
+		match1.MatchData.MatchID = 8;
 		match1.MatchData.matchType = MatchData.MatchType.ShootContest;
 		match1.MatchData.Playground = 1;
 		match1.MatchData.Objectiu = new GameObjective ();
@@ -391,10 +391,10 @@ public static class OldCampaignCreator {
 	/// </summary>
 	public static Match getMatch15(){
 		Match match1 = new Match();
-		match1.NumeroMissio = 10;
+		match1.NumeroMissio = 9;
 		
 		match1.MatchData = new MatchData ();
-		match1.MatchData.MatchID = 10;
+		match1.MatchData.MatchID = 9;
 		match1.MatchData.matchType = MatchData.MatchType.OneonOne;
 		match1.MatchData.Playground = 1;
 		match1.MatchData.EnemyPlayer = new Player ().createBronzePlayer ();

@@ -64,8 +64,8 @@ public class SceneJumper
 		{
 			LocationLoader.sceneToLoad = (LocationLoader.SCENE)m.MatchData.Playground;
 
-			// assign level boss if necessary (a match with no rival, as the three-point contest, has none)
-			if((m.NumeroMissio + 1) % 5 == 0 && m.MatchData.EnemyPlayer != null)
+			// assign level boss if necessary
+			if((m.NumeroMissio + 1) % 5 == 0)
 			{
 				// Finds which world owns this match by comparing references. The boss is chosen
 				// from the index of that world, plus one.

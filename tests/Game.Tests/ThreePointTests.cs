@@ -35,7 +35,7 @@ namespace Game.Tests {
 				Assert.DoesNotContain("MissionComplete", shows[3]);
 				// Some seconds are still left on the 40 s clock: the empty racks ended the contest.
 				Assert.Contains("MissionComplete/Footer/Buttons/ButtonContinue", shows[4]);
-				JToken result = run.Saved("usuari")["CampaignResults"]["4"];
+				JToken result = run.Saved("usuari")["CampaignResults"]["3"];
 				Assert.Equal(15, (int)result["Res1"]);
 				Assert.Equal((int)MatchResult.TypeResult.Gold, (int)result["result"]);
 				NoExceptions(output);
