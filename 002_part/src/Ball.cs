@@ -107,7 +107,7 @@ public class Ball :
 				} else if (timeQuietBall > -1f) {
 					timeQuietBall -= Time.deltaTime;
 					if ( timeQuietBall <= 0.0f ) {
-						God.logros.CompletarLogro("ACHIEVEMENT_ID_PLACEHOLDER");		
+						God.logros.CompletarLogro(Logros.QuietBall);		
 					}
 				}
 

@@ -138,10 +138,10 @@ public class InAppsSwipe : InAppCore
             God.UIActual.GetComponent<UIHome>().animBody.SetTrigger("FromLegendaryDraft");
             God.UIActual.GetComponent<UIHome>().animFooter.SetTrigger("FromLegendaryDraft");
             God.UIActual.GetComponent<UIHome>().uiTeamManager.showMyTeam();
-            God.logros.CompletarLogro("ACHIEVEMENT_ID_LEGENDARY_PLAYER");
+            God.logros.CompletarLogro(Logros.TheLegend);
             if (God.GetNumPlayers() == 5)
             {
-                God.logros.CompletarLogro("ACHIEVEMENT_ID_FULL_TEAM");    
+                God.logros.CompletarLogro(Logros.DreamTeam);    
             }
             Tracker.trackTeamManager("BuyChar", "Legendary", StoreValues.PURCHASE_LEGENDARY.val);
             Tracker.trackTeamManager("BuyLegendary", UILegendaryDraft.chosenPlayer.avatar.name, StoreValues.PURCHASE_LEGENDARY.val);

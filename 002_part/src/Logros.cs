@@ -218,14 +218,12 @@ public class Logro {
 	public bool done;
 	public bool paid;
 
-	/// <summary>
-	/// The quantity parameter q is accepted, but quantity is never assigned here and stays 0.
-	/// </summary>
 	public Logro(int num, string i, int r, int q, bool rt){
 		id = i;
 		title = LocaleManager.getLiteral ("title_logro_" + num);
 		description = LocaleManager.getLiteral ("text_logro_" + num);
 		reward = r;
+		quantity = q;
 		hardReward = rt;
 		// The running count is persisted per id, so progress survives restarts independently of
 		// the user record.
@@ -235,7 +233,6 @@ public class Logro {
 	public bool Add(int num){
 		count += num;
 		PlayerPrefsEncrypted.SetInt ("swipe2-logros-" + id, count);
-		// With quantity at 0, any call returns true, including one with a zero or negative num.
 		return count >= quantity;
 	}
 }

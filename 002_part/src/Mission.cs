@@ -192,7 +192,13 @@ public class Mission {
 				currentValue += valueToAdd;
 				currentRetries += valueToAdd2;
 			} else {
-				currentValue += valueToAdd;
+				// An "in game" mission counts the value of one game; the others add up over games.
+				if (missionType == EMissionType.TotalPointsInGame || missionType == EMissionType.ConsecutiveShotsInGame
+				    || missionType == EMissionType.ConsecutivePointsInGame || missionType == EMissionType.PercentInGame) {
+					currentValue = valueToAdd;
+				} else {
+					currentValue += valueToAdd;
+				}
 				if (CheckCompleted ()) {
 					Tracker.trackGUI ("DailyMissions", "completed-" + difficulty);
 					// hasToShowReward is set only if the reward has not already been claimed.

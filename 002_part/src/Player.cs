@@ -707,7 +707,7 @@ public class Player
 
         God.gameStates.savePlayer(this);
 
-        if (God.IsCharged(false)) God.logros.CompletarLogro("YOUR_ACHIEVEMENT_ID_1");
-        if (God.IsCharged(true)) God.logros.CompletarLogro("YOUR_ACHIEVEMENT_ID_2");
+        if (God.IsCharged(false)) God.logros.CompletarLogro(Logros.Charged);
+        if (God.IsCharged(true)) God.logros.CompletarLogro(Logros.SuperCharged);
     }
 }

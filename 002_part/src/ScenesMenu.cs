@@ -182,6 +182,13 @@ public static partial class Scenes {
 		gates.buttonBackMission = Btn("ButtonBack", footMissions.gameObject, GoTo(nav, EHomeSrcreen.HS_ARCADE));
 		gates.buttonRuletaMission = Btn("ButtonRoulette", footMissions.gameObject, footMissions.goToWheel);
 		footMissions.alertIcon = Node<Image>("Alert", gates.buttonRuletaMission.gameObject).gameObject;
+		footMissions.textMissions = new Text[3];
+		footMissions.buttonsClaim = new Button[3];
+		for (int i = 0; i < 3; i++) {
+			int n = i;
+			footMissions.textMissions[i] = Label("TextMission" + (i + 1), footMissions.gameObject);
+			footMissions.buttonsClaim[i] = Btn("ButtonClaim" + (i + 1), footMissions.gameObject, () => footMissions.claimMission(n), "Claim");
+		}
 		TutorialDailyMisisons missionsTutorial = missions.AddComponent<TutorialDailyMisisons>();
 		missionsTutorial.prefabMano = (GameObject)Resources.Load(ManoPath);
 		missionsTutorial.rectWheel = (RectTransform)gates.buttonRuletaMission.transform;

@@ -112,8 +112,8 @@ public static partial class Scenes {
 		entry.imageCurrency = Node<Image>("Currency", root);
 		entry.spriteSoft = Resources.Load<Sprite>("Icons/softCur");
 		entry.spriteHard = Resources.Load<Sprite>("Icons/hardCur");
-		entry.goDone = Node("Done", root);
-		entry.goPaid = Node("Paid", root);
+		entry.goDone = Label("TextDone", root, "Done").gameObject;
+		entry.goPaid = Label("TextPaid", root, "Collected").gameObject;
 		entry.buttonCollect = Btn("ButtonCollect", root, entry.OnButtonCollect);
 		return root;
 	}

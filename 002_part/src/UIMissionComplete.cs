@@ -284,13 +284,13 @@ public class UIMissionComplete : BaseUI {
                     victories++;
                     PlayerPrefs.SetInt("CONSEC_WINS_MULTIPLAYER", victories);
                     if (victories == 5) {
-                        God.logros.CompletarLogro("ACHIEVEMENT_ID_WIN_5_CONSECUTIVE");
+                        God.logros.CompletarLogro(Logros.BestFriends5);
                     }
                     if (victories == 10) {
-                        God.logros.CompletarLogro("ACHIEVEMENT_ID_WIN_10_CONSECUTIVE");
+                        God.logros.CompletarLogro(Logros.BestFriends10);
                     }
                     if (victories == 15) {
-                        God.logros.CompletarLogro("ACHIEVEMENT_ID_WIN_15_CONSECUTIVE");
+                        God.logros.CompletarLogro(Logros.BestFriends15);
                     }
 
                     // The reward currency follows the type of ENTER_MULTIPLAYER_BRONZE. The entry
@@ -538,7 +538,7 @@ public class UIMissionComplete : BaseUI {
                 if (!giveReward) {
                     awaitingEventReward = false;
                 } else {
-                    God.logros.CompletarLogro("ACHIEVEMENT_ID_INDIVIDUAL_EVENT");
+                    God.logros.CompletarLogro(Logros.MasterEvent);
                     if (rew >= 0) {
                         Invoke("PlayMedallaBronze", 2.5f);
                     }
@@ -577,7 +577,7 @@ public class UIMissionComplete : BaseUI {
                             // The buzzer-beater achievement needs a new best over the stored
                             // server score and a shot made at the buzzer.
                             if (Game.instance.Team1[0].score > rankingData.score && Game.instance.Team1[0].buzzBeater)
-                                God.logros.CompletarLogro("ACHIEVEMENT_ID_BUZZER_BEATER_ARCADE");
+                                God.logros.CompletarLogro(Logros.BuzzerBeater);
                             Game.Instance.match.MatchRanking = rankingData.ranking;
                             int myPos = -1;
                             // The search starts at index 1 and stores the entry before the match,

@@ -1232,12 +1232,12 @@ public class UIPlayerEdit : BaseUI {
 
 		if (God.IsCharged(false)) 
 		{
-			God.logros.CompletarLogro("ACHIEVEMENT_ID_PLACEHOLDER_1");
+			God.logros.CompletarLogro(Logros.Charged);
 		}
 
 		if (God.IsCharged(true)) 
 		{
-			God.logros.CompletarLogro("ACHIEVEMENT_ID_PLACEHOLDER_2");
+			God.logros.CompletarLogro(Logros.SuperCharged);
 		}
 	}
 	
