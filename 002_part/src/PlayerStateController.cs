@@ -209,12 +209,24 @@ public class PlayerStateController : MonoBehaviour
         maxConsecutiveShots = maxConsecutivePoints = 0;
         multiplier = 1f;
         multiplicadorPower = 1f;
+        if (HasItem(ItemConsumable.EItemConsumable.IC_SPEED))
+            MoveSpeed *= 2f;
         didError = buzzBeater = end = false;
         hasBall = false;
         currentBall = null;
         cartIndex = 0;
 
         BuildStates();
+    }
+
+    /// <summary>
+    /// A boost the user equipped on player select for this match (the precision one is read by
+    /// InputDetection).
+    /// </summary>
+    bool HasItem(ItemConsumable.EItemConsumable item)
+    {
+        MatchData md = Game.Instance.matchData;
+        return isControlled && md != null && md.Items != null && Array.IndexOf(md.Items, item) >= 0;
     }
 
     void BuildStates()
@@ -836,6 +848,8 @@ public class PlayerStateController : MonoBehaviour
         {
             points = Mathf.RoundToInt(b.points * Mathf.RoundToInt(multiplier) * b.multPower);
         }
+        if (HasItem(ItemConsumable.EItemConsumable.IC_2X))
+            points *= 2;
         score += points;
         shotsIn++;
         if (b.points == 2)

@@ -150,6 +150,10 @@ public static partial class Scenes {
 		ui.scoreText = Label("TextScore", go);
 		ui.possessionFive = Label("TextPossession", go);
 		ui.powers = Node("Powers", go);
+		ui.powerSlots = new Text[6];
+		for (int i = 0; i < ui.powerSlots.Length; i++) {
+			ui.powerSlots[i] = Label("TextSlot" + (i + 1), ui.powers);
+		}
 		tutorial.buttonPause = Btn("ButtonPause", go, ui.OnButtonPause);
 
 		ui.bar = Node<UIGameBar>("Bar", go);

@@ -294,6 +294,7 @@ public static partial class Scenes {
 			Btn("ButtonBuy" + boosts[i], c.gameObject, () => c.OnButtonBuyClicked(k));
 			Button equip = Btn("ButtonEquip" + boosts[i], c.gameObject, () => c.OnButtonEquippedClicked(k));
 			c.goActive = Inactive(Node("Active", equip.gameObject));
+			Label("Text", c.goActive, "Equipped");
 			c.goDisabled = Node("Disabled", equip.gameObject);
 			ui.consumableItems[i] = c;
 		}

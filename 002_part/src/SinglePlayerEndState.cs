@@ -14,6 +14,11 @@ public class SinglePlayerEndState : BaseGameState {
 	{
 		t = 1f;
 		once = false;
+		// Powers still running end with the match (slow motion included).
+		for (int i = 0; i < Game.Instance.Team1.Length; i++)
+			Game.Instance.Team1[i].powerController.StopAllPowers();
+		for (int i = 0; i < Game.Instance.Team2.Length; i++)
+			Game.Instance.Team2[i].powerController.StopAllPowers();
 	}
 
 	public override void OnUpdate()

@@ -4,8 +4,9 @@ using System.Collections;
 
 /// <summary>
 /// The match HUD (Game.uiGame; TutorialGame sits on the same object). It sets up and steps the
-/// shot bar, the multiplier badge, the pause screen and the goal bubble, shows the score and the
-/// possession clock, and fills the mission-complete panel once an end state shows it.
+/// shot bar, the multiplier badge, the pause screen and the goal bubble, shows the score, the
+/// user's power slots and the possession clock, and fills the mission-complete panel once an end
+/// state shows it.
 /// </summary>
 public class UIGameManager : MonoBehaviour
 {
@@ -18,6 +19,11 @@ public class UIGameManager : MonoBehaviour
 	public Text scoreText;
 	public Text possessionFive;
 	public GameObject powers;
+	/// <summary>
+	/// One label per power slot of the user, under powers: the power the slot spins through, then
+	/// the running power with its seconds left.
+	/// </summary>
+	public Text[] powerSlots;
 	public TutorialGame tutorial;
 
 	private bool missionFilled;
@@ -50,12 +56,30 @@ public class UIGameManager : MonoBehaviour
 		multiplier.StepUpdate(player);
 		if (player != null)
 		{
+			ShowPowers(player.powerController);
 			string score = LocaleManager.formatNumber(player.score);
 			if (Game.Instance.Team2.Length > 0 && Game.Instance.Team2[0] != null)
 				score += " - " + LocaleManager.formatNumber(Game.Instance.Team2[0].score);
 			scoreText.text = score;
 		}
 		possessionFive.text = Mathf.CeilToInt(Game.Instance.possessionTime).ToString();
+	}
+
+	void ShowPowers(PowerStateController pc)
+	{
+		for (int i = 0; i < powerSlots.Length; i++)
+		{
+			PowerStateController.Slot slot = pc.Slots != null && i < pc.Slots.Count ? pc.Slots[i] : null;
+			powerSlots[i].gameObject.SetActive(slot != null);
+			if (slot == null)
+				continue;
+			if (slot.isGenerating)
+				powerSlots[i].text = slot.iPowerGenerating >= 0 ? pc.Powers[slot.iPowerGenerating].ToString() + " ?" : "?";
+			else if (slot.power != null && slot.power.IsActive)
+				powerSlots[i].text = slot.power.ToString() + " " + Mathf.CeilToInt(slot.power.TimeRemaining);
+			else
+				powerSlots[i].text = string.Empty;
+		}
 	}
 
 	/// <summary>
