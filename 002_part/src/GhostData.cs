@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 
 /// <summary>
 /// A shooting match recorded for the multiplayer ghost. A new ghost records the events of its
 /// player; one that arrives with packed data (MatchData.Ghost from the server) is filled and is
-/// played back by the opponent's controller.
+/// played back by the opponent's controller. A recording is packed whenever it is serialized, so a
+/// JSON copy of the match data carries it.
 /// </summary>
 [System.Serializable]
 public class GhostData
@@ -83,6 +85,12 @@ public class GhostData
             packed[i] = events[i].Pack();
         }
         data = string.Join("|", packed);
+    }
+
+    [OnSerializing]
+    void OnSerializing(StreamingContext context)
+    {
+        PackData();
     }
 
     void Unpack()

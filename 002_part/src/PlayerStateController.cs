@@ -193,11 +193,11 @@ public class PlayerStateController : MonoBehaviour
         powerController.InitPowers(this, data != null ? data : new Player());
 
         // Team 1 records its shooting match into the match data (sent as the ghost of a multiplayer
-        // or ranking match); team 2 plays back a ghost that came with the match.
+        // or ranking match), unless a rival is there to play back the ghost that came with it.
         ghost = new GhostData();
         if (md != null && !bTeamMode)
         {
-            if (team == 1 && (md.Ghost == null || !md.Ghost.isFilled))
+            if (team == 1 && (md.Ghost == null || !md.Ghost.isFilled || Game.Instance.Team2.Length == 0))
                 md.Ghost = ghost;
             else if (team != 1 && md.Ghost != null && md.Ghost.isFilled)
                 ghost = md.Ghost;

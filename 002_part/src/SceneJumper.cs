@@ -293,6 +293,8 @@ public class SceneJumper
             else if (data.MatchData.GameType == MatchData.EGameType.Multiplayer)
             {
                 CameraMainController.vullAanarAMulti = true;
+                // The XP of a win (and its level up) is kept; nothing else saves the user here.
+                God.gameStates.saveUser();
 
 				MatchMulti mmulti = (MatchMulti)Game.Instance.match;
 				MultiplayerEntry entry = mmulti.Entry;
