@@ -18,9 +18,9 @@ public static partial class Scenes {
 
 	/// <summary>
 	/// The parts every match scene shares, with the user's player in Team1 and nobody in Team2;
-	/// the builder of each mode adds the rest.
+	/// the builder of each mode adds the rest (the roulette has no match HUD).
 	/// </summary>
-	static Game MatchScene(Game.GAME_TYPE type) {
+	static Game MatchScene(Game.GAME_TYPE type, bool hud = true) {
 		Game game = Node<Game>("Game");
 		game.gameType = type;
 		game.matBall = Resources.Load<Material>("Materials/Ball");
@@ -42,7 +42,9 @@ public static partial class Scenes {
 
 		game.cameraController = MatchCamera();
 		game.replay = Node<Replay>("Replay");
-		game.uiGame = MatchUI();
+		if (hud) {
+			game.uiGame = MatchUI();
+		}
 		return game;
 	}
 

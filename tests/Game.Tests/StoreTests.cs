@@ -92,5 +92,31 @@ namespace Game.Tests {
 				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", bought + shop);
 			}
 		}
+
+		[Fact]
+		public void ASilverBallThatScoresGrantsTheDrawnPrizeForGoodAndWithNoBallNorGemsNoShotIsTaken() {
+			using (GameRun run = new GameRun()) {
+				run.Play(CreateFirstPlayer);
+				Saved(run, "usuari", u => { u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED; u["BadRouletteBalls"] = 1; });
+				string[] shot = { "touch 360 640", "wait 3", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 5",
+					"tap SilverBall/ButtonWheel", "wait 1", "swipe 360 300 360 620", "wait 6", "show" };
+
+				string won = run.Play(shot);
+				Assert.Contains("[Tracker] Ruleta silver / Win-Soft = 450", won);
+				Assert.Contains("UIRuleta/TextPrize3: \"450\"", won);
+				Assert.Contains("UIRuleta/Header/TextSilverBalls: \"0\"", won);
+
+				// After a restart the coins are there; the wheel, with no ball and no gems, offers the shop and shoots nothing.
+				string none = run.Play(Then(shot, "tap ButtonClose", "tap ButtonBack", "wait 3", "show"));
+				Assert.Contains("Popup/Shop/ButtonPack1", none);
+				Assert.DoesNotContain("[Tracker] Ruleta", none);
+				Assert.Contains("UIRuleta/TextPrize3: \"\"", none);
+				Assert.Contains("UI/Header/TextCoins: \"1,050\"", none);
+				JToken user = Saved(run, "usuari");
+				Assert.Equal(1050, (int)user["SoftCurrency"]);
+				Assert.Equal(0, (int)user["BadRouletteBalls"]);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", won + none);
+			}
+		}
 	}
 }
