@@ -134,21 +134,22 @@ public class FacebookSwipe : FacebookCore
                     }
                 }
             }
+            // The user callbacks come once the profile is applied, so they find the user connected.
+            if (callback != null)
+            {
+                callback(facebookLoginResult);
+            }
         }
     }
 
     /// <summary>
-    /// This can be reached both through the static event and as the Login callback, so user
-    /// callbacks may fire more than once for one login.
+    /// This can be reached both through the static event and as the Login callback; Update then
+    /// applies the result and tells the user callbacks.
     /// </summary>
     private void onStartSessionLogin(bool res)
     {
         facebookProfileNeedsRefresh = true;
         facebookLoginResult = res;
-        if (callback != null)
-        {
-            callback(res);
-        }
     }
 
     protected override void OnLoggedIn(OnFacebookLoggedIn callback)

@@ -4,9 +4,12 @@ using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
-	// Jobs 25-28 from the menu: Facebook, options, cloud sync and interstitial ads. (The match results
-	// screen and its post-game key point are left to the match scene's tests.)
+	// Jobs 25-28: Facebook, options, cloud sync and interstitial ads, from the menu and the match results screen.
 	public class ServicesTests {
+		// The first mission of the road won, then Continue on its results: the friends ranking and the share buttons.
+		static readonly string[] WinFirstMatch = { "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2",
+			"touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 2" };
+
 		static string[] Start(params string[] more) {
 			return Then(new[] { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" }, more);
 		}
@@ -95,6 +98,39 @@ namespace Game.Tests {
 				Assert.Equal((string)cloud["saveName"], (string)user["saveName"]);
 				Assert.Equal((string)cloud["userTeam"]["players"][0]["name"], (string)user["userTeam"]["players"][0]["name"]);
 				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void AFacebookLoginOnTheResultsListsTheFriendsRankingAndASharedResultPays50CoinsOnce() {
+			using (GameRun run = new GameRun()) {
+				string output = run.Play(Start(Then(WinFirstMatch, "tap ButtonConnectFacebook", "wait 3", "show",
+					"tap ButtonShareFacebook", "wait 1", "tap ButtonShareFacebook", "wait 1", "tap ButtonContinue", "wait 5", "show")));
+				string[] shows = output.Split("scene ");
+				// The friends' scores on the server's ranking of this mission, not the stranger's.
+				Assert.Contains("Social/Friend1/TextName: \"Alex\"", shows[1]);
+				Assert.Contains("Social/Friend2/TextName: \"Jordan\"", shows[1]);
+				Assert.DoesNotContain("Kim", output);
+				Assert.DoesNotContain("ButtonConnectFacebook", shows[1]);
+				Assert.Equal(2, output.Split("[FB] Feed").Length - 1);
+				// 600 of the start, 300 of the gold medal and 50 of the first share.
+				Assert.Contains("UI/Header/TextCoins: \"950\"", shows[2]);
+				Assert.Equal(950, (int)SavedUser(run)["SoftCurrency"]);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void AnInterstitialShowsAfterAMatchWhenARuleAllowsItAndNotWhenNoneDoes() {
+			using (GameRun run = new GameRun()) {
+				Assert.Contains("[Ads] interstitial interstitial_postgame shown", run.Play(Start(WinFirstMatch)));
+				OpenPrefs(run);
+				PlayerPrefs.SetString("interstitial_config", "3,Any,InterNavigationScreen,,,,,,,Y,admob,interstitial_navigation,N");
+				PlayerPrefs.Save();
+				string second = run.Play(Then(new[] { "touch 360 640", "wait 3" }, Then(WinFirstMatch, "wait 2", "show")));
+				Assert.Contains("MissionComplete/Social", second);
+				Assert.DoesNotContain("postgame shown", second);
+				NoExceptions(second);
 			}
 		}
 
