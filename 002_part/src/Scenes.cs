@@ -25,6 +25,7 @@ public static partial class Scenes {
 		Host.RegisterScene("game_singleplayer", BuildSinglePlayer);
 		Host.RegisterScene("game_singleplayer_vs", BuildVersus);
 		Host.RegisterScene("game_3p", BuildThreePoint);
+		Host.RegisterScene("scene_loteria", BuildRuleta);
 		RegisterPrefabs();
 	}
 
