@@ -33,7 +33,7 @@ public static partial class Scenes {
 
 		GameObject ui = Node("UIRuleta");
 		ui.AddComponent<Canvas>();
-		ruleta.header = Header(ui);
+		ruleta.header = Header(Node("Header", ui));
 		ruleta.prizes = new GameObject[4];
 		ruleta.textPrizes = new Text[4];
 		for (int i = 0; i < 4; i++) {
