@@ -23,6 +23,7 @@ public static partial class Scenes {
 		Host.RegisterScene("CreateCharScene", BuildCreateCharScene);
 		Host.RegisterScene("main_menu", BuildMainMenu);
 		Host.RegisterScene("game_singleplayer", BuildSinglePlayer);
+		Host.RegisterScene("game_oneonone", BuildOneOnOne);
 		RegisterPrefabs();
 	}
 

@@ -143,6 +143,10 @@ public static partial class Scenes {
 		}
 		// The hand at the release of a jump shot.
 		Node("Ball", root).transform.localPosition = new Vector3(0f, 2.1f, 0.5f);
+		// The hands the block jump raises in front of the face; its clip turns them on.
+		BoxCollider hands = Inactive(Node("HandsCollider", root)).AddComponent<BoxCollider>();
+		hands.center = new Vector3(0f, 2.9f, 0.35f);
+		hands.size = new Vector3(1f, 1.4f, 0.3f);
 		root.AddComponent<PlayerAnimEvents>();
 		return root;
 	}
@@ -168,17 +172,22 @@ public static partial class Scenes {
 				.State("run_bounce_left", 0.6f, true).Event("run_bounce_left", 0.3f, "RunStep")
 				.State("run_bounce_right", 0.6f, true).Event("run_bounce_right", 0.3f, "RunStep")
 				.State("shoot", 1.2f, false, "SHOOT", "idle_noball").Event("shoot", 0.5f, "SwipeBall").Event("shoot", 0.6f, "OnAnimationEventRelaseBall")
-				.State("faint", 0.8f, false, "faint", "idle2")
+				// The fake holds its last pose, so PlayerFaintState sees it reach 98%.
+				.State("faint", 0.8f, false, "faint")
 				.State("anticipate_left", 0.6f, false, "anticipateL", "run_bounce_left")
 				.State("anticipate_right", 0.6f, false, "anticipateR", "run_bounce_right")
 				.State("dunk", 2f, false, "dunk", "idle_noball").Event("dunk", 0.6f, "StartDunkMinigame").Event("dunk", 1.4f, "DropBallFromDunk")
 				.State("jump_defense_left", 0.8f, false, null, "defense_move").Event("jump_defense_left", 0.7f, "JumpStep")
 				.State("jump_defense_right", 0.8f, false, null, "defense_move").Event("jump_defense_right", 0.7f, "JumpStep")
-				.State("jump_block", 1f, false, null, "idle_noball").Event("jump_block", 0.9f, "JumpStep")
+				.State("jump_block", 1f, false, null, "idle_noball").Event("jump_block", 0.9f, "JumpStep").Active("jump_block", "HandsCollider", true)
 				.State("fall", 1.5f, false, null, "idle_noball")
 				.State("fall_back", 1.5f, false, null, "idle_noball")
 				.State("falldown", 1.5f, false, null, "idle_noball")
 				.State("win", 2.5f, false, "WIN").Event("win", 0.5f, "ClapHands");
+			// The clips a defender goes on to after the block lower the hands.
+			foreach (string s in new[] { "idle", "idle_noball", "defense_move", "standstill", "run1", "falldown", "loose2", "win" }) {
+				c.Active(s, "HandsCollider", false);
+			}
 			foreach (string s in new[] { "idle", "idle_noball", "walk", "run_bounce_left", "run_bounce_right", "standstill", "loose2", "win",
 				"jump_defense_left", "jump_defense_right", "jump_block", "fall", "fall_back", "falldown" }) {
 				c.Trigger(s, s);
