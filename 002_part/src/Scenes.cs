@@ -26,6 +26,7 @@ public static partial class Scenes {
 		Host.RegisterScene("game_singleplayer_vs", BuildVersus);
 		Host.RegisterScene("game_3p", BuildThreePoint);
 		Host.RegisterScene("scene_loteria", BuildRuleta);
+		Host.RegisterScene("game_oneonone", BuildOneOnOne);
 		RegisterPrefabs();
 	}
 
