@@ -1,11 +1,12 @@
 using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
-	// Jobs 20 and 21 from the main menu: player edit, the team, the draft and the legendary draft.
+	// Jobs 20 and 21 from the main menu: player edit, the team, the draft, the legendary draft and the rank up.
 	public class TeamTests {
 		// A first launch whose user skips the tutorial on the coach's welcome.
 		static readonly string[] SkipTutorial = { "wait 5", "tap ButtonSkip", "wait 3" };
@@ -76,6 +77,38 @@ namespace Game.Tests {
 				Assert.Equal(1, (int)player["clothingPurchases"][(string)player["avatar"]["shirtNumber"]]);
 				Assert.Equal(0, (int)user["SoftCurrency"]);
 				Assert.Equal(JTokenType.Null, user["userTeam"]["players"][2].Type);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+			}
+		}
+
+		[Fact]
+		public void APaidRankUpRaisesTheRankAndIsSaved() {
+			using (GameRun run = new GameRun()) {
+				// Pat's first arcade match goes to the server as a ghost (300 coins, 30 gems won); then two promo codes.
+				run.Play(Then(GameRun.FirstLaunch, "tap ButtonMultiplayer", "wait 1", "tap ButtonFacebook", "wait 3", "tap ButtonBack", "wait 1",
+					"tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620",
+					"wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5", "tap ButtonOptions",
+					"type InputPromoCode HARD20", "tap ButtonPromoCode", "wait 2", "type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2"));
+				// On a friend's phone, a bronze level 10 player just short of the rank up wins a glory match against that ghost.
+				File.Delete(Path.Combine(run.DataDir, "facebook_session"));
+				SavedUser(run, u => {
+					u["Perfil"]["FacebookID"] = "100000000000004";
+					u["userTeam"]["players"][0]["level"] = 10;
+					u["userTeam"]["players"][0]["experience"] = 400;
+				});
+				string output = run.Play("touch 360 640", "wait 1", "tap ButtonMultiplayer", "wait 2", "tap ButtonForGlory", "wait 1", "tap ButtonPlay",
+					"wait 3", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 572", "wait 4", "swipe 360 300 360 746",
+					"wait 34", "tap ButtonRankUp", "wait 1", "show", "tap ButtonOk", "wait 1", "show", "tap ButtonOk", "wait 2", "show");
+				// 3,000 coins: the 1,500 held and the rest in gems.
+				Assert.Contains("BoxRankUp/Cost: \"3,000\"", output);
+				Assert.Contains("BoxConversion/CostHard: \"+   44\"", output);
+				Assert.Contains("XP/TextLevel: \"11\"", output);
+				JObject user = SavedUser(run);
+				JToken player = user["userTeam"]["players"][0];
+				Assert.Equal((int)Player.playerRank.Silver, (int)player["rank"]);
+				Assert.Equal(11, (int)player["level"]);
+				Assert.Equal(0, (int)user["SoftCurrency"]);
+				Assert.Equal(6, (int)user["HardCurrency"]);
 				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
 			}
 		}
