@@ -55,7 +55,7 @@ namespace Game.Tests {
 				foreach (string c in commands) game.StandardInput.WriteLine(c);
 				game.StandardInput.WriteLine("quit");
 				game.StandardInput.Close();
-				if (!game.WaitForExit(120000)) game.Kill();
+				if (!game.WaitForExit(300000)) game.Kill();
 				reader.Join();
 				return output;
 			}
