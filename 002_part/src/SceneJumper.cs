@@ -264,6 +264,8 @@ public class SceneJumper
                     MainArcadeController.cartoonLiteralToShow = data.cartoonLiteralWin;
                 }
 
+                // The XP of the win (and its level up) is kept; nothing else saves the user here.
+                God.gameStates.saveUser();
                 int world_temp = 0;
                 // Re-reads the world and overwrites m_after. A change from m_previous marks the
                 // mission as completed for the arcade menu.

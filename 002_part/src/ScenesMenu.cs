@@ -429,7 +429,7 @@ public static partial class Scenes {
 		ui.player4 = models[3];
 		ui.player5 = models[4];
 
-		gates.buttonBackTeam = Btn("ButtonBack", foot, GoTo(nav, EHomeSrcreen.HS_ARCADE));
+		gates.buttonBackTeam = Btn("ButtonBack", foot, () => { ui.OnButtonBack(); nav.ChangeInt((int)EHomeSrcreen.HS_ARCADE); });
 		gates.buttonLegendary = Btn("ButtonLegendary", foot, GoTo(nav, EHomeSrcreen.HS_LEGENDARY_DRAFT));
 		Btn("ButtonDraft", foot, () => { draft.showPossibleBuys(); nav.ChangeInt((int)EHomeSrcreen.HS_PLAYER_DRAFT); });
 	}

@@ -19,6 +19,12 @@ public class SinglePlayerGameState : BaseGameState {
 		balls = new List<Ball>();
 
 		Game.Instance.replay.Init();
+		// The tutorial's first match shows the swipe hint while the player waits to shoot (step 6).
+		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL)
+		{
+			God.instance.tutorial.step = 6;
+			God.instance.tutorial.DoMagic();
+		}
 		if(Game.Instance.gameType == Game.GAME_TYPE.SINGLEPLAYER)
 		{
 			//Para el modo singleplayer, el estado inicial del Player 1 es esperando a tirar.

@@ -20,7 +20,8 @@ public class UIMCReward : MonoBehaviour
 	private bool started = false;
 
 	/// <summary>
-	/// Returns false when there is nothing to show: no medal, no amount above 0 for this medal, or
+	/// Returns false when there is nothing to show: no medal, no amount above 0 for this medal (but
+	/// the XP of tutorial phase 3), or
 	/// an event match, whose tier rewards are credited by MatchEvent.hasToGiveReward's server reply.
 	/// </summary>
 	public bool Init(int result)
@@ -55,7 +56,9 @@ public class UIMCReward : MonoBehaviour
 
 	private void AddItem(char t, int n)
 	{
-		if (n <= 0 || itemsUsed >= items.Length)
+		// In tutorial phase 3 the XP tile shows even at 0: it tops the gain up to the next level
+		// (UIMCRewardItem.Init).
+		if ((n <= 0 && !(t == 'x' && God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3)) || itemsUsed >= items.Length)
 		{
 			return;
 		}

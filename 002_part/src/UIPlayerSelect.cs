@@ -55,6 +55,11 @@ public class UIPlayerSelect : BaseUI {
 		for (int i = 0; i < consumableItems.Length; i++) {
 			consumableItems[i].Fill(i);
 		}
+		// The arcade phase of the tutorial gives a boost here (its step 4, UIPSConsumableItem).
+		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE2_ARCADE && God.instance.tutorial.step < 4) {
+			God.instance.tutorial.step = 4;
+			God.instance.tutorial.DoMagic();
+		}
 	}
 
 	public override EHomeSrcreen GetScreen() {

@@ -33,8 +33,30 @@ public class UITeamManager : BaseUI {
 		base.Update();
 	}
 
+	/// <summary>
+	/// Also the tutorial's way through the team (in the game a camera swipe from the home screen):
+	/// reaching it is step 4 of the item phase (tap a player) and step 5 of the new-member phase (the
+	/// draft), from wherever the phase stood; back from player edit (step 9) and from the draft (step
+	/// 7) it moves on.
+	/// </summary>
 	public override void UpdateData() {
 		showMyTeam();
+		Tutorial t = God.instance.tutorial;
+		bool item = t.status == Tutorial.ETutorialState.T_FASE4_ITEM, member = t.status == Tutorial.ETutorialState.T_FASE7_NEW_MEMBER;
+		if ((item && t.step < 4) || (member && t.step < 5)) {
+			t.step = item ? 4 : 5;
+			t.DoMagic();
+		} else if ((item && t.step == 9) || (member && t.step == 7)) {
+			t.DoMagicStep();
+		}
+	}
+
+	/// <summary>
+	/// The back button; leaving the team ends the item phase at its last step (10).
+	/// </summary>
+	public void OnButtonBack() {
+		if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE4_ITEM && God.instance.tutorial.step == 10)
+			God.instance.tutorial.DoMagicStep();
 	}
 
 	public override EHomeSrcreen GetScreen() {
