@@ -109,6 +109,10 @@ public class UIHome : MonoBehaviour {
 				BaseUI ui = go.GetComponent<BaseUI>();
 				if (ui != null)
 					ui.UpdateData();
+				// The daily missions' side tutorial starts the first time their screen shows.
+				TutorialDailyMisisons missions = go.GetComponent<TutorialDailyMisisons>();
+				if (missions != null)
+					missions.ThisScreenVisible();
 			}
 		}
 		uiHeader.UpdateData();

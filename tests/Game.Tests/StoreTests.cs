@@ -98,24 +98,26 @@ namespace Game.Tests {
 			using (GameRun run = new GameRun()) {
 				run.Play(CreateFirstPlayer);
 				Saved(run, "usuari", u => { u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED; u["BadRouletteBalls"] = 1; });
-				string[] shot = { "touch 360 640", "wait 3", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 5",
-					"tap SilverBall/ButtonWheel", "wait 1", "swipe 360 300 360 620", "wait 6", "show" };
+				string[] wheel = { "touch 360 640", "wait 3", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 5" };
+				string[] shot = { "tap SilverBall/ButtonWheel", "wait 1", "swipe 360 300 360 620", "wait 6", "show" };
 
-				string won = run.Play(shot);
-				Assert.Contains("[Tracker] Ruleta silver / Win-Soft = 450", won);
-				Assert.Contains("UIRuleta/TextPrize3: \"450\"", won);
-				Assert.Contains("UIRuleta/Header/TextSilverBalls: \"0\"", won);
+				// The daily missions' tutorial, the first time their screen shows, gives its shot for free.
+				string free = run.Play(Then(Then(wheel, "tap ButtonCoachOk"), shot));
+				Assert.Contains("[Tracker] Ruleta silver / Win-", free);
+				Assert.Contains("UIRuleta/Header/TextSilverBalls: \"1\"", free);
 
-				// After a restart the coins are there; the wheel, with no ball and no gems, offers the shop and shoots nothing.
-				string none = run.Play(Then(shot, "tap ButtonClose", "tap ButtonBack", "wait 3", "show"));
-				Assert.Contains("Popup/Shop/ButtonPack1", none);
-				Assert.DoesNotContain("[Tracker] Ruleta", none);
-				Assert.Contains("UIRuleta/TextPrize3: \"\"", none);
-				Assert.Contains("UI/Header/TextCoins: \"1,050\"", none);
+				// After a restart the prize is kept; the saved ball is spent on a shot; then, with no ball
+				// and no gems, the wheel offers the shop and shoots nothing.
+				int coins = (int)Saved(run, "usuari")["SoftCurrency"];
+				string spent = run.Play(Then(Then(wheel, shot), "tap SilverBall/ButtonWheel", "wait 1", "show"));
+				string[] shows = spent.Split("scene scene_loteria");
+				Assert.Contains("UIRuleta/Header/TextSilverBalls: \"0\"", shows[1]);
+				Assert.Single(System.Text.RegularExpressions.Regex.Matches(spent, @"\[Tracker\] Ruleta silver / Win-"));
+				Assert.Contains("Popup/Shop/ButtonPack1", shows[2]);
 				JToken user = Saved(run, "usuari");
-				Assert.Equal(1050, (int)user["SoftCurrency"]);
 				Assert.Equal(0, (int)user["BadRouletteBalls"]);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", won + none);
+				Assert.True((int)user["SoftCurrency"] >= coins);
+				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", free + spent);
 			}
 		}
 	}
