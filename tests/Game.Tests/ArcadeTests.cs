@@ -17,10 +17,6 @@ namespace Game.Tests {
 		const string SecondGoodSwipe = "swipe 360 300 360 718";
 		const string WeakSwipe = "swipe 360 300 360 460";
 
-		static string[] Shows(string output) {
-			return output.Split(new[] { "scene " }, StringSplitOptions.None);
-		}
-
 		[Fact]
 		public void AWellAimedSwipeScoresAWeakOneMissesAndTheClockEndsTheMatch() {
 			using (GameRun run = new GameRun()) {

@@ -29,6 +29,11 @@ namespace Game.Tests {
 			return all;
 		}
 
+		/// <summary>What the game printed, cut at each show: [1] is the first show's scene and lines.</summary>
+		public static string[] Shows(string output) {
+			return output.Split(new[] { "scene " }, StringSplitOptions.None);
+		}
+
 		public static void NoExceptions(string output) {
 			Xunit.Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
 		}
@@ -63,14 +68,14 @@ namespace Game.Tests {
 
 		/// <summary>A value the game saved (PlayerPrefsEncrypted), read from this run's save folder; null when absent.</summary>
 		public JToken Saved(string key) {
-			Prefs();
+			OpenPrefs();
 			string json = PlayerPrefsEncrypted.GetString(key, "");
 			return json == "" ? null : JToken.Parse(json);
 		}
 
 		/// <summary>Changes a saved value before the next launch, as the game would have saved it.</summary>
 		public void Save(string key, JToken value) {
-			Prefs();
+			OpenPrefs();
 			PlayerPrefsEncrypted.SetString(key, value.ToString(Formatting.None));
 			PlayerPrefs.Save();
 		}
@@ -88,7 +93,8 @@ namespace Game.Tests {
 			Save("arcade", arcade);
 		}
 
-		void Prefs() {
+		/// <summary>Points this process's PlayerPrefs at the run's save folder, to read or write them as the game does.</summary>
+		public void OpenPrefs() {
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			PlayerPrefs.Reload();
 		}

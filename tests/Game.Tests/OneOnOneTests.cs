@@ -18,7 +18,7 @@ namespace Game.Tests {
 			run.Progress(4);
 			string output = run.Play(Then(ToMatch, commands));
 			NoExceptions(output);
-			return output.Split(new[] { "scene " }, StringSplitOptions.None);
+			return GameRun.Shows(output);
 		}
 
 		[Fact]

@@ -11,10 +11,6 @@ namespace Game.Tests {
 		// Play, the loading, the intro skipped and the goal countdown.
 		static readonly string[] Play = { "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4" };
 
-		static string[] Shows(string output) {
-			return output.Split(new[] { "scene " }, StringSplitOptions.None);
-		}
-
 		[Fact]
 		public void AScoredFireBallStartsTheBonusPowerThatMultipliesTheNextBasketAndEndsAfterItsTime() {
 			using (GameRun run = new GameRun()) {

@@ -2,6 +2,7 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
 	// Jobs 25-28: Facebook, options, cloud sync and interstitial ads, from the menu and the match results screen.
@@ -11,28 +12,11 @@ namespace Game.Tests {
 			"touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 2" };
 
 		static string[] Start(params string[] more) {
-			return Then(new[] { "wait 5", "tap ButtonCoachOk", "tap ButtonContinue", "wait 3" }, more);
-		}
-
-		static string[] Then(string[] first, params string[] more) {
-			string[] all = new string[first.Length + more.Length];
-			first.CopyTo(all, 0);
-			more.CopyTo(all, first.Length);
-			return all;
-		}
-
-		static void NoExceptions(string output) {
-			Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
-		}
-
-		static void OpenPrefs(GameRun run) {
-			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-			PlayerPrefs.Reload();
+			return Then(FirstLaunch, more);
 		}
 
 		static JObject SavedUser(GameRun run) {
-			OpenPrefs(run);
-			return JObject.Parse(PlayerPrefsEncrypted.GetString("usuari", "{}"));
+			return (JObject)run.Saved("usuari");
 		}
 
 		[Fact]
@@ -45,7 +29,7 @@ namespace Game.Tests {
 				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Alex\"", output);
 				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Jordan\"", output);
 				Assert.DoesNotContain("Robin", output);
-				OpenPrefs(run);
+				run.OpenPrefs();
 				Assert.Contains("100000000000003", PlayerPrefsEncrypted.GetString("userFriends", ""));
 				NoExceptions(output);
 			}
@@ -124,7 +108,7 @@ namespace Game.Tests {
 		public void AnInterstitialShowsAfterAMatchWhenARuleAllowsItAndNotWhenNoneDoes() {
 			using (GameRun run = new GameRun()) {
 				Assert.Contains("[Ads] interstitial interstitial_postgame shown", run.Play(Start(WinFirstMatch)));
-				OpenPrefs(run);
+				run.OpenPrefs();
 				PlayerPrefs.SetString("interstitial_config", "3,Any,InterNavigationScreen,,,,,,,Y,admob,interstitial_navigation,N");
 				PlayerPrefs.Save();
 				string second = run.Play(Then(new[] { "touch 360 640", "wait 3" }, Then(WinFirstMatch, "wait 2", "show")));
@@ -144,7 +128,7 @@ namespace Game.Tests {
 				Assert.Contains("[Ads] interstitial interstitial_navigation shown", first);
 
 				// Rules cached from the server that name no navigation key point.
-				OpenPrefs(run);
+				run.OpenPrefs();
 				PlayerPrefs.SetString("interstitial_config", "1,Any,PostGame,,,,,,,Y,admob,interstitial_postgame,N");
 				PlayerPrefs.Save();
 				string second = run.Play(Then(Then(new[] { "touch 360 640", "wait 3" }, navigate), "show"));

@@ -2,20 +2,11 @@ using System;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
 	// Jobs 1, 2, 30 and 31, played from the start with typed commands.
 	public class StartTests {
-		static readonly string[] CreateFirstPlayer = GameRun.FirstLaunch;
-
-		static string[] Then(string[] first, params string[] more) {
-			return GameRun.Then(first, more);
-		}
-
-		static void NoExceptions(string output) {
-			GameRun.NoExceptions(output);
-		}
-
 		static JObject SavedUser(GameRun run) {
 			return (JObject)run.Saved("usuari");
 		}
@@ -28,7 +19,7 @@ namespace Game.Tests {
 		[Fact]
 		public void FirstLaunchCreatesAndSavesTheUserAndTheNextLaunchLoadsIt() {
 			using (GameRun run = new GameRun()) {
-				string first = run.Play(Then(CreateFirstPlayer, "show"));
+				string first = run.Play(Then(FirstLaunch, "show"));
 				Assert.Contains("[GameServices] signed in", first);
 				Assert.Contains("scene main_menu", first);
 				Assert.Contains("Text UI/Header/TextLives: \"10/10\"", first);
@@ -64,7 +55,7 @@ namespace Game.Tests {
 		public void RatePromptComesAfterTwelveMinutesAndAGoodAnswerIsKept() {
 			using (GameRun run = new GameRun()) {
 				SetPlayTime(run, 700);
-				string first = run.Play(Then(CreateFirstPlayer, "wait 20", "show", "tap ButtonGood", "wait 2", "show"));
+				string first = run.Play(Then(FirstLaunch, "wait 20", "show", "tap ButtonGood", "wait 2", "show"));
 				string[] shows = first.Split("scene main_menu");
 				Assert.Equal(3, shows.Length);
 				Assert.Contains("BoxRate/ButtonGood", shows[1]);
@@ -83,7 +74,7 @@ namespace Game.Tests {
 		public void RatePromptComesAgainWhenItWasPutOff() {
 			using (GameRun run = new GameRun()) {
 				SetPlayTime(run, 700);
-				run.Play(Then(CreateFirstPlayer, "wait 20", "tap ButtonLater", "wait 2"));
+				run.Play(Then(FirstLaunch, "wait 20", "tap ButtonLater", "wait 2"));
 				SetPlayTime(run, 3000);
 				string later = run.Play("touch 360 640", "wait 5", "show");
 				Assert.Contains("BoxRate/ButtonGood", later);
@@ -95,7 +86,7 @@ namespace Game.Tests {
 			using (GameRun run = new GameRun()) {
 				string output = run.Play("wait 5", "key Escape", "wait 1", "show", "tap ButtonContinue", "wait 3",
 					"tap ButtonOptions", "wait 1", "key Escape", "wait 1", "show", "key Escape", "wait 1", "show", "tap ButtonOk", "wait 1", "show");
-				string[] shows = output.Split(new[] { "scene " }, StringSplitOptions.None);
+				string[] shows = Shows(output);
 				Assert.StartsWith("CreateCharScene", shows[1]);
 				Assert.DoesNotContain("ButtonCoachOk", shows[1]);
 				Assert.Contains("ButtonContinue", shows[1]);

@@ -3,17 +3,13 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
 	// Jobs 15 (lives) and 19 (currency and shop), played from the start with typed commands.
 	public class StoreTests {
-		static readonly string[] CreateFirstPlayer = GameRun.FirstLaunch;
 		// The first match of the second campaign (playground 1: one life).
 		static readonly string[] PickMatch = { "touch 360 640", "wait 3", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" };
-
-		static string[] Then(string[] first, params string[] more) {
-			return GameRun.Then(first, more);
-		}
 
 		/// <summary>Reads a saved value of the run's save folder and, given an edit, writes it back as the game stores it.</summary>
 		static JToken Saved(GameRun run, string key, Action<JToken> edit = null) {
@@ -32,7 +28,7 @@ namespace Game.Tests {
 		[Fact]
 		public void MatchesSpendLivesThatComeBackWithTimeAndWithNoneLeftThePopupOffersGemsThenAVideo() {
 			using (GameRun run = new GameRun()) {
-				run.Play(CreateFirstPlayer);
+				run.Play(FirstLaunch);
 				run.Progress(5);
 				// No lives left a life's time and ten seconds ago: one has come back.
 				long now = DateTimeOffset.Now.ToUnixTimeSeconds();
@@ -62,7 +58,7 @@ namespace Game.Tests {
 		[Fact]
 		public void PurchasesAndTheConversionLowerTheSavedBalancesForGoodAndAnUnpaidGemPackGrantsNothing() {
 			using (GameRun run = new GameRun()) {
-				run.Play(CreateFirstPlayer);
+				run.Play(FirstLaunch);
 				FinishTutorial(run);
 
 				// 20 gems from a promo code, a bronze player for the 600 coins, another paid with 18 gems.
@@ -96,7 +92,7 @@ namespace Game.Tests {
 		[Fact]
 		public void ASilverBallThatScoresGrantsTheDrawnPrizeForGoodAndWithNoBallNorGemsNoShotIsTaken() {
 			using (GameRun run = new GameRun()) {
-				run.Play(CreateFirstPlayer);
+				run.Play(FirstLaunch);
 				Saved(run, "usuari", u => { u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED; u["BadRouletteBalls"] = 1; });
 				string[] wheel = { "touch 360 640", "wait 3", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 5" };
 				string[] shot = { "tap SilverBall/ButtonWheel", "wait 1", "swipe 360 300 360 620", "wait 6", "show" };

@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
 	// Jobs 20 and 21 from the main menu: player edit, the team, the draft, the legendary draft and the rank up.
@@ -13,22 +14,12 @@ namespace Game.Tests {
 		static readonly string[] Team = { "tap ButtonTeam", "wait 1" };
 		static readonly string[] LaunchToTeam = Then(new[] { "touch 360 640", "wait 1" }, Team);
 
-		static string[] Then(string[] first, params string[] more) {
-			string[] all = new string[first.Length + more.Length];
-			first.CopyTo(all, 0);
-			more.CopyTo(all, first.Length);
-			return all;
-		}
-
 		/// <summary>The saved user as the game stores it; a change given is saved back, as between launches.</summary>
 		static JObject SavedUser(GameRun run, Action<JObject> change = null) {
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", run.DataDir);
-			PlayerPrefs.Reload();
-			JObject user = JObject.Parse(PlayerPrefsEncrypted.GetString("usuari", ""));
+			JObject user = (JObject)run.Saved("usuari");
 			if (change != null) {
 				change(user);
-				PlayerPrefsEncrypted.SetString("usuari", user.ToString(Newtonsoft.Json.Formatting.None));
-				PlayerPrefs.Save();
+				run.Save("usuari", user);
 			}
 			return user;
 		}

@@ -26,7 +26,7 @@ namespace Game.Tests {
 				for (int i = 0; i < 4; i++) commands.AddRange(new[] { Swipe, "wait 2.2", Swipe, "wait 3.6" });
 				commands.AddRange(new[] { "show", "wait 2", "show", "wait 3", "tap ButtonContinue", "wait 3" });
 				string output = run.Play(commands.ToArray());
-				string[] shows = output.Split(new[] { "scene " }, StringSplitOptions.None);
+				string[] shows = Shows(output);
 
 				Assert.StartsWith("game_3p", shows[1]);
 				Assert.Contains("UIGame/TextScore: \"1\"", shows[1]);

@@ -17,10 +17,6 @@ namespace Game.Tests {
 		static readonly string[] PlayTwoShots = { "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4",
 			"swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40" };
 
-		static string[] Shows(string output) {
-			return output.Split(new[] { "scene " }, StringSplitOptions.None);
-		}
-
 		static void PhoneOf(GameRun run, string fid, string name) {
 			File.Delete(Path.Combine(run.DataDir, "facebook_session"));
 			JObject user = (JObject)run.Saved("usuari");
