@@ -431,13 +431,17 @@ public class PlayerStateController : MonoBehaviour
     /// <summary>
     /// The next spot to shoot from: in the three point contest the spot of the current rack (the
     /// next one once it is empty); otherwise a random spot 2.5 to 7 m in front of the basket, on
-    /// this player's half when there are two shooters.
+    /// this player's half when there are two shooters; while the free throw power runs, his free-throw spot.
     /// </summary>
     public Vector3 GetNewCourtPosition()
     {
         if (Game.Instance.gameType == Game.GAME_TYPE.THREE_POINT)
         {
             return Get3PPosition();
+        }
+        if (powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive)
+        {
+            return (team != 1 ? Game.Instance.freeThrowPosition2 : Game.Instance.Team2.Length == 0 || Game.Instance.Team2[0] == null ? Game.Instance.freeThrowPositionCenter : Game.Instance.freeThrowPosition1).position;
         }
         Vector3 basket = canasta.position;
         basket.y = transform.position.y;

@@ -67,8 +67,8 @@ static class Program {
 	static string Get(string t, Dictionary<string, string> f) {
 		User me = db.UserFor(F(f, "fid"));
 		switch (t) {
-		case "init": {   // ServerDataClass
-			JArray eventos = new JArray(db.events.Select(e => e.data));
+		case "init": {   // ServerDataClass: the events running now (a later one comes once it starts)
+			JArray eventos = new JArray(db.events.Where(e => e == db.ActiveEvent(Store.Now())).Select(e => e.data));
 			JObject o = new JObject { ["eventos"] = eventos, ["misiones"] = db.misiones };
 			string hc = Store.Hash(db.camino), hi = string.IsNullOrEmpty(db.inter) ? "" : Store.Md5(db.inter);
 			if (hc != "" && hc != F(f, "hpath")) o["camino"] = db.camino;

@@ -79,18 +79,21 @@ class Store {
 		return string.IsNullOrEmpty(t) ? DateTimeOffset.UtcNow.ToUnixTimeSeconds() : long.Parse(t);
 	}
 
-	/// <summary>The stored file, or the seed when there is none yet (events seeded with StartDate 0 start now).</summary>
+	/// <summary>
+	/// The stored file, or the seed when there is none yet: events seeded with StartDate 0 follow one another,
+	/// the first starting at the real time the store is made (GAME_SERVER_TIME moves only the server's clock).
+	/// </summary>
 	public static Store Load(string file, string seed) {
 		Store s;
 		if (File.Exists(file)) {
 			s = JsonConvert.DeserializeObject<Store>(File.ReadAllText(file));
 		} else {
 			s = File.Exists(seed) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(seed)) : new Store();
-			long now = Now();
+			long start = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			foreach (GameEvent e in s.events) {
 				if ((long?)e.data["StartDate"] is null or 0) {
-					e.data["StartDate"] = now;
-					e.data["EndDate"] = now + (long)(e.days * 86400);
+					e.data["StartDate"] = start;
+					e.data["EndDate"] = start += (long)(e.days * 86400);
 				}
 			}
 		}

@@ -10,17 +10,19 @@ namespace Game.Tests {
 	// Jobs 23 and 32: the global event of the server played from the events screen, and the
 	// designer's event export.
 	public class EventTests {
-		// Player select, the match (the intro skipped), two baskets, the results, then Continue twice.
-		static readonly string[] EventMatch = { "tap ButtonPlay", "wait 2", "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4",
-			"swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 1", "show",
-			"tap ButtonContinue", "wait 5", "show" };
+		// Player select, the match (the intro skipped), two baskets (the second swipe as long as the spot needs), the
+		// results, then Continue twice.
+		static string[] EventMatch(int secondSwipeEnd) {
+			return new[] { "tap ButtonPlay", "wait 2", "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4",
+				"swipe 360 300 360 " + secondSwipeEnd, "wait 40", "tap ButtonContinue", "wait 1", "show", "tap ButtonContinue", "wait 5", "show" };
+		}
 
 		[Fact]
 		public void TheEventIsShownItsMatchRanksOnTheServerAndItsTierPrizeIsGrantedOnce() {
 			using (GameRun run = new GameRun()) {
 				string[] toEvents = Then(FirstLaunch, "tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3", "tap ButtonBack", "wait 1",
 					"tap ButtonEvents", "wait 2", "show");
-				string output = run.Play(Then(Then(toEvents, EventMatch), EventMatch));
+				string output = run.Play(Then(Then(toEvents, EventMatch(718)), EventMatch(450)));
 				string[] shows = output.Split("scene ");
 				Assert.Contains("EventActive/TextTitle: \"Hot Hand Week\"", shows[1]);
 				Assert.Contains("TextDescription: \"Score all you can in 30 seconds.", shows[1]);
@@ -40,8 +42,8 @@ namespace Game.Tests {
 				Assert.Contains("BoxInfo/TextRank: \"2\"", shows[3]);
 				Assert.Contains("TextCoins: \"750\"", shows[3]);
 
-				// The second: 16 in all, first on the ranking, still the first tier: nothing more.
-				Assert.Contains("BoxInfo/TextScore: \"16\"", shows[5]);
+				// The second: 14 in all, first on the ranking, still the first tier: nothing more.
+				Assert.Contains("BoxInfo/TextScore: \"14\"", shows[5]);
 				Assert.Contains("BoxInfo/TextRank: \"1\"", shows[5]);
 				Assert.Contains("TextCoins: \"750\"", shows[5]);
 				Assert.Equal(750, (int)run.Saved("usuari")["SoftCurrency"]);

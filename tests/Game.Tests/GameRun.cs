@@ -38,11 +38,13 @@ namespace Game.Tests {
 			Xunit.Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
 		}
 
-		public GameRun() {
+		/// <summary>The server's clock runs at serverTime (Unix seconds) when given, else at the real time.</summary>
+		public GameRun(long serverTime = 0) {
 			int port = FreePort();
 			ServerUrl = "http://127.0.0.1:" + port + "/";
 			ProcessStartInfo si = Dotnet(Path.Combine(Root, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll"), port.ToString());
 			si.Environment["GAME_SERVER_DATA"] = TestSetup.TempDir("server");
+			if (serverTime > 0) si.Environment["GAME_SERVER_TIME"] = serverTime.ToString();
 			server = Process.Start(si);
 			for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
 		}

@@ -34,6 +34,23 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void TheFreeThrowPowerSendsThePlayerToTheFreeThrowSpotWhereABasketCountsOneAndItsSecondsRunOut() {
+			using (GameRun run = new GameRun()) {
+				// A new user who skips the tutorial: the player's power is the Free throw; the first ball is a fire ball.
+				// The next shot (missed) sends the player to the free-throw spot, from where he shoots.
+				string output = run.Play(Then(new[] { "wait 5", "tap ButtonSkip", "wait 3" }, Then(ToPlayerSelect, Then(Play,
+					"swipe 360 300 360 620", "wait 5", "show", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 600", "wait 3", "show", "wait 2", "show"))));
+				string[] shows = Shows(output);
+				Assert.Contains("UIGame/Powers/TextSlot1: \"FREE THROW 5\"", shows[1]);
+				Assert.Contains("UIGame/TextScore: \"3\"", shows[2]);
+				Assert.Contains("UIGame/Powers/TextSlot1: \"FREE THROW 1\"", shows[2]);
+				Assert.Contains("UIGame/Powers/TextSlot1: \"\"", shows[3]);
+				Assert.DoesNotContain("MissionComplete", shows[3]);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
 		public void PauseStopsTheClockContinueResumesItRetrySpendsLivesAndExitGoesToTheMenu() {
 			using (GameRun run = new GameRun()) {
 				run.Play(FirstLaunch);

@@ -51,6 +51,40 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void ANewUsersGloryMatchIsLostToTheSeededFriendsGhostWithTheEntryFeeAndListed() {
+			using (GameRun run = new GameRun()) {
+				// Alex's first arcade match (6 points) waits on the server with its ghost.
+				string output = run.Play(Then(LogIn, "tap ButtonForGlory", "wait 1", "tap ButtonPlay", "wait 3", "touch 360 640", "wait 4",
+					"swipe 360 300 360 620", "wait 4", "show", "swipe 360 300 360 718", "wait 40", "show", "tap ButtonContinue", "wait 5", "show"));
+				string[] shows = Shows(output);
+				Assert.StartsWith("game_singleplayer_vs", shows[1]);
+				Assert.Contains("UIGame/TextScore: \"2 - 2\"", shows[1]);
+				Assert.Contains("TextYouLose", shows[2]);
+				Assert.Contains("MultiplayerRow(Clone)/TextRival: \"Alex\"", shows[3]);
+				Assert.Contains("MultiplayerRow(Clone)/TextResult: \"2 - 6\"", shows[3]);
+				Assert.Equal(500, (int)run.Saved("usuari")["SoftCurrency"]);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void TheSecondEventIsAVersusWhereTheComputerShootsAndScores() {
+			// The server's clock a day past the first event's 30 days.
+			using (GameRun run = new GameRun(DateTimeOffset.UtcNow.AddDays(31).ToUnixTimeSeconds())) {
+				string output = run.Play(Then(LogIn, "tap ButtonBack", "wait 1", "tap ButtonEvents", "wait 2", "show", "tap ButtonPlay", "wait 2",
+					"tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "show", "swipe 360 300 360 718", "wait 40", "show"));
+				string[] shows = Shows(output);
+				Assert.Contains("EventActive/TextTitle: \"Beat the Bot\"", shows[1]);
+				Assert.StartsWith("game_singleplayer_vs", shows[2]);
+				Assert.Contains("UIGame/TextScore: \"2 - 6\"", shows[2]);
+				// An event's results give its prize tier by the points, whatever the computer scored.
+				Assert.Contains("MissionComplete/TextMission: \"Beat the Bot\"", shows[3]);
+				Assert.Contains("MissionComplete/MedalBronze", shows[3]);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
 		public void AChallengeSentToAFriendIsAnsweredAgainstItsGhostAndBothListsShowIt() {
 			using (GameRun run = new GameRun()) {
 				string output = run.Play(Then(LogIn, Then(new[] { "tap ButtonForFun", "wait 2", "tap ToggleSelect", "tap ButtonOk", "wait 2" },
