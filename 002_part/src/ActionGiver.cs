@@ -6,21 +6,11 @@ using UnityEngine;
 /// </summary>
 public static class ActionGiver
 {
-    static BaseIaValues defaults;
-
     static BaseIaValues Values
     {
         get
         {
-            if (God.instance != null && God.instance.iaValues != null)
-            {
-                return God.instance.iaValues;
-            }
-            if (defaults == null)
-            {
-                defaults = new BaseIaValues();
-            }
-            return defaults;
+            return God.instance.iaValues;
         }
     }
 

@@ -157,11 +157,8 @@ public class PlayerStateController : MonoBehaviour
         canasta = Game.Instance.canasta;
 
         if (input == null) input = GetComponent<InputDetection>();
-        if (input == null) input = gameObject.AddComponent<InputDetection>();
         if (inputManager == null) inputManager = GetComponent<InputManager>();
-        if (inputManager == null) inputManager = gameObject.AddComponent<InputManager>();
         if (powerController == null) powerController = GetComponent<PowerStateController>();
-        if (powerController == null) powerController = gameObject.AddComponent<PowerStateController>();
 
         MatchData md = Game.Instance.matchData;
         Player data = md == null ? null : (team == 1 ? md.ControllerPlayer : md.EnemyPlayer);

@@ -1,4 +1,4 @@
-// Stand-in for the Amazon In-App Purchasing plug-in (AmazonIAP, AmazonIAPManager, AmazonItem, AmazonReceipt): item data from BillingStandIn's catalogue; a purchase fails (the user cancels) unless a test set BillingStandIn.NextPurchasePaid. Answers come on the next frame.
+// Stand-in for the Amazon In-App Purchasing plug-in (AmazonIAP, AmazonIAPManager, AmazonItem, AmazonReceipt): item data from BillingStandIn's catalogue; a purchase fails (the user cancels). Answers come on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,14 +21,12 @@ public static class AmazonIAP {
 	}
 
 	public static void initiatePurchaseRequest(string sku) {
-		bool paid = BillingStandIn.Catalogue.ContainsKey(sku) && BillingStandIn.TakePaid();
-		Debug.Log("[Amazon IAP] purchase " + sku + " -> " + (paid ? "paid" : "failed"));
-		if (paid) Host.AtNextFrame(() => AmazonIAPManager.PurchaseSucceeded(new AmazonReceipt { sku = sku, token = "local-receipt-" + sku }));
-		else Host.AtNextFrame(() => AmazonIAPManager.PurchaseFailed("FAILED"));
+		Debug.Log("[Amazon IAP] purchase " + sku + " -> failed");
+		Host.AtNextFrame(() => AmazonIAPManager.PurchaseFailed("FAILED"));
 	}
 }
 
-/// <summary>The plug-in's events; the SDK-availability, user-id and purchase-updates events are never raised here, as nothing asks for them.</summary>
+/// <summary>The plug-in's events; the SDK-availability, user-id and purchase-updates events are never raised here, as nothing asks for them, nor the purchase-succeeded one, as no purchase is paid.</summary>
 public static class AmazonIAPManager {
 	public static event Action itemDataRequestFailedEvent;
 	public static event Action<List<string>, List<AmazonItem>> itemDataRequestFinishedEvent;
@@ -40,6 +38,5 @@ public static class AmazonIAPManager {
 	public static event Action<string> onGetUserIdResponseEvent;
 
 	internal static void ItemDataFinished(List<string> unavailable, List<AmazonItem> items) { if (itemDataRequestFinishedEvent != null) itemDataRequestFinishedEvent(unavailable, items); }
-	internal static void PurchaseSucceeded(AmazonReceipt receipt) { if (purchaseSuccessfulEvent != null) purchaseSuccessfulEvent(receipt); }
 	internal static void PurchaseFailed(string reason) { if (purchaseFailedEvent != null) purchaseFailedEvent(reason); }
 }

@@ -102,9 +102,4 @@ public class UniWebView : MonoBehaviour {
 		Debug.Log("[WebView] message " + aUrl);
 		if (OnReceivedMessage != null) OnReceivedMessage(this, message);
 	}
-
-	/// <summary>The device's back key on the view: it closes when the game agrees.</summary>
-	public void Back() {
-		if (OnWebViewShouldClose == null || OnWebViewShouldClose(this)) { Hide(); Destroy(this); }
-	}
 }

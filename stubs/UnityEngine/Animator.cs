@@ -29,8 +29,6 @@ namespace UnityEngine {
 		internal readonly List<StateDef> states = new List<StateDef>();
 		internal readonly List<TransitionDef> transitions = new List<TransitionDef>();
 		internal string entry;
-
-		public RuntimeAnimatorController() { }
 		public RuntimeAnimatorController(string name) { this.name = name; }
 
 		/// <summary>Adds a state; next is entered when a non-looping state reaches its end (normalizedTime 1).</summary>
@@ -39,9 +37,6 @@ namespace UnityEngine {
 			if (entry == null) entry = name;
 			return this;
 		}
-
-		/// <summary>The state entered first (by default the first state added).</summary>
-		public RuntimeAnimatorController Default(string state) { entry = state; return this; }
 
 		/// <summary>An animation event of a state: at that time in seconds the method is sent to the Animator's GameObject.</summary>
 		public RuntimeAnimatorController Event(string state, float time, string method, object argument = null) {
@@ -92,7 +87,6 @@ namespace UnityEngine {
 		public bool IsTag(string tag) { return state != null && state.tag == tag; }
 		/// <summary>Time in the state over its length; goes on past 1 (a looping state counts its loops in the integer part).</summary>
 		public float normalizedTime { get { return state == null ? 0f : state.length > 0f ? time / state.length : 1f; } }
-		public float length { get { return state == null ? 0f : state.length; } }
 		public int nameHash { get { return state == null ? 0 : state.hash; } }
 	}
 
@@ -146,7 +140,6 @@ namespace UnityEngine {
 		public void SetTrigger(string name) { Get(name, true).value = 1f; }
 		public void ResetTrigger(string name) { Param p = Get(name, false); if (p != null) p.value = 0f; }
 		public void SetBool(string name, bool value) { Get(name, true).value = value ? 1f : 0f; }
-		public bool GetBool(string name) { return Value(name) != 0f; }
 		public void SetInteger(string name, int value) { Get(name, true).value = value; }
 		public int GetInteger(string name) { return (int)Value(name); }
 		public void SetFloat(string name, float value) { Get(name, true).value = value; }

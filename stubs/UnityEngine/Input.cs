@@ -30,7 +30,6 @@ namespace UnityEngine {
 
 		/// <summary>Queues one frame of input; frames with nothing queued have no finger and no key.</summary>
 		public static void Enqueue(FrameInput frame) { script.Enqueue(frame); }
-		public static int Queued { get { return script.Count; } }
 
 		internal static void BeginFrame() {
 			FrameInput prev = current;
@@ -54,17 +53,6 @@ namespace UnityEngine {
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool touchSupported { get { return true; } }
-		public static Vector3 acceleration { get { return new Vector3(0f, -1f, 0f); } }
 		public static int touchCount { get { return current.pointer ? 1 : 0; } }
 		public static Touch GetTouch(int index) {
 			if (!current.pointer) throw new System.ArgumentException("Index out of bounds.");
@@ -73,7 +61,6 @@ namespace UnityEngine {
 				deltaPosition = current.phase == TouchPhase.Began ? Vector2.zero : current.position - lastPosition
 			};
 		}
-		public static Touch[] touches { get { return current.pointer ? new Touch[] { GetTouch(0) } : new Touch[0]; } }
 	}
 
 	public enum KeyCode {

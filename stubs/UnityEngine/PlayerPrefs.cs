@@ -6,10 +6,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine {
 
-	public class PlayerPrefsException : System.Exception {
-		public PlayerPrefsException(string message) : base(message) { }
-	}
-
 	public static class PlayerPrefs {
 		class Store {
 			public Dictionary<string, int> ints = new Dictionary<string, int>();

@@ -110,8 +110,6 @@ namespace UnityEngine {
 		public string text { get; set; } = string.Empty;
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	/// <summary>A camera on the 720 x 1280 screen (or its target texture) with a plain perspective or orthographic projection along its forward axis.</summary>
 	public class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
@@ -119,8 +117,6 @@ namespace UnityEngine {
 		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float depth { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public RenderTexture targetTexture { get; set; }
 
@@ -144,16 +140,6 @@ namespace UnityEngine {
 			return transform.position + transform.rotation * new Vector3((p.x * 2f - 1f) * w, (p.y * 2f - 1f) * h, p.z);
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 world) {
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-			float h = HalfHeight(l.z), w = h * aspect;
-			if (h == 0f) return new Vector3(0.5f, 0.5f, l.z);
-			return new Vector3(l.x / w * 0.5f + 0.5f, l.y / h * 0.5f + 0.5f, l.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 world) {
-			Vector3 v = WorldToViewportPoint(world);
-			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-		}
 
 		/// <summary>Nothing is drawn: a target texture is cleared to the background colour.</summary>
 		public void Render() { if (targetTexture != null) targetTexture.Fill(backgroundColor); }
@@ -206,7 +192,6 @@ namespace UnityEngine {
 	public class ParticleSystem : Component {
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void Clear() { }
 	}
 }

@@ -8,10 +8,8 @@ namespace UnityEngine {
 
 	public class TextAsset : Object {
 		readonly string content;
-		public TextAsset() : this(string.Empty) { }
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 
 	public class ResourceRequest : AsyncOperation {
@@ -45,11 +43,7 @@ namespace UnityEngine {
 			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
-		public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { asset = Load(path) }; }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-		public static void UnloadAsset(Object asset) { }
 	}
 }

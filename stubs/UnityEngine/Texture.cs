@@ -58,7 +58,6 @@ namespace UnityEngine {
 	}
 
 	public class RenderTexture : Texture {
-		internal RenderTexture() : this(256, 256, 24) { }
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 		/// <summary>The texture ReadPixels reads; null is the screen.</summary>
 		public static RenderTexture active { get; set; }

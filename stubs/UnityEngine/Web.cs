@@ -30,7 +30,6 @@ namespace UnityEngine {
 
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			this.url = url;
 			task = Task.Run(() => Fetch(url, postData, headers));
@@ -74,13 +73,10 @@ namespace UnityEngine {
 			}
 		}
 		public override bool keepWaiting { get { return !isDone; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return progress; } }
 		/// <summary>Null on success; else the HTTP status ("404 Not Found") or what went wrong.</summary>
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(body) : string.Empty; } }
-		public Dictionary<string, string> responseHeaders { get { return isDone ? received : new Dictionary<string, string>(); } }
 
 		/// <summary>A new texture holding the downloaded image.</summary>
 		public Texture2D texture {
@@ -91,12 +87,8 @@ namespace UnityEngine {
 				return t;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
 
 		public void Dispose() { cancel.Cancel(); }
-
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 	}
 
 	/// <summary>Form fields for a post: url-encoded, or multipart/form-data once binary data is added.</summary>
@@ -107,10 +99,6 @@ namespace UnityEngine {
 		readonly string boundary = "----WWWFormBoundary" + (++forms).ToString("D8");
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) {
-			files.Add(Tuple.Create(fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
-		}
 
 		public Dictionary<string, string> headers {
 			get {

@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 	public static class AndroidJNI {
 		public static int AttachCurrentThread() { return 0; }
-		public static int DetachCurrentThread() { return 0; }
 	}
 
 	public class AndroidJavaException : Exception {
@@ -30,10 +29,6 @@ namespace UnityEngine {
 
 		internal AndroidJavaObject(object instance) { this.instance = instance; type = instance.GetType(); }
 		protected AndroidJavaObject(Type type) { this.type = type; }
-		public AndroidJavaObject(string className, params object[] args) {
-			type = Resolve(className);
-			instance = Activator.CreateInstance(type, args);
-		}
 
 		protected static Type Resolve(string className) {
 			string name = className.Replace('/', '.');
@@ -60,16 +55,11 @@ namespace UnityEngine {
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args, false); }
 		public T Call<T>(string methodName, params object[] args) { return Convert<T>(Invoke(methodName, args, false)); }
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args, true); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Convert<T>(Invoke(methodName, args, true)); }
-
-		public T Get<T>(string fieldName) { return Convert<T>(type.GetField(fieldName).GetValue(instance)); }
-		public void Set<T>(string fieldName, T value) { type.GetField(fieldName).SetValue(instance, value); }
 		public T GetStatic<T>(string fieldName) {
 			FieldInfo f = type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
 			return Convert<T>(f != null ? f.GetValue(null) : type.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static).GetValue(null));
 		}
-		public void SetStatic<T>(string fieldName, T value) { type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static).SetValue(null, value); }
 
 		public void Dispose() { }
 	}

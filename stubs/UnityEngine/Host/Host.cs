@@ -54,7 +54,6 @@ namespace HeadlessUnity {
 		}
 		public static void RegisterPrefab(string path, Func<GameObject> builder) { prefabBuilders[path] = builder; }
 		internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
 		/// <summary>The prefab asset for a Resources path, built once by its registered builder; null when none is registered.</summary>
 		internal static GameObject LoadPrefab(string path) {
@@ -369,10 +368,6 @@ namespace HeadlessUnity {
 			public float waitUntil;
 			public int frame;
 			public bool stopped, done;
-		}
-
-		internal static IEnumerator CallForRoutine(MonoBehaviour mb, string name, object value) {
-			return Call(mb, name, value, value != null) as IEnumerator;
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e, string methodName) {

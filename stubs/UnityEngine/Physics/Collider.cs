@@ -5,9 +5,6 @@ namespace UnityEngine {
 	public class PhysicMaterial : Object {
 		public float bounciness { get; set; } = 0.6f;
 		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 
 	/// <summary>A shape in world space, placed and scaled by the Transform (position, rotation, lossyScale).</summary>
@@ -15,7 +12,6 @@ namespace UnityEngine {
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public PhysicMaterial sharedMaterial { get; set; }
-		public PhysicMaterial material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 
 		/// <summary>The Rigidbody on this object or the nearest parent that has one.</summary>
 		public Rigidbody attachedRigidbody {
@@ -27,7 +23,6 @@ namespace UnityEngine {
 				return null;
 			}
 		}
-		public Bounds bounds { get { return WorldShape().Bounds(); } }
 
 		internal abstract Shape WorldShape();
 
@@ -84,7 +79,6 @@ namespace UnityEngine {
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get; internal set; }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider == null ? null : collider.transform; } }
 		/// <summary>The other body's velocity minus this one's, before the impact.</summary>
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
@@ -95,7 +89,5 @@ namespace UnityEngine {
 		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public Transform transform { get { Rigidbody rb = rigidbody; return rb != null ? rb.transform : collider == null ? null : collider.transform; } }
 	}
 }

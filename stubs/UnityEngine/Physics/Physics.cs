@@ -31,7 +31,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5;
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		/// <summary>Impacts slower than this (m/s) do not bounce.</summary>
 		public static float bounceThreshold { get; set; } = 2f;
@@ -277,11 +277,6 @@ namespace UnityEngine {
 
 		// ---- ray casts ----
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
-
 		/// <summary>The nearest collider the ray enters within maxDistance; colliders the ray starts inside are not hit, as in Unity.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
 			hitInfo = default(RaycastHit);
@@ -289,10 +284,6 @@ namespace UnityEngine {
 			foreach (RaycastHit h in Cast(origin, direction, maxDistance, layerMask))
 				if (!any || h.distance < hitInfo.distance) { hitInfo = h; any = true; }
 			return any;
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Cast(origin, direction, maxDistance, layerMask).ToArray();
 		}
 
 		static List<RaycastHit> Cast(Vector3 o, Vector3 dir, float max, int mask) {

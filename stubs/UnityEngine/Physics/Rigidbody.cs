@@ -5,7 +5,6 @@ namespace UnityEngine {
 
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
 	[Flags]
 	public enum RigidbodyConstraints {
@@ -26,11 +25,8 @@ namespace UnityEngine {
 		public bool isKinematic { get; set; }
 		public bool detectCollisions { get; set; } = true;
 		public RigidbodyInterpolation interpolation { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
 		public Vector3 velocity { get { return v; } set { v = value; sleeping = false; } }
-		/// <summary>Radians per second about each world axis.</summary>
-		public Vector3 angularVelocity { get { return w; } set { w = value; sleeping = false; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
@@ -43,22 +39,6 @@ namespace UnityEngine {
 			else if (mode == ForceMode.Impulse) dv += force / m;
 			else dv += force;
 		}
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		/// <summary>Torque with the mass standing for the inertia.</summary>
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) {
-			if (isKinematic) return;
-			sleeping = false;
-			float m = mass > 0f ? mass : 1f;
-			if (mode == ForceMode.Force) angAccel += torque / m;
-			else if (mode == ForceMode.Acceleration) angAccel += torque;
-			else if (mode == ForceMode.Impulse) dw += torque / m;
-			else dw += torque;
-		}
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; }
-		public void Sleep() { sleeping = true; v = w = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
 
 		internal bool Dynamic { get { return !isKinematic && !destroyed; } }
 

@@ -7,41 +7,19 @@ namespace UnityEngine.UI {
 
 	public abstract class Graphic : UIBehaviour {
 		public Color color { get; set; } = Color.white;
-		public bool raycastTarget { get; set; } = true;
-		public virtual Material material { get; set; }
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
-		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
-		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
 	public abstract class MaskableGraphic : Graphic { }
 
 	public class Text : MaskableGraphic {
 		public virtual string text { get; set; } = string.Empty;
-		public int fontSize { get; set; } = 14;
-		public Font font { get; set; }
-		public TextAnchor alignment { get; set; }
-		public bool resizeTextForBestFit { get; set; }
-		public bool supportRichText { get; set; } = true;
-		public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
-		public float preferredHeight { get { return fontSize; } }
 	}
 
 	public class Image : MaskableGraphic {
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get; set; }
 		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; }
 		public float fillAmount { get; set; } = 1f;
-		public bool preserveAspect { get; set; }
-		public void SetNativeSize() { }
-	}
-
-	public class RawImage : MaskableGraphic {
-		public Texture texture { get; set; }
-		public Rect uvRect { get; set; }
 	}
 
 	[Serializable]
@@ -75,7 +53,6 @@ namespace UnityEngine.UI {
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		public ToggleGroup group { get; set; }
-		public Graphic graphic { get; set; }
 		bool on;
 		public bool isOn {
 			get { return on; }
@@ -93,23 +70,15 @@ namespace UnityEngine.UI {
 		internal void NotifyToggleOn(Toggle t) {
 			foreach (Toggle other in FindObjectsOfType<Toggle>()) if (other != t && other.group == this) other.isOn = false;
 		}
-		public bool AnyTogglesOn() {
-			foreach (Toggle other in FindObjectsOfType<Toggle>()) if (other.group == this && other.isOn) return true;
-			return false;
-		}
 	}
 
 	public class InputField : Selectable {
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public OnChangeEvent onValueChange { get { return onValueChanged; } set { onValueChanged = value; } }
 		public Text textComponent { get; set; }
-		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
-		public ContentType contentType { get; set; }
 		public bool isFocused { get; private set; }
 		string value = string.Empty;
 		public string text {
@@ -126,13 +95,10 @@ namespace UnityEngine.UI {
 		public int caretPosition { get; set; }
 		public void MoveTextEnd(bool shift) { caretPosition = value.Length; }
 		public void ActivateInputField() { isFocused = true; }
-		public void DeactivateInputField() { isFocused = false; }
 	}
 }
 
 namespace UnityEngine {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public class Font : Object { }
 
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
