@@ -7,20 +7,18 @@ namespace Game.Tests {
 	// Jobs 5, 6, 7, 8 and 33: the arcade road, player select to the match, the shoot contest, its
 	// results, and the hidden test match, played from the start with typed commands.
 	public class ArcadeTests {
-		// The first mission of the road, from a new user's home screen: the road, the level, player
-		// select, then the loading, the intro (a tap skips it) and the goal countdown.
-		static readonly string[] ToFirstMatch = Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2",
-			"touch 360 640", "wait 4");
-		// The right length from the start spot, 4.5 m from the basket; the user's second shot, from
-		// where he runs next, needs a longer one.
+		// The first mission of the road, from a new user's home screen: the road, the level, player select.
+		static readonly string[] ToPlayerSelect = Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2");
+		// The right length from the start spot, 4.5 m from the basket.
 		const string GoodSwipe = "swipe 360 300 360 620";
-		const string SecondGoodSwipe = "swipe 360 300 360 718";
 		const string WeakSwipe = "swipe 360 300 360 460";
 
 		[Fact]
 		public void AWellAimedSwipeScoresAWeakOneMissesAndTheClockEndsTheMatch() {
 			using (GameRun run = new GameRun()) {
-				string[] shows = Shows(run.Play(Then(ToFirstMatch, GoodSwipe, "wait 4", "show", WeakSwipe, "wait 4", "show", "wait 25", "show")));
+				// Play, the loading, the intro (a tap skips it) and the goal countdown.
+				string[] shows = Shows(run.Play(Then(ToPlayerSelect, "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4",
+					GoodSwipe, "wait 4", "show", WeakSwipe, "wait 4", "show", "wait 25", "show")));
 				Assert.StartsWith("game_singleplayer", shows[1]);
 				Assert.Contains("UIGame/TextScore: \"2\"", shows[1]);
 				Assert.Contains("Multiplier/Badge/TextMultiplier: \"x2\"", shows[1]);
@@ -34,8 +32,8 @@ namespace Game.Tests {
 		[Fact]
 		public void AWonMatchShowsItsMedalsSavesItsRewardsAndOpensTheNextLevel() {
 			using (GameRun run = new GameRun()) {
-				string output = run.Play(Then(ToFirstMatch, GoodSwipe, "wait 4", SecondGoodSwipe, "wait 40", "show",
-					"tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5", "show"));
+				string output = run.Play(Then(ToPlayerSelect, Then(TwoBaskets(), "show",
+					"tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5", "show")));
 				string[] shows = Shows(output);
 				Assert.Contains("MedalGold/Text: \"Gold\"", shows[1]);
 				Assert.Contains("Soft/Text: \"+ 300\"", shows[1]);

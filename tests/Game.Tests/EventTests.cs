@@ -13,8 +13,8 @@ namespace Game.Tests {
 		// Player select, the match (the intro skipped), two baskets (the second swipe as long as the spot needs), the
 		// results, then Continue twice.
 		static string[] EventMatch(int secondSwipeEnd) {
-			return new[] { "tap ButtonPlay", "wait 2", "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4",
-				"swipe 360 300 360 " + secondSwipeEnd, "wait 40", "tap ButtonContinue", "wait 1", "show", "tap ButtonContinue", "wait 5", "show" };
+			return Then(new[] { "tap ButtonPlay", "wait 2" }, Then(TwoBaskets(secondSwipeEnd),
+				"tap ButtonContinue", "wait 1", "show", "tap ButtonContinue", "wait 5", "show"));
 		}
 
 		[Fact]

@@ -38,6 +38,14 @@ namespace Game.Tests {
 			Xunit.Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
 		}
 
+		/// <summary>From player select, the two baskets that win the first arcade match: Play, the loading, the intro skipped with
+		/// a tap, the goal countdown, the right length from the start spot (4.5 m from the basket), a longer one from where the
+		/// player runs next (another match's next spot may need another end), and the clock ends the match.</summary>
+		public static string[] TwoBaskets(int secondSwipeEnd = 718) {
+			return new[] { "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4",
+				"swipe 360 300 360 " + secondSwipeEnd, "wait 40" };
+		}
+
 		/// <summary>The server's clock runs at serverTime (Unix seconds) when given, else at the real time.</summary>
 		public GameRun(long serverTime = 0) {
 			int port = FreePort();
@@ -70,14 +78,14 @@ namespace Game.Tests {
 
 		/// <summary>A value the game saved (PlayerPrefsEncrypted), read from this run's save folder; null when absent.</summary>
 		public JToken Saved(string key) {
-			OpenPrefs();
+			OpenPrefs(DataDir);
 			string json = PlayerPrefsEncrypted.GetString(key, "");
 			return json == "" ? null : JToken.Parse(json);
 		}
 
 		/// <summary>Changes a saved value before the next launch, as the game would have saved it.</summary>
 		public void Save(string key, JToken value) {
-			OpenPrefs();
+			OpenPrefs(DataDir);
 			PlayerPrefsEncrypted.SetString(key, value.ToString(Formatting.None));
 			PlayerPrefs.Save();
 		}
@@ -95,10 +103,20 @@ namespace Game.Tests {
 			Save("arcade", arcade);
 		}
 
-		/// <summary>Points this process's PlayerPrefs at the run's save folder, to read or write them as the game does.</summary>
-		public void OpenPrefs() {
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		/// <summary>A friend's phone: the same save with the friend's Facebook profile and no Facebook session of the user's.</summary>
+		public void PhoneOf(string fid, string name) {
+			File.Delete(Path.Combine(DataDir, "facebook_session"));
+			JToken user = Saved("usuari");
+			user["Perfil"]["FacebookID"] = fid;
+			user["Perfil"]["NamePlayer"] = name;
+			Save("usuari", user);
+		}
+
+		/// <summary>Points this process's PlayerPrefs at a save folder (a run's, or a fresh one), to read or write them as the game does.</summary>
+		public static string OpenPrefs(string dir) {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 			PlayerPrefs.Reload();
+			return dir;
 		}
 
 		static ProcessStartInfo Dotnet(string dll, string args = "") {

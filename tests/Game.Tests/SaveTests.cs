@@ -7,7 +7,7 @@ namespace Game.Tests {
 	public class SaveTests {
 		[Fact]
 		public void EncryptedPrefsReadBackAfterRestartAndAreNotPlainText() {
-			string dir = TestSetup.NewDataDir();
+			string dir = GameRun.OpenPrefs(TestSetup.TempDir("save"));
 			PlayerPrefsEncrypted.SetString("player name", "Ramona");
 			PlayerPrefsEncrypted.SetInt("coins", 4321);
 			PlayerPrefsEncrypted.SetBool("sound", true);
@@ -26,7 +26,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SavingTheSameBoolTwiceStoresDifferentCiphers() {
-			TestSetup.NewDataDir();
+			GameRun.OpenPrefs(TestSetup.TempDir("save"));
 			PlayerPrefsEncrypted.SetBool("music", false);
 			string key = EncDec.Encrypt("music", "ENCRYPTION_KEY_PLACEHOLDER");
 			string first = PlayerPrefs.GetString(key);
@@ -37,7 +37,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SerializedPrefsAreRestoredByParsePrefs() {
-			TestSetup.NewDataDir();
+			GameRun.OpenPrefs(TestSetup.TempDir("save"));
 			Keys.SetInt("best", 77);
 			Keys.SetFloat("volume", 0.5f);
 			Keys.SetString("nick", "Ann");

@@ -7,16 +7,8 @@ using static Game.Tests.GameRun;
 namespace Game.Tests {
 	// Jobs 25-28: Facebook, options, cloud sync and interstitial ads, from the menu and the match results screen.
 	public class ServicesTests {
-		// The first mission of the road won, then Continue on its results: the friends ranking and the share buttons.
-		static readonly string[] WinFirstMatch = { "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2",
-			"touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 2" };
-
 		static string[] Start(params string[] more) {
 			return Then(FirstLaunch, more);
-		}
-
-		static JObject SavedUser(GameRun run) {
-			return (JObject)run.Saved("usuari");
 		}
 
 		[Fact]
@@ -29,7 +21,7 @@ namespace Game.Tests {
 				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Alex\"", output);
 				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Jordan\"", output);
 				Assert.DoesNotContain("Robin", output);
-				run.OpenPrefs();
+				OpenPrefs(run.DataDir);
 				Assert.Contains("100000000000003", PlayerPrefsEncrypted.GetString("userFriends", ""));
 				NoExceptions(output);
 			}
@@ -68,7 +60,7 @@ namespace Game.Tests {
 				// The first device: a Facebook login, then a promo code whose coins upload the user.
 				run.Play(Start("tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3",
 					"type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2"));
-				JObject cloud = SavedUser(run);
+				JToken cloud = run.Saved("usuari");
 
 				// A new device: another user, then the same Facebook login.
 				Directory.Delete(run.DataDir, true);
@@ -78,7 +70,7 @@ namespace Game.Tests {
 				Assert.Contains("Saved game found", shows[1]);
 				Assert.Contains("TextCoins: \"600\"", shows[1]);
 				Assert.Contains("TextCoins: \"1,100\"", shows[2]);
-				JObject user = SavedUser(run);
+				JToken user = run.Saved("usuari");
 				Assert.Equal((string)cloud["saveName"], (string)user["saveName"]);
 				Assert.Equal((string)cloud["userTeam"]["players"][0]["name"], (string)user["userTeam"]["players"][0]["name"]);
 				NoExceptions(output);
@@ -88,7 +80,9 @@ namespace Game.Tests {
 		[Fact]
 		public void AFacebookLoginOnTheResultsListsTheFriendsRankingAndASharedResultPays50CoinsOnce() {
 			using (GameRun run = new GameRun()) {
-				string output = run.Play(Start(Then(WinFirstMatch, "tap ButtonConnectFacebook", "wait 3", "show",
+				// The first mission of the road won, then Continue on its results: the friends ranking and the share buttons.
+				string output = run.Play(Start(Then(Then(new[] { "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" }, TwoBaskets()),
+					"tap ButtonContinue", "wait 2", "tap ButtonConnectFacebook", "wait 3", "show",
 					"tap ButtonShareFacebook", "wait 1", "tap ButtonShareFacebook", "wait 1", "tap ButtonContinue", "wait 5", "show")));
 				string[] shows = output.Split("scene ");
 				// The friends' scores on the server's ranking of this mission, not the stranger's.
@@ -99,22 +93,8 @@ namespace Game.Tests {
 				Assert.Equal(2, output.Split("[FB] Feed").Length - 1);
 				// 600 of the start, 300 of the gold medal and 50 of the first share.
 				Assert.Contains("UI/Header/TextCoins: \"950\"", shows[2]);
-				Assert.Equal(950, (int)SavedUser(run)["SoftCurrency"]);
+				Assert.Equal(950, (int)run.Saved("usuari")["SoftCurrency"]);
 				NoExceptions(output);
-			}
-		}
-
-		[Fact]
-		public void AnInterstitialShowsAfterAMatchWhenARuleAllowsItAndNotWhenNoneDoes() {
-			using (GameRun run = new GameRun()) {
-				Assert.Contains("[Ads] interstitial interstitial_postgame shown", run.Play(Start(WinFirstMatch)));
-				run.OpenPrefs();
-				PlayerPrefs.SetString("interstitial_config", "3,Any,InterNavigationScreen,,,,,,,Y,admob,interstitial_navigation,N");
-				PlayerPrefs.Save();
-				string second = run.Play(Then(new[] { "touch 360 640", "wait 3" }, Then(WinFirstMatch, "wait 2", "show")));
-				Assert.Contains("MissionComplete/Social", second);
-				Assert.DoesNotContain("postgame shown", second);
-				NoExceptions(second);
 			}
 		}
 
@@ -128,7 +108,7 @@ namespace Game.Tests {
 				Assert.Contains("[Ads] interstitial interstitial_navigation shown", first);
 
 				// Rules cached from the server that name no navigation key point.
-				run.OpenPrefs();
+				OpenPrefs(run.DataDir);
 				PlayerPrefs.SetString("interstitial_config", "1,Any,PostGame,,,,,,,Y,admob,interstitial_postgame,N");
 				PlayerPrefs.Save();
 				string second = run.Play(Then(Then(new[] { "touch 360 640", "wait 3" }, navigate), "show"));

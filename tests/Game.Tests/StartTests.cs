@@ -7,15 +7,6 @@ using static Game.Tests.GameRun;
 namespace Game.Tests {
 	// Jobs 1, 2, 30 and 31, played from the start with typed commands.
 	public class StartTests {
-		static JObject SavedUser(GameRun run) {
-			return (JObject)run.Saved("usuari");
-		}
-
-		/// <summary>Sets the saved play time before a launch, as if the user had played that long.</summary>
-		static void SetPlayTime(GameRun run, int seconds) {
-			run.Save("swipe2 - gameTotalSpentTime", seconds);
-		}
-
 		[Fact]
 		public void FirstLaunchCreatesAndSavesTheUserAndTheNextLaunchLoadsIt() {
 			using (GameRun run = new GameRun()) {
@@ -23,7 +14,7 @@ namespace Game.Tests {
 				Assert.Contains("[GameServices] signed in", first);
 				Assert.Contains("scene main_menu", first);
 				Assert.Contains("Text UI/Header/TextLives: \"10/10\"", first);
-				JObject user = SavedUser(run);
+				JToken user = run.Saved("usuari");
 				Assert.NotNull(user);
 				string name = (string)user["userTeam"]["players"][0]["name"];
 
@@ -31,7 +22,7 @@ namespace Game.Tests {
 				Assert.StartsWith("scene main_menu", second.Substring(second.IndexOf("scene ")));
 				Assert.DoesNotContain("[GameServices] signed in", second);
 				Assert.Contains("\"" + name + "\"", second);
-				Assert.Equal((string)user["saveName"], (string)SavedUser(run)["saveName"]);
+				Assert.Equal((string)user["saveName"], (string)run.Saved("usuari")["saveName"]);
 				NoExceptions(first + second);
 			}
 		}
@@ -41,7 +32,7 @@ namespace Game.Tests {
 			using (GameRun run = new GameRun()) {
 				string output = run.Play("wait 5", "tap ButtonCoachOk", "tap ButtonFemale", "tap ButtonBlack",
 					"type InputName Ann", "type InputNumber 23", "tap ButtonContinue", "wait 3", "show");
-				JToken player = SavedUser(run)["userTeam"]["players"][0];
+				JToken player = run.Saved("usuari")["userTeam"]["players"][0];
 				Assert.Equal("Ann", (string)player["name"]);
 				Assert.Equal("23", (string)player["numero"]);
 				Assert.False((bool)player["avatar"]["isMale"]);
@@ -54,7 +45,8 @@ namespace Game.Tests {
 		[Fact]
 		public void RatePromptComesAfterTwelveMinutesAndAGoodAnswerIsKept() {
 			using (GameRun run = new GameRun()) {
-				SetPlayTime(run, 700);
+				// The saved play time, as if the user had played that long.
+				run.Save("swipe2 - gameTotalSpentTime", 700);
 				string first = run.Play(Then(FirstLaunch, "wait 20", "show", "tap ButtonGood", "wait 2", "show"));
 				string[] shows = first.Split("scene main_menu");
 				Assert.Equal(3, shows.Length);
@@ -63,7 +55,7 @@ namespace Game.Tests {
 				Assert.DoesNotContain("BoxRate", shows[2]);
 
 				// Past the second prompt's time, a kept GOOD answer asks no more.
-				SetPlayTime(run, 3000);
+				run.Save("swipe2 - gameTotalSpentTime", 3000);
 				string later = run.Play("touch 360 640", "wait 5", "show");
 				Assert.DoesNotContain("BoxRate", later);
 				NoExceptions(first + later);
@@ -73,9 +65,9 @@ namespace Game.Tests {
 		[Fact]
 		public void RatePromptComesAgainWhenItWasPutOff() {
 			using (GameRun run = new GameRun()) {
-				SetPlayTime(run, 700);
+				run.Save("swipe2 - gameTotalSpentTime", 700);
 				run.Play(Then(FirstLaunch, "wait 20", "tap ButtonLater", "wait 2"));
-				SetPlayTime(run, 3000);
+				run.Save("swipe2 - gameTotalSpentTime", 3000);
 				string later = run.Play("touch 360 640", "wait 5", "show");
 				Assert.Contains("BoxRate/ButtonGood", later);
 			}

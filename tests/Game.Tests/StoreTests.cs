@@ -11,20 +11,6 @@ namespace Game.Tests {
 		// The first match of the second campaign (playground 1: one life).
 		static readonly string[] PickMatch = { "touch 360 640", "wait 3", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" };
 
-		/// <summary>Reads a saved value of the run's save folder and, given an edit, writes it back as the game stores it.</summary>
-		static JToken Saved(GameRun run, string key, Action<JToken> edit = null) {
-			JToken saved = run.Saved(key);
-			if (edit != null) {
-				edit(saved);
-				run.Save(key, saved);
-			}
-			return saved;
-		}
-
-		static void FinishTutorial(GameRun run) {
-			Saved(run, "usuari", u => u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED);
-		}
-
 		[Fact]
 		public void MatchesSpendLivesThatComeBackWithTimeAndWithNoneLeftThePopupOffersGemsThenAVideo() {
 			using (GameRun run = new GameRun()) {
@@ -32,13 +18,16 @@ namespace Game.Tests {
 				run.Progress(5);
 				// No lives left a life's time and ten seconds ago: one has come back.
 				long now = DateTimeOffset.Now.ToUnixTimeSeconds();
-				Saved(run, "usuari", u => { u["lifes"] = 0; u["lifesCheckin"] = now - God.timePerLife - 10; });
+				JToken user = run.Saved("usuari");
+				user["lifes"] = 0;
+				user["lifesCheckin"] = now - God.timePerLife - 10;
+				run.Save("usuari", user);
 
 				string played = run.Play(Then(PickMatch, "show", "tap ButtonPlay", "wait 2", "show"));
 				Assert.Contains("Text UI/Header/TextLives: \"1/10\"", played);
 				Assert.Matches("TextLivesTime: \"4m [45]\\ds\"", played);
 				Assert.Contains("scene game_singleplayer", played);
-				Assert.Equal(0, (int)Saved(run, "usuari")["lifes"]);
+				Assert.Equal(0, (int)run.Saved("usuari")["lifes"]);
 
 				string popup = run.Play(Then(PickMatch, "tap ButtonPlay", "wait 1", "show", "tap ButtonCancel", "wait 30",
 					"tap ButtonPlay", "wait 1", "show", "tap ButtonVideo", "wait 1", "show"));
@@ -48,10 +37,10 @@ namespace Game.Tests {
 				Assert.Contains("BoxLifes/ButtonVideo", shows[2]);
 				Assert.Contains("[Ads] rewarded video GetLifeVideo watched", popup);
 				Assert.Contains("TextLives: \"1/10\"", shows[3]);
-				JToken user = Saved(run, "usuari");
+				user = run.Saved("usuari");
 				Assert.Equal(1, (int)user["lifes"]);
 				Assert.Equal(1, (int)user["givenLifes"]);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", played + popup);
+				NoExceptions(played + popup);
 			}
 		}
 
@@ -59,7 +48,9 @@ namespace Game.Tests {
 		public void PurchasesAndTheConversionLowerTheSavedBalancesForGoodAndAnUnpaidGemPackGrantsNothing() {
 			using (GameRun run = new GameRun()) {
 				run.Play(FirstLaunch);
-				FinishTutorial(run);
+				JToken user = run.Saved("usuari");
+				user["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED;
+				run.Save("usuari", user);
 
 				// 20 gems from a promo code, a bronze player for the 600 coins, another paid with 18 gems.
 				string bought = run.Play("touch 360 640", "wait 3", "tap ButtonOptions", "wait 1", "type InputPromoCode HARD20",
@@ -70,7 +61,7 @@ namespace Game.Tests {
 				Assert.Contains("TextCoins: \"0\"", shows[1]);
 				Assert.Contains("BoxConversion/CostHard: \"+   18\"", shows[1]);
 				Assert.Contains("TextGems: \"2\"", shows[2]);
-				JToken user = Saved(run, "usuari");
+				user = run.Saved("usuari");
 				Assert.Equal(0, (int)user["SoftCurrency"]);
 				Assert.Equal(2, (int)user["HardCurrency"]);
 				Assert.Equal(3, user["userTeam"]["players"].Count(p => p.Type != JTokenType.Null));
@@ -80,12 +71,12 @@ namespace Game.Tests {
 					"tap ButtonPack1", "wait 2", "tap ButtonClose", "wait 1", "show"));
 				shows = shop.Split("scene main_menu");
 				Assert.Contains("Popup/Shop/ButtonPack1", shows[1]);
-				Assert.Contains("[Billing] purchase com.melrotia.swipebasketball2.coins_tier1 -> cancelled", shop);
+				Assert.Matches(@"\[Billing\] purchase \S+\.coins_tier1 -> cancelled", shop);
 				Assert.Contains("TextGems: \"2\"", shows[2]);
-				user = Saved(run, "usuari");
+				user = run.Saved("usuari");
 				Assert.Equal(2, (int)user["HardCurrency"]);
 				Assert.Equal(0, (int)user["Items"][(int)ItemConsumable.EItemConsumable.IC_PRECISION]["Quantity"]);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", bought + shop);
+				NoExceptions(bought + shop);
 			}
 		}
 
@@ -93,7 +84,10 @@ namespace Game.Tests {
 		public void ASilverBallThatScoresGrantsTheDrawnPrizeForGoodAndWithNoBallNorGemsNoShotIsTaken() {
 			using (GameRun run = new GameRun()) {
 				run.Play(FirstLaunch);
-				Saved(run, "usuari", u => { u["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED; u["BadRouletteBalls"] = 1; });
+				JToken user = run.Saved("usuari");
+				user["tutorialState"] = (int)Tutorial.ETutorialState.T_FINISHED;
+				user["BadRouletteBalls"] = 1;
+				run.Save("usuari", user);
 				string[] wheel = { "touch 360 640", "wait 3", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 5" };
 				string[] shot = { "tap SilverBall/ButtonWheel", "wait 1", "swipe 360 300 360 620", "wait 6", "show" };
 
@@ -104,16 +98,16 @@ namespace Game.Tests {
 
 				// After a restart the prize is kept; the saved ball is spent on a shot; then, with no ball
 				// and no gems, the wheel offers the shop and shoots nothing.
-				int coins = (int)Saved(run, "usuari")["SoftCurrency"];
+				int coins = (int)run.Saved("usuari")["SoftCurrency"];
 				string spent = run.Play(Then(Then(wheel, shot), "tap SilverBall/ButtonWheel", "wait 1", "show"));
 				string[] shows = spent.Split("scene scene_loteria");
 				Assert.Contains("UIRuleta/Header/TextSilverBalls: \"0\"", shows[1]);
 				Assert.Single(System.Text.RegularExpressions.Regex.Matches(spent, @"\[Tracker\] Ruleta silver / Win-"));
 				Assert.Contains("Popup/Shop/ButtonPack1", shows[2]);
-				JToken user = Saved(run, "usuari");
+				user = run.Saved("usuari");
 				Assert.Equal(0, (int)user["BadRouletteBalls"]);
 				Assert.True((int)user["SoftCurrency"] >= coins);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", free + spent);
+				NoExceptions(free + spent);
 			}
 		}
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -14,22 +12,15 @@ namespace Game.Tests {
 		static readonly string[] Team = { "tap ButtonTeam", "wait 1" };
 		static readonly string[] LaunchToTeam = Then(new[] { "touch 360 640", "wait 1" }, Team);
 
-		/// <summary>The saved user as the game stores it; a change given is saved back, as between launches.</summary>
-		static JObject SavedUser(GameRun run, Action<JObject> change = null) {
-			JObject user = (JObject)run.Saved("usuari");
-			if (change != null) {
-				change(user);
-				run.Save("usuari", user);
-			}
-			return user;
-		}
-
 		[Fact]
 		public void AShirtBoughtAndANewNameAndNumberAreThereAfterARestart() {
 			using (GameRun run = new GameRun()) {
 				run.Play(SkipTutorial);
 				// Shirts are sold from level 2, as if the player had won a match.
-				int shirt = (int)SavedUser(run, u => u["userTeam"]["players"][0]["level"] = 2)["userTeam"]["players"][0]["avatar"]["shirtNumber"];
+				JToken user = run.Saved("usuari");
+				user["userTeam"]["players"][0]["level"] = 2;
+				run.Save("usuari", user);
+				int shirt = (int)user["userTeam"]["players"][0]["avatar"]["shirtNumber"];
 
 				string edit = run.Play(Then(LaunchToTeam, "tap ButtonPlayer1", "wait 1", "tap ButtonShirt", "tap ButtonRight", "show",
 					"tap ButtonBuyItem", "wait 1", "tap ButtonEditName", "type InputName Zed", "wait 2", "tap ButtonEditNumber", "type InputNumber 42", "wait 1"));
@@ -39,13 +30,13 @@ namespace Game.Tests {
 				Assert.Contains("TextCoins: \"300\"", after);
 				Assert.Contains("Slot1/TextName: \"Zed\"", after);
 				Assert.Contains("InputNumber: \"42\"", after);
-				JToken player = SavedUser(run)["userTeam"]["players"][0];
+				JToken player = run.Saved("usuari")["userTeam"]["players"][0];
 				int bought = (int)player["avatar"]["shirtNumber"];
 				Assert.NotEqual(shirt, bought);
 				Assert.Equal(1, (int)player["clothingPurchases"][bought.ToString()]);
 				Assert.Equal("Zed", (string)player["name"]);
 				Assert.Equal("42", (string)player["numero"]);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", edit + after);
+				NoExceptions(edit + after);
 			}
 		}
 
@@ -61,14 +52,14 @@ namespace Game.Tests {
 				Assert.Contains("diamond_player -> cancelled", output);
 
 				Assert.Contains("TextTeamCount: \"2/5\"", output);
-				JObject user = SavedUser(run);
+				JToken user = run.Saved("usuari");
 				JToken player = user["userTeam"]["players"][1];
 				Assert.Equal(offered, (string)player["name"]);
 				Assert.Equal((string)player["avatar"]["number"], (string)player["numero"]);
 				Assert.Equal(1, (int)player["clothingPurchases"][(string)player["avatar"]["shirtNumber"]]);
 				Assert.Equal(0, (int)user["SoftCurrency"]);
 				Assert.Equal(JTokenType.Null, user["userTeam"]["players"][2].Type);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+				NoExceptions(output);
 			}
 		}
 
@@ -76,17 +67,15 @@ namespace Game.Tests {
 		public void APaidRankUpRaisesTheRankAndIsSaved() {
 			using (GameRun run = new GameRun()) {
 				// Pat's first arcade match goes to the server as a ghost (300 coins, 30 gems won); then two promo codes.
-				run.Play(Then(GameRun.FirstLaunch, "tap ButtonMultiplayer", "wait 1", "tap ButtonFacebook", "wait 3", "tap ButtonBack", "wait 1",
-					"tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4", "swipe 360 300 360 620",
-					"wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5", "tap ButtonOptions",
-					"type InputPromoCode HARD20", "tap ButtonPromoCode", "wait 2", "type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2"));
+				run.Play(Then(Then(FirstLaunch, "tap ButtonMultiplayer", "wait 1", "tap ButtonFacebook", "wait 3", "tap ButtonBack", "wait 1",
+					"tap ButtonPlay", "wait 2", "tap Level1", "wait 2"), Then(TwoBaskets(), "tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5",
+					"tap ButtonOptions", "type InputPromoCode HARD20", "tap ButtonPromoCode", "wait 2", "type InputPromoCode SWIPE500", "tap ButtonPromoCode", "wait 2")));
 				// On a friend's phone, a bronze level 10 player just short of the rank up wins a glory match against that ghost.
-				File.Delete(Path.Combine(run.DataDir, "facebook_session"));
-				SavedUser(run, u => {
-					u["Perfil"]["FacebookID"] = "100000000000004";
-					u["userTeam"]["players"][0]["level"] = 10;
-					u["userTeam"]["players"][0]["experience"] = 400;
-				});
+				run.PhoneOf("100000000000004", "Jordan");
+				JToken user = run.Saved("usuari");
+				user["userTeam"]["players"][0]["level"] = 10;
+				user["userTeam"]["players"][0]["experience"] = 400;
+				run.Save("usuari", user);
 				string output = run.Play("touch 360 640", "wait 1", "tap ButtonMultiplayer", "wait 2", "tap ButtonForGlory", "wait 1", "tap ButtonPlay",
 					"wait 3", "touch 360 640", "wait 4", "swipe 360 300 360 620", "wait 4", "swipe 360 300 360 572", "wait 4", "swipe 360 300 360 746",
 					"wait 34", "tap ButtonRankUp", "wait 1", "show", "tap ButtonOk", "wait 1", "show", "tap ButtonOk", "wait 2", "show");
@@ -94,13 +83,13 @@ namespace Game.Tests {
 				Assert.Contains("BoxRankUp/Cost: \"3,000\"", output);
 				Assert.Contains("BoxConversion/CostHard: \"+   44\"", output);
 				Assert.Contains("XP/TextLevel: \"11\"", output);
-				JObject user = SavedUser(run);
+				user = run.Saved("usuari");
 				JToken player = user["userTeam"]["players"][0];
 				Assert.Equal((int)Player.playerRank.Silver, (int)player["rank"]);
 				Assert.Equal(11, (int)player["level"]);
 				Assert.Equal(0, (int)user["SoftCurrency"]);
 				Assert.Equal(6, (int)user["HardCurrency"]);
-				Assert.DoesNotMatch(@"(?m)^\w+Exception: ", output);
+				NoExceptions(output);
 			}
 		}
 	}

@@ -6,18 +6,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests {
-	/// <summary>Points the saved data at a fresh temporary folder.</summary>
+	/// <summary>Fresh temporary folders.</summary>
 	static class TestSetup {
 		public static string TempDir(string kind) {
 			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + kind + "-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			return dir;
-		}
-
-		public static string NewDataDir() {
-			string dir = TempDir("save");
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-			UnityEngine.PlayerPrefs.Reload();
 			return dir;
 		}
 	}

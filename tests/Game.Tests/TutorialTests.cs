@@ -15,8 +15,8 @@ namespace Game.Tests {
 
 		static readonly string[][] Phases = {
 			// The first shoot contest (its swipe hint, its Continue hint) is won: the arcade phase.
-			Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2", "tap ButtonPlay", "wait 2", Tap, "wait 4",
-				"swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40", "tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5"),
+			Then(Then(FirstLaunch, "tap ButtonPlay", "wait 2", "tap Level1", "wait 2"),
+				Then(TwoBaskets(), "tap ButtonContinue", "wait 1", "tap ButtonContinue", "wait 5")),
 			// Player select gives a free boost; the second mission won.
 			ToLevel(2, "tap ButtonEquip2x", "show", "tap ButtonPlay", "wait 2", Tap, "wait 4", "swipe 360 300 360 620", "wait 40",
 				"tap ButtonContinue", "wait 5"),

@@ -1,36 +1,22 @@
 using System;
-using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Game.Tests.GameRun;
 
 namespace Game.Tests {
 	// Jobs 12 (versus and ghost opponents) and 24 (multiplayer), played from the start with typed commands.
-	// The Facebook stand-in always logs in as Pat; a friend's phone is the same save with the friend's
-	// profile and no Facebook session of Pat's.
+	// The Facebook stand-in always logs in as Pat.
 	public class VersusTests {
 		const string Pat = "100000000000001", Jordan = "100000000000004";
 		static readonly string[] LogIn = Then(FirstLaunch, "tap ButtonMultiplayer", "wait 1", "tap ButtonFacebook", "wait 3");
 		static readonly string[] ToMultiplayer = { "touch 360 640", "wait 1", "tap ButtonMultiplayer", "wait 2" };
-		// From player select: the loading, the intro skipped with a tap, the goal countdown, then a
-		// good shot from each of the first two spots, and the clock ends the match.
-		static readonly string[] PlayTwoShots = { "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4",
-			"swipe 360 300 360 620", "wait 4", "swipe 360 300 360 718", "wait 40" };
-
-		static void PhoneOf(GameRun run, string fid, string name) {
-			File.Delete(Path.Combine(run.DataDir, "facebook_session"));
-			JObject user = (JObject)run.Saved("usuari");
-			user["Perfil"]["FacebookID"] = fid;
-			user["Perfil"]["NamePlayer"] = name;
-			run.Save("usuari", user);
-		}
 
 		[Fact]
 		public void AGloryMatchPlaysBackTheRivalsRecordedGhostAndTheHigherScoreWins() {
 			using (GameRun run = new GameRun()) {
 				// Pat's first arcade match goes to the server with his shots recorded (8 points).
-				run.Play(Then(LogIn, Then(new[] { "tap ButtonBack", "wait 1", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" }, PlayTwoShots)));
-				PhoneOf(run, Jordan, "Jordan");
+				run.Play(Then(LogIn, Then(new[] { "tap ButtonBack", "wait 1", "tap ButtonPlay", "wait 2", "tap Level1", "wait 2" }, TwoBaskets())));
+				run.PhoneOf(Jordan, "Jordan");
 				string output = run.Play(Then(ToMultiplayer, "tap ButtonForGlory", "wait 1", "tap ButtonPlay", "wait 3", "touch 360 640", "wait 4",
 					"swipe 360 300 360 620", "wait 4", "swipe 360 300 360 572", "wait 4", "swipe 360 300 360 746", "wait 4", "show",
 					"wait 30", "show", "tap ButtonContinue", "wait 5", "show"));
@@ -88,13 +74,13 @@ namespace Game.Tests {
 		public void AChallengeSentToAFriendIsAnsweredAgainstItsGhostAndBothListsShowIt() {
 			using (GameRun run = new GameRun()) {
 				string output = run.Play(Then(LogIn, Then(new[] { "tap ButtonForFun", "wait 2", "tap ToggleSelect", "tap ButtonOk", "wait 2" },
-					Then(PlayTwoShots, "tap ButtonContinue", "wait 5", "show"))));
+					Then(TwoBaskets(), "tap ButtonContinue", "wait 5", "show"))));
 				string[] shows = Shows(output);
 				Assert.Contains("AppRequest 'Match challenge' (new_friend_match) to " + Jordan, output);
 				Assert.Contains("MultiplayerRow(Clone)/TextRival: \"Jordan\"", shows[1]);
 				Assert.Contains("MultiplayerRow(Clone)/TextResult: \"\"", shows[1]);
 
-				PhoneOf(run, Jordan, "Jordan");
+				run.PhoneOf(Jordan, "Jordan");
 				output = run.Play(Then(ToMultiplayer, "show", "tap ButtonAnswer", "wait 1", "tap ButtonPlay", "wait 3", "touch 360 640", "wait 4",
 					"swipe 360 300 360 620", "wait 7", "show", "wait 40", "tap ButtonContinue", "wait 5", "show"));
 				shows = Shows(output);
@@ -105,7 +91,7 @@ namespace Game.Tests {
 				Assert.DoesNotContain("MultiplayerRow", shows[3]);
 				NoExceptions(output);
 
-				PhoneOf(run, Pat, "Pat");
+				run.PhoneOf(Pat, "Pat");
 				shows = Shows(run.Play(Then(ToMultiplayer, "show")));
 				Assert.Contains("MultiplayerRow(Clone)/TextRival: \"Jordan\"", shows[1]);
 				Assert.Contains("MultiplayerRow(Clone)/TextResult: \"2 - 1\"", shows[1]);
