@@ -68,7 +68,8 @@ static class Program {
 		User me = db.UserFor(F(f, "fid"));
 		switch (t) {
 		case "init": {   // ServerDataClass: the events running now (a later one comes once it starts)
-			JArray eventos = new JArray(db.events.Where(e => e == db.ActiveEvent(Store.Now())).Select(e => e.data));
+			GameEvent running = db.ActiveEvent(Store.Now());
+			JArray eventos = new JArray(db.events.Where(e => e == running).Select(e => e.data));
 			JObject o = new JObject { ["eventos"] = eventos, ["misiones"] = db.misiones };
 			string hc = Store.Hash(db.camino), hi = string.IsNullOrEmpty(db.inter) ? "" : Store.Md5(db.inter);
 			if (hc != "" && hc != F(f, "hpath")) o["camino"] = db.camino;
