@@ -93,9 +93,11 @@ public class God : MonoBehaviour {
 
 	private void Awake(){
 
-		// Static guard so a second God created on scene reload does not redo startup.
-		if (hasInited)
-						return;
+		// Static guard so a second God created on scene reload does not redo startup: it goes.
+		if (hasInited) {
+			Destroy (this.gameObject);
+			return;
+		}
 
 		InitQualitySettings();
 		tempServerData = new ServerDataClass ();
@@ -465,7 +467,10 @@ public class God : MonoBehaviour {
 
 	private void Update () {
 		// Adds one second of play per whole second of level time and stores it at most once every
-		// 20 seconds.
+		// 20 seconds; a newly loaded level counts from its own start.
+		if ((int)Time.timeSinceLevelLoad < lastupdatesecond) {
+			lastupdatesecond = gameTimeSavePeriod = 0;
+		}
 		if ((int)Time.timeSinceLevelLoad > lastupdatesecond) {
 			gameTotalSpentTime++;
 			lastupdatesecond = (int)Time.timeSinceLevelLoad;

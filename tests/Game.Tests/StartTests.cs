@@ -43,6 +43,15 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void PlayTimeCountsOnInEachNewScene() {
+			using (GameRun run = new GameRun()) {
+				// Half a minute on the menu, then half a minute on the wheel, a scene of its own.
+				run.Play(Then(FirstLaunch, "wait 30", "tap ButtonMissions", "wait 1", "tap ButtonRoulette", "wait 31"));
+				Assert.InRange((int)run.Saved("swipe2 - gameTotalSpentTime"), 55, 80);
+			}
+		}
+
+		[Fact]
 		public void RatePromptComesAfterTwelveMinutesAndAGoodAnswerIsKept() {
 			using (GameRun run = new GameRun()) {
 				// The saved play time, as if the user had played that long.
