@@ -93,7 +93,7 @@ public class God : MonoBehaviour {
 
 	private void Awake(){
 
-		// Static guard so a second God created on scene reload does not redo startup: it goes.
+		// Static guard: a second God created on scene reload does not redo startup and is destroyed.
 		if (hasInited) {
 			Destroy (this.gameObject);
 			return;

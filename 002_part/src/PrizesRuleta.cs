@@ -231,7 +231,7 @@ public static class PrizesRuleta {
 		// This group holds one reward, so its whole 1-wide band goes to that entry.
 		PrizeGroup pg10 = new PrizeGroup ("10", 1f);
 		pg10.prizes = new List<PrizeRuleta> ();
-		pg10.prizes.Add (new PrizeRuleta (PrizeRuleta.PrizeType.SoftCur, 2100, 1, 4));
+		pg10.prizes.Add (new PrizeRuleta (PrizeRuleta.PrizeType.SoftCur, 2200, 1, 4));
 
 		PrizeGroup pg11 = new PrizeGroup ("11", 2f);
 		pg11.prizes = new List<PrizeRuleta> ();

@@ -67,10 +67,12 @@ public class Ruleta : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		UIGenericPopup.Instance.HideLoading();
-		// Unsubscribed in OnDisable, so re-enabling without Start running again leaves OnScore
-		// unsubscribed.
-		PlayerStateController.eOnScored += OnScore;
 		Reset();
+	}
+
+	// Subscribed while enabled, so re-enabling the wheel subscribes OnScore again.
+	void OnEnable() {
+		PlayerStateController.eOnScored += OnScore;
 	}
 	
 	/// <summary>
@@ -249,7 +251,7 @@ public class Ruleta : MonoBehaviour {
 			break;
 		case PrizeRuleta.PrizeType.HardCur:
 			God.store.awardCurrency(true, prizeToGive.value);
-			Tracker.trackRuleta(pill, "Win-Soft", prizeToGive.value);
+			Tracker.trackRuleta(pill, "Win-Hard", prizeToGive.value);
 			break;
 		}
 		// HUD
@@ -273,8 +275,8 @@ public class Ruleta : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Takes one gold ball first; when the game state is not ready, the shot is cancelled and
-	/// prepareGoldBall runs again, buying another ball if the count is zero.
+	/// Takes one gold ball first; when the game state is not ready, the ball is given back, the
+	/// shot is cancelled and prepareGoldBall runs again.
 	/// </summary>
 	void startGoldBall()
 	{
@@ -309,6 +311,7 @@ public class Ruleta : MonoBehaviour {
 		else
 		{
 			// Si el estado es diferente, cancelamos la ruleta actual...
+			God.usuari.GoodRouletteBalls += 1;
 			cancelBall();
 			
 			// ... y animamos para realizar un nuevo tiro
@@ -387,6 +390,8 @@ public class Ruleta : MonoBehaviour {
 		else
 		{
 			// Si el estado es diferente, cancelamos la ruleta actual...
+			if(!God.instance.tutorial.isMission)
+				God.usuari.BadRouletteBalls += 1;
 			cancelBall();
 			
 			// ... y animamos para realizar un nuevo tiro
