@@ -152,7 +152,7 @@ public class MainMenuController : MonoBehaviour {
 
                 if (ServerData.isCloudConnected())
                 {
-                    DataEvent dataEvent = update.evento.evento;
+                    DataEvent dataEvent = update.evento != null ? update.evento.evento : null;
                     if (dataEvent != null && God.tempServerData != null)
                     {
                         God.eventsData = new MatchEvent();
@@ -205,15 +205,15 @@ public class MainMenuController : MonoBehaviour {
                     }
                 }
 
-                // A new day id, or no missions yet, rebuilds the three daily missions. On the same
-                // day only unclaimed ones take the server's paid flag, so a local claim is never
-                // undone.
+                // A new day id, or no missions yet, rebuilds the three daily missions from the full
+                // list (the server's when it sent one). On the same day only unclaimed ones take the
+                // server's paid flag, so a local claim is never undone.
                 if (God.missionsData == null || God.missionDayID != update.dailyId)
                 {
                     God.missionsData = new List<Mission>(3);
                     for (int i = 0; i < 3; i++)
                     {
-                        God.missionsData.Insert(i, God.tempServerData.getMissionFromID(update.daily[i].id));
+                        God.missionsData.Insert(i, God.completeMissionsData.Find(m => "" + m.missionID == update.daily[i].id));
                         God.missionsData[i].claimedReward = update.daily[i].paid;
                     }
                 }
@@ -271,7 +271,7 @@ public class MainMenuController : MonoBehaviour {
             {
                 reviewAppState = PlayerPrefs.GetInt("swipe2-userReviewState", 0);
                 // State 0 to 1 after 720 units of total play time, 1 to 2 after 2880; state 2
-                // saves a time two days ahead.
+                // saves a time two days ahead and, once it has passed, the checks end.
                 if (reviewAppState == 0 && God.gameTotalSpentTime > 720)
                 {
                     UIGenericPopup.Instance.ShowPopupRateApp();
@@ -288,7 +288,7 @@ public class MainMenuController : MonoBehaviour {
                 else if (reviewAppState == 2)
                 {
                     long reviewDate = long.Parse(PlayerPrefs.GetString("swipe2-userReviewPlus2Days", "0"));
-                    if (GameStates.formatTime(reviewDate) > DateTime.Now)
+                    if (GameStates.formatTime(reviewDate) < DateTime.Now)
                     {
                         reviewAppState++;
                         PlayerPrefs.SetInt("swipe2-userReviewState", reviewAppState);
