@@ -40,7 +40,7 @@ public class UIEvents: BaseUI {
     float updateTime;
     /// <summary>
     /// Row clones for the ranking tiers, created on first fill and reused afterwards; the array
-    /// grows when a later event has more tiers.
+    /// grows when a later event has more tiers, and rows past a later event's tiers are hidden.
     /// </summary>
     GameObject[] ranksClones=null;
 
@@ -142,8 +142,9 @@ public class UIEvents: BaseUI {
             type = 4;
         }
 
-        // Type 4 (consumable only) and type 0 (nothing set) leave RewardHard untouched, so it
-        // keeps whatever the prefab or a previous fill left there.
+        // Only types 1 to 3 can have a second reward, so RewardHard is shown for them (and hidden
+        // below when there is none) and hidden for type 4 (consumable only) and 0 (nothing set).
+        rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(type >= 1 && type <= 3);
         if (type <= 3) {
             switch (type) {
                 case 1:
@@ -271,8 +272,9 @@ public class UIEvents: BaseUI {
             rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(false);
         }
 
-        // Type 5 (player card) has nothing after it in the priority order, so RewardHard is not
-        // filled for it.
+        // Types 1 to 3 can have a second reward, so RewardHard is shown for them (and hidden below
+        // when there is none); for types 4, 5 (player card, last in the order) and 0 it is hidden.
+        rewardUI.transform.FindChild("RewardHard").gameObject.SetActive(type >= 1 && type <= 3);
         if (type <= 4) {
             switch (type) {
                 case 1:
@@ -395,6 +397,10 @@ public class UIEvents: BaseUI {
             }
             applyValuesMulti(i, ranksClones[i]);
             ranksClones[i].SetActive(true);
+        }
+        // Rows left from an event with more tiers are hidden.
+        for (int i = God.eventsData.multiAwardSoft.Length; i < ranksClones.Length; i++) {
+            ranksClones[i].SetActive(false);
         }
         ranksObj.SetActive(false);
     }

@@ -48,7 +48,7 @@ public class UIMultiplayer : BaseUI
     {
         ServerData.getMultiList((string data, bool success) =>
         {
-            if (content == null)
+            if (content == null || !success)
                 return;
 
             foreach (Transform child in content.transform)

@@ -160,12 +160,12 @@ public class UIOptions : BaseUI {
         if (toggle)
         {
             AudioListener.pause = false;
-            Tracker.trackGUI("Settings", "Sound-Off");
+            Tracker.trackGUI("Settings", "Sound-On");
         }
         else
         {
             AudioListener.pause = true;
-            Tracker.trackGUI("Settings", "Sound-On");
+            Tracker.trackGUI("Settings", "Sound-Off");
         }
     }
 

@@ -70,7 +70,7 @@ public class UIPSConsumableItem : MonoBehaviour {
 							int idCaja = 0;
 							God.instance.GetPlayerCurrentWorldAndMission(ref idMundo, ref idCaja);
 
-						}else if(UIPlayerSelect.gameType != MatchData.EGameType.Events){
+						}else if(UIPlayerSelect.gameType == MatchData.EGameType.Events){
 							Tracker.trackEventos("Screen", "Item-"+ God.usuari.Items[_index].NameKey);
 						}
 						else{
