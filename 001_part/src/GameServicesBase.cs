@@ -80,12 +80,15 @@ public abstract class GameServicesBase : MonoBehaviour
         // kept best.
         int pendingScore = System.Math.Max(val, PlayerPrefs.GetInt("pendingBestScore", 0));
 
-        // While signed out, only the kept best score is updated and saved.
+        // While signed out, only the kept best score is updated and saved; once signed in, the
+        // best of the two is sent and the kept one cleared.
         if (!isLoggedGames()) {
             PlayerPrefs.SetInt("pendingBestScore", pendingScore);
             PlayerPrefs.Save();
         } else {
-            instance.sendScoreNative(val, board);
+            instance.sendScoreNative(pendingScore, board);
+            PlayerPrefs.DeleteKey("pendingBestScore");
+            PlayerPrefs.Save();
         }
     }
 

@@ -1,5 +1,7 @@
 using System.Text.RegularExpressions;
+using HeadlessUnity.Android;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.GameRun;
 
@@ -68,6 +70,20 @@ namespace Game.Tests {
 				Assert.Equal(Logros.LOGRO_STATE_PAID, (int)run.Saved("usuari")["LogrosDone"][Logros.BuzzerBeater]);
 				NoExceptions(output);
 			}
+		}
+
+		[Fact]
+		public void ABestScoreMadeWhileSignedOutIsSentOnceSignedIn() {
+			OpenPrefs(TestSetup.TempDir("save"));
+			new GameObject("GameServices").AddComponent<GameServicesSwipe2>();
+			GameServicesBase.inicializar();
+			UnityActivity games = UnityPlayer.currentActivity;
+			games.signOutGames();
+			GameServicesBase.sendScore(120, GameServicesSwipe2.GLOBAL_LEADERBOARD);
+			games.signInGames();
+			GameServicesBase.sendScore(90, GameServicesSwipe2.GLOBAL_LEADERBOARD);
+			Assert.Equal(120, games.scores[GameServicesSwipe2.GLOBAL_LEADERBOARD]);
+			Assert.False(PlayerPrefs.HasKey("pendingBestScore"));
 		}
 	}
 }
