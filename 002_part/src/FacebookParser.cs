@@ -16,10 +16,11 @@ public class FacebookParser {
 		if (!success)
 			return false;
 		
-		// The raw text is cached as soon as it decodes, before the fields are checked, so an
-		// incomplete reply replaces a good cache.
-		UnityEngine.PlayerPrefs.SetString("Social_FacebookMeCache", text);
-		UnityEngine.PlayerPrefs.Save();
+		// Only a reply with both id and first_name replaces the cached one.
+		if (jsonDict.ContainsKey ("id") && jsonDict.ContainsKey ("first_name")) {
+			UnityEngine.PlayerPrefs.SetString("Social_FacebookMeCache", text);
+			UnityEngine.PlayerPrefs.Save();
+		}
 		
 		
 		if (jsonDict.ContainsKey ("id"))
@@ -144,7 +145,7 @@ public class FacebookParser {
 		{
 			for (int i = 0; i < len; i++) {
 				var d = (Dictionary<string, object>)data[i];
-				var state = (Dictionary<string, object>)d["data"];
+				var state = d.ContainsKey("data") ? (Dictionary<string, object>)d["data"] : null;
 				Dictionary<string, object> achieveData;
 				// Two reply shapes are accepted: the achievement nested under "data", or directly
 				// on the entry.

@@ -49,8 +49,8 @@ public class FacebookSwipe : FacebookCore
 
     public void LoginFB(_callbackLogin callback)
     {
-        // Delegate.Combine adds to earlier callbacks instead of replacing them. A callback passed
-        // twice fires twice, and a null one changes nothing.
+        // Delegate.Combine adds to the callbacks waiting for this login, and a null one changes
+        // nothing; Update tells them once and lets them go.
         this.callback = (_callbackLogin)Delegate.Combine(this.callback, callback);
         base.Login("public_profile,user_friends", new OnFacebookLoggedIn(this.onStartSessionLogin));
     }
@@ -135,9 +135,11 @@ public class FacebookSwipe : FacebookCore
                 }
             }
             // The user callbacks come once the profile is applied, so they find the user connected.
-            if (callback != null)
+            _callbackLogin waiting = callback;
+            callback = null;
+            if (waiting != null)
             {
-                callback(facebookLoginResult);
+                waiting(facebookLoginResult);
             }
         }
     }

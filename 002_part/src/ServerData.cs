@@ -45,9 +45,6 @@ public class ServerData {
 
 
 	
-	/// <summary>
-	/// This log reads Perfil.FacebookID even when not connected, so it throws if Perfil is null.
-	/// </summary>
 	public static void getRanking(string ranking_id, Connection.GeneralCallback callback) {
 		Dictionary<string, string> args = new Dictionary<string, string>();
 		args.Add("t", "score");
@@ -56,7 +53,7 @@ public class ServerData {
 			args.Add("fid", God.usuari.Perfil.FacebookID);
 		}
 		args.Add("rid", ranking_id);
-		Debug.Log(God.usuari.Perfil.FacebookID+": "+ranking_id);
+		Debug.Log((isCloudConnected() ? God.usuari.Perfil.FacebookID : string.Empty)+": "+ranking_id);
 		God.connection.postUrl(Connection.swipe2Url+"get.php", args, callback);
 	}
 
@@ -132,10 +129,12 @@ public class ServerData {
 				args.Add("fr", fids);
 				args.Add("lang", LocaleManager.currentLanguage);
 				
-				God.connection.postUrl(Connection.swipe2Url+"set.php", args, callback);
-				// This is saved as soon as the post is started, not after success. If the request
-				// fails, it will not be resent until something changes.
-				PlayerPrefsEncrypted.SetString("user_facebook_device", user);
+				// What was sent is kept only once the server has it, so a failed post is sent again
+				// at the next login.
+				God.connection.postUrl(Connection.swipe2Url+"set.php", args, delegate(string data, bool success) {
+					if(success) PlayerPrefsEncrypted.SetString("user_facebook_device", user);
+					if(callback != null) callback(data, success);
+				});
 			}
 		}
 	}

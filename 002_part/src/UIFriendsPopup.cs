@@ -21,10 +21,9 @@ public class UIFriendsPopup: BaseUI {
     public Animator animator;
     private bool visible;
     /// <summary>
-    /// This flag is static, so the friend list is built only once per app run; friends added later,
-    /// or a new popup instance, are not populated again.
+    /// Each popup builds its friend list once; friends added later are not populated again.
     /// </summary>
-    static bool initialized = false;
+    bool initialized = false;
     private bool _onlyOneSelection;
 
     public override void UpdateData() {
@@ -80,6 +79,7 @@ public class UIFriendsPopup: BaseUI {
     public void Show(bool onlyOneSelection, PopupFriendsCallback callback) {
         _onlyOneSelection = onlyOneSelection;
         _callback = callback;       
+        visible = true;
 
         updateList();
         animator.Play("PopupFriendListeShow");

@@ -117,5 +117,35 @@ namespace Game.Tests {
 				NoExceptions(first + second);
 			}
 		}
+
+		[Fact]
+		public void AFacebookLoginWhosePostToTheServerFailedIsSentAgainAtTheNextLaunch() {
+			// The first launch and its Facebook login with the server down.
+			GameRun offline = new GameRun();
+			offline.Dispose();
+			offline.Play(Start("tap ButtonOptions", "wait 1", "tap ButtonFacebook", "wait 3"));
+			using (GameRun run = new GameRun()) {
+				foreach (string file in Directory.GetFiles(offline.DataDir, "*", SearchOption.AllDirectories)) {
+					string copy = Path.Combine(run.DataDir, Path.GetRelativePath(offline.DataDir, file));
+					Directory.CreateDirectory(Path.GetDirectoryName(copy));
+					File.Copy(file, copy);
+				}
+				// The next launch, with the server up: the restored login reaches it and brings the friends.
+				string output = run.Play("touch 360 640", "wait 3", "tap ButtonMultiplayer", "wait 1", "tap ButtonForFun", "wait 1", "show");
+				Assert.Contains("Friends/Content/Entry(Clone)/Name: \"Alex\"", output);
+				NoExceptions(output);
+			}
+		}
+
+		[Fact]
+		public void AnAchievementOfThePlayerGivenDirectlyOnItsEntryIsMarkedAchieved() {
+			OpenPrefs(TestSetup.TempDir("save"));
+			new GameObject("Social").AddComponent<FacebookCore>();
+			FacebookCore core = FacebookCore.GetInstance();
+			core.achievements["200000000000001"] = new FBlogro("200000000000001", "First basket", "", "", "", "10");
+			Assert.True(FacebookParser.ParseMYAchievements("{\"data\":[{\"id\":\"300000000000001\",\"achievement\":{\"id\":\"200000000000001\"},"
+				+ "\"likes\":{\"count\":0},\"comments\":{\"count\":0}}]}"));
+			Assert.True(core.achievements["200000000000001"].achieved);
+		}
 	}
 }
