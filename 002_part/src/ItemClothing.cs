@@ -125,7 +125,9 @@ public class ItemClothing
 			 Name + sep +
 			 SoftCost + sep +
 			 HardCost + sep +
-			DataExtra + eol;
+			DataExtra + sep +
+			skill + sep +
+			skillIncrement + eol;
 
 	}
 

@@ -171,9 +171,9 @@ public class ItemCollection
 		d_closet.Add (ItemClothing.ItemType.Skins, new List<ItemClothing>() );
 		d_closet.Add (ItemClothing.ItemType.Balls, new List<ItemClothing>() );		
 
-		// Every line is parsed, so each line, including any empty one, must be a full item record
-		// or Parse throws.
-		string[] items = text.Split ("\n".ToCharArray ());
+		// Every line but an empty one is parsed, so each must be a full item record or Parse
+		// throws; a file ending with a newline, as toTSV writes it, loads.
+		string[] items = text.Split ("\n".ToCharArray (), System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < items.Length; i++) {
 		    ItemClothing item = ItemClothing.Parse (items [i]);
 			d_closet[item.itemType].Add(item);

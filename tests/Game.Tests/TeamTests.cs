@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -91,6 +93,22 @@ namespace Game.Tests {
 				Assert.Equal(6, (int)user["HardCurrency"]);
 				NoExceptions(output);
 			}
+		}
+
+		[Fact]
+		public void TheItemsWrittenWithToTSVLoadBackWithTheirSkills() {
+			ItemCollection shipped = ItemCollection.loadFromResources("player_items", null);
+			string written = "";
+			foreach (ItemClothing[] items in shipped.Closet.Values)
+				foreach (ItemClothing item in items) written += item.toTSV();
+			string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", "items_written.txt");
+			File.WriteAllText(file, written);
+			ItemCollection read = ItemCollection.loadFromResources("items_written", null);
+			File.Delete(file);
+			Assert.Equal(shipped.Closet.Values.Sum(items => items.Length), read.Closet.Values.Sum(items => items.Length));
+			// A level-2 shirt that gives 1% of speed.
+			Assert.Equal(ItemClothing.Skill.Speed, read.findById(8).skill);
+			Assert.Equal(1, read.findById(8).skillIncrement);
 		}
 	}
 }
