@@ -134,9 +134,10 @@ public class StoreValues {
 	
 	public static int SoftToHardConversion(int soft)
 	{
-		int x = 0;
-		// Finds the first threshold greater than or equal to soft, then steps back one row to the
-		// bucket it falls in. The search stops at row 8.
+		int x = 1;
+		// Finds the first threshold from row 1 on greater than or equal to soft, then steps back
+		// one row to the bucket it falls in (row 0 up to 1000, zero included). The search stops at
+		// row 8.
 		while (x < 8)
 		{
 			if (SOFT_TO_HARD_CONVERSION_VALUES[x, 1] >= soft) break;

@@ -110,5 +110,10 @@ namespace Game.Tests {
 				NoExceptions(free + spent);
 			}
 		}
+
+		[Fact]
+		public void NoCoinsShortCostNoGems() {
+			Assert.Equal(0, StoreValues.SoftToHardConversion(0));
+		}
 	}
 }
