@@ -13,12 +13,13 @@ public class EventsCreator : MonoBehaviour {
 	public List<MatchEvent> RealEvents = new List<MatchEvent>(1);
 	
 	/// <summary>
-	/// Appends to RealEvents without clearing it, so calling this twice leaves duplicates. Event
-	/// ids start at 1 in list order, so reordering Events changes every id.
+	/// Refills RealEvents, so each export holds the designer's events once. Event ids start at 1
+	/// in list order, so reordering Events changes every id.
 	/// </summary>
 	[ContextMenu("Export events")]
 	public void exportEvents() {
 		int nEvent = 0;
+		RealEvents.Clear();
 		foreach(EditedEvent _event in Events) {
 			nEvent++;
 			RealEvents.Add(parseMatch(_event, nEvent, 1));
@@ -68,11 +69,10 @@ public class EventsCreator : MonoBehaviour {
 		matchWT.multiIdItemsDesechables = editedMatch.multiConsumRewards;
 		matchWT.multiIdItemsQuantities = editedMatch.multiConsumQuantities;
 		int j = 0;
-		// The array is sized by the number of ranking tiers, not by multiPlayerRewards. If the
-		// designer lists more player rewards than tiers, the loop throws when it goes past the
-		// end. If the designer lists fewer, the remaining slots keep 0, which is the same value as
-		// None.
-		matchWT.multiPlayerRewards = new int[matchWT.rankingMultiRewards.Length];
+		// The array holds a slot for each ranking tier and for each player reward the designer
+		// listed. If the designer lists fewer rewards than tiers, the remaining slots keep 0, which
+		// is the same value as None.
+		matchWT.multiPlayerRewards = new int[System.Math.Max(matchWT.rankingMultiRewards.Length, editedMatch.multiPlayerRewards.Length)];
 		// Maps each enum to its tier number: None 0, Bronze 1, Silver 2, Gold 3, Diamond 4. A
 		// reward list of {Gold, None} becomes {3, 0}.
 		foreach(EditedEvent.playerTypeReward player in editedMatch.multiPlayerRewards) {

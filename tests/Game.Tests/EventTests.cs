@@ -82,5 +82,16 @@ namespace Game.Tests {
 			Assert.Equal(90, (int)logged["MatchData"]["Objectiu"]["objective"]["time"]["timeRestriction"]);
 			Assert.Equal(3, (int)logged["MatchData"]["EnemyPlayer"]["activePowers"][0]["level"]);
 		}
+
+		[Fact]
+		public void MorePlayerRewardsThanRankingTiersAreExportedAndASecondExportHoldsTheEventOnce() {
+			EventsCreator creator = new GameObject("Designer").AddComponent<EventsCreator>();
+			creator.Events = new List<EditedEvent> { new EditedEvent { name = "event_name_1", timeToComplete = 0.5f, multiScores = new[] { 3 },
+				multiPlayerRewards = new[] { EditedEvent.playerTypeReward.Gold, EditedEvent.playerTypeReward.Silver } } };
+			creator.exportEvents();
+			creator.exportEvents();
+			Assert.Single(creator.RealEvents);
+			Assert.Equal(new[] { 3, 2 }, creator.RealEvents[0].multiPlayerRewards);
+		}
 	}
 }
