@@ -156,9 +156,9 @@ public class Keys
 				temporal += delimiter;
 			}
 		}
-		// With no keys tracked the old list is left as it is, so clearing every key this way does
-		// not empty the saved list.
+		// With no keys tracked the saved list is removed.
 		if (temporal==string.Empty) {
+			PlayerPrefs.DeleteKey("Keys List");
 			return;
 		}
 		PlayerPrefs.SetString("Keys List", temporal);
@@ -217,14 +217,16 @@ public class Keys
 			keys_loaded = true;
 		}
 
-		// The loop compares each entry's key with the given key. For a Delete, the matching entry
-		// is removed after the loop so the dictionary is not changed while it is being walked.
+		// The loop compares each entry's key with the given key; a Set also gives it the type set.
+		// For a Delete, the matching entry is removed after the loop so the dictionary is not
+		// changed while it is being walked.
 		bool found = false;
 		Key del = new Key();
 		foreach (string prekey in keys.Keys) {
 			Key prevalue = keys[prekey];
 			if (prevalue.key == key) {
 				prevalue.value = value;
+				if(action==Action.Set) prevalue.type = type;
 				found = true;
 				if(action==Action.Delete){
 					del = prevalue;
