@@ -315,8 +315,7 @@ public class FacebookCore : MonoBehaviour {
                     callback(true);
 				return;
 			}
-			// Reached when the JSON decodes but lacks id or first_name; the text is still cached
-			// by ParseMe.
+			// Reached when the JSON decodes but lacks id or first_name; ParseMe keeps the cached text.
 			if(callback != null)
 				callback(false);
 		});
