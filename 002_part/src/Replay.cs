@@ -158,8 +158,7 @@ public class Replay : MonoBehaviour
 		this.currentPlayFrame = 0;
 		this.lastPlayFrame = 0;
 
-		// lerp advances by this value each Update, so each recorded frame spans about 1/0.85
-		// rendered frames.
+		// Playback runs at this fraction of the recorded speed.
 		this.timeScale = 0.85f;
 		TimeManagement.SetTimeScale(0.85f);
 
@@ -240,9 +239,9 @@ public class Replay : MonoBehaviour
 				Game.Instance.cameraController.ChangeState(ECameraState.CS_TEAM_REPLAY);
 				
 			} else {
-				// Example: with timeScale 0.85, lerp goes 0.85 then 1.7, so frames advance about
-				// once per Update and the second Lerp call clamps at 1.
-				this.lerp += this.timeScale;
+				// Each recorded frame spans one physics step, so lerp advances by the real time
+				// elapsed, slowed by timeScale, whatever the rendering frame rate.
+				this.lerp += TimeManagement.GetDT() * this.timeScale / this.originalFixedDeltaTime;
 
 				Game.Instance.ball.transform.position = Vector3.Lerp(this.ball[this.lastPlayFrame].position, this.ball[this.currentPlayFrame].position, this.lerp);
 				Game.Instance.ball.transform.rotation = Quaternion.Lerp(this.ball[this.lastPlayFrame].rotation, this.ball[this.currentPlayFrame].rotation, this.lerp);
@@ -295,11 +294,12 @@ public class Replay : MonoBehaviour
 					indexTeam++;
 				}
 
-				if(this.lerp >= 1.0f) {
+				// The overshoot carries into the next frames, so a slow rendering rate skips frames.
+				while(this.lerp >= 1.0f && this.isReplayOn) {
 					this.lastPlayFrame = this.currentPlayFrame;
 					this.currentPlayFrame++;
 
-					this.lerp = 0.0f;
+					this.lerp -= 1.0f;
 
 					if(this.currentPlayFrame == this.iLength) {
 						this.EndReplay();
