@@ -426,7 +426,7 @@ public class CameraSingleGameState : BaseCameraState
 		if (Physics.Raycast(player_pos1, vdir.normalized, out hit, d)) {
 			float hit_d = hit.distance;
 			
-			real_pos = virtualPosition - vdir.normalized * (d - hit_d - 0.8f);
+			real_pos = virtualPosition - vdir.normalized * (d - hit_d + 0.8f);
 
 			cameraController.transform.position = Vector3.Lerp (cameraController.transform.position, real_pos, TimeManagement.GetDT () * 20);
 		} else {
