@@ -32,9 +32,8 @@ public class CameraTeamAttackState : BaseCameraState {
 
 	public override void OnEnterState() {
 
-		// The carrier is looked up only while the field is null, so later entries reuse the first
-		// player found.
-		if (player == null) {
+		// The carrier is looked up again once the player followed no longer holds the ball.
+		if (player == null || !player.hasBall) {
 			player = Game.Instance.GetPlayerWithBall();
 		}
 		

@@ -29,11 +29,9 @@ public class CameraTeamBlockState : BaseCameraState {
 		animator = cameraController.gameObject.GetComponent<Animator>();
 		animator.enabled = false;
 
-		// Without a shooter, the setup below is skipped.
-		if (Game.Instance.ball.playerShot == null)
-			return;
-
-		defender = Game.Instance.GetDefenderFromAttacker (Game.Instance.ball.playerShot);
+		// Without a shooter only the defender is not looked up.
+		if (Game.Instance.ball.playerShot != null)
+			defender = Game.Instance.GetDefenderFromAttacker (Game.Instance.ball.playerShot);
 
 		p = Game.Instance.canasta.position;
 		// The camera goes 3 m up over the basket and looks down toward the ball, held at 0.8 m.

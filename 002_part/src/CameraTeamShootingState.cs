@@ -45,8 +45,15 @@ public class CameraTeamShootingState : BaseCameraState {
 		lookBall = false;
 		timeSlow = 0f;
 
-		if (Game.Instance.ball.playerShot == null)
+		// Without a shooter the camera stays where it is, with no slow motion, and leaving restores
+		// its field of view.
+		if (Game.Instance.ball.playerShot == null) {
+			fovOriginal = cameraController.camera.fieldOfView;
+			initial_pos = p = cameraController.transform.position;
+			initial_rot = r = cameraController.transform.rotation;
+			initial_lerp = 1f;
 			return;
+		}
 
 		defender = Game.Instance.GetDefenderFromAttacker (Game.Instance.ball.playerShot);
 
