@@ -59,9 +59,12 @@ public class PlayerAnticipateLeft : BasePlayerState
             }
         }
 
-        // Tells the defender to restart its cover on the new feint; this has no null check, unlike
-        // the lookup above.
-        Game.Instance.GetDefenderFromAttacker(playerController).shouldResetCoverJump = true;
+        // Tells the defender, if any, to restart its cover on the new feint.
+        PlayerStateController c = Game.Instance.GetDefenderFromAttacker(playerController);
+        if (c != null)
+        {
+            c.shouldResetCoverJump = true;
+        }
 
         PositionData finalPos = playerController.currentPos.nextLeft;
         Vector3 pEnd = finalPos.transform.position;

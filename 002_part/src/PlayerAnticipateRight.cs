@@ -59,8 +59,12 @@ public class PlayerAnticipateRight : BasePlayerState
             }
         }
 
-        // No null check here, unlike the defender lookup above.
-        Game.Instance.GetDefenderFromAttacker(playerController).shouldResetCoverJump = true;
+        // Tells the defender, if any, to restart its cover on the new feint.
+        PlayerStateController c = Game.Instance.GetDefenderFromAttacker(playerController);
+        if (c != null)
+        {
+            c.shouldResetCoverJump = true;
+        }
 
         PositionData finalPos = playerController.currentPos.nextRight;
         Vector3 pEnd = finalPos.transform.position;

@@ -87,6 +87,12 @@ public class PlayerHoldPositionState : BasePlayerState
     {
         base.OnUpdate();
 
+        // With no attacker there is nobody to hold.
+        if (playerController.playerDefending == null)
+        {
+            return;
+        }
+
         time -= Time.deltaTime;
         // Normal time returns after 0.3 s, or as soon as the attacker stops driving.
         if (time <= 0 || playerController.playerDefending.currentStateEnum != EPlayerState.PS_TEAM_MODE_GOTO_BASKET)

@@ -90,9 +90,12 @@ public class PlayerStartAttackState : BasePlayerState
 	private void FinishedGoTo()
 	{
 		state = 0;
-		// Expects this attacker to have a defender; the matching defender switches to covering as
-		// play starts.
-		Game.Instance.GetDefenderFromAttacker(playerController).ChangeState(EPlayerState.PS_COVERING);
+		// The matching defender, if any, switches to covering as play starts.
+		PlayerStateController c = Game.Instance.GetDefenderFromAttacker(playerController);
+		if (c != null)
+		{
+			c.ChangeState(EPlayerState.PS_COVERING);
+		}
 		playerController.ChangeState(EPlayerState.PS_TEAM_IDLE_BOUNCING);
 
 		// The possession count starts only after the walk-in ends.
