@@ -83,11 +83,11 @@ public class PlayerShootingState : BasePlayerState
             }
         }
         
-        // In the three point mode the animation always uses the 3 point shot. Elsewhere
-        // CurrentBall is read without a null check.
+        // In the three point mode the animation always uses the 3 point shot; elsewhere it uses
+        // the ball's points, when there is a ball.
         if (Game.Instance.gameType == Game.GAME_TYPE.THREE_POINT)
             playerController.animator.SetInteger("shotPoints", 3);
-        else
+        else if (playerController.CurrentBall != null)
             playerController.animator.SetInteger("shotPoints", playerController.CurrentBall.points);     
         
         playerController.ResetAllTriggers();
