@@ -331,9 +331,8 @@ public class TeamGameState : BaseGameState {
 			{
 				Game.Instance.Team2[i].newPossession=true;
 				Game.Instance.Team2[i].instantTransition = true;
-				// On team 2 every player gets hasBall set, while on team 1 only the first one
-				// does; only index 0 actually receives the ball in both cases.
-				Game.Instance.Team2[i].hasBall = true;
+				// As on team 1, only the first player holds the ball.
+				Game.Instance.Team2[i].hasBall = i == 0;
 				if(i==0){
 					Game.Instance.Team2[i].ChangeState(EPlayerState.PS_TEAM_INTRO_ATTACK);
 					Game.Instance.Team2[i].GiveBall(Game.Instance.ball);
