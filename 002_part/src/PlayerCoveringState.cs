@@ -24,6 +24,7 @@ public class PlayerCoveringState : BasePlayerState
 
     override public void OnEnterState()
     {
+        jump = false;
         didJumpcorrect = false;
         playerController.ResetAllTriggers();
         playerController.animator.SetFloat("defense_speed", 0);

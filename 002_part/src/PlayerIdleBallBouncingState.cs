@@ -95,6 +95,11 @@ public class PlayerIdleBallBouncingState : BasePlayerState
             if (CanShoot())
             {
                 DETECTSHOOT();
+                // A shot or dunk started leaves the swipes to the new state.
+                if (playerController.CurrentState != this)
+                {
+                    return;
+                }
             }
             switch (playerController.inputManager.DetectSwipe())
             {

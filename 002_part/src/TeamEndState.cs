@@ -24,8 +24,8 @@ public class TeamEndState : BaseGameState {
 	{
 		if(Game.Instance.isPaused)
 			return;
-		Game.Instance.Team1[0].StepUpdate();
-		Game.Instance.Team2[0].StepUpdate();
+		foreach(var p in Game.Instance.Team1) p.StepUpdate();
+		foreach(var p in Game.Instance.Team2) p.StepUpdate();
 
 		// Once the panel is shown the countdown stops, but players still step each frame.
 		if(once)
