@@ -85,6 +85,7 @@ public class UIMultiplier : MonoBehaviour
             if (!animator.IsInTransition(0))
             {
                 HideMultiplier();
+                lastMult = -1;
             }
         }
 

@@ -16,16 +16,20 @@ namespace Game.Tests {
 		[Fact]
 		public void AWellAimedSwipeScoresAWeakOneMissesAndTheClockEndsTheMatch() {
 			using (GameRun run = new GameRun()) {
-				// Play, the loading, the intro (a tap skips it) and the goal countdown.
+				// Play, the loading, the intro (a tap skips it) and the goal countdown; after the miss, a basket from
+				// the next spot (a shorter swipe there).
 				string[] shows = Shows(run.Play(Then(ToPlayerSelect, "tap ButtonPlay", "wait 2", "touch 360 640", "wait 4",
-					GoodSwipe, "wait 4", "show", WeakSwipe, "wait 4", "show", "wait 25", "show")));
+					GoodSwipe, "wait 4", "show", WeakSwipe, "wait 4", "show", "swipe 360 300 360 540", "wait 4", "show", "wait 21", "show")));
 				Assert.StartsWith("game_singleplayer", shows[1]);
 				Assert.Contains("UIGame/TextScore: \"2\"", shows[1]);
 				Assert.Contains("Multiplier/Badge/TextMultiplier: \"x2\"", shows[1]);
 				Assert.Contains("UIGame/TextScore: \"2\"", shows[2]);
 				Assert.DoesNotContain("TextMultiplier", shows[2]);
 				Assert.DoesNotContain("MissionComplete", shows[2]);
-				Assert.Contains("MissionComplete/TextScore", shows[3]);
+				// The streak begun again shows its multiplier again.
+				Assert.Contains("UIGame/TextScore: \"4\"", shows[3]);
+				Assert.Contains("Multiplier/Badge/TextMultiplier: \"x2\"", shows[3]);
+				Assert.Contains("MissionComplete/TextScore", shows[4]);
 			}
 		}
 
