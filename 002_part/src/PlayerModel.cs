@@ -109,8 +109,8 @@ public class PlayerModel : MonoBehaviour
 			materials [0] = matGhost;
 			materials [1] = matGhost;
 		} else {
-			materials [0] = matNormalShirt;
-			materials [1] = matNormalSkin;
+			materials [0] = new Material (matNormalShirt);
+			materials [1] = new Material (matNormalSkin);
 		}
 		
 		materials [0].mainTexture = shirt;
@@ -128,6 +128,9 @@ public class PlayerModel : MonoBehaviour
 			return;
 
 		ItemClothing clothing = God.itemCollection.findById(hair);
+		// A hair the model has no mesh for is left out, as Init leaves it.
+		if (clothing != null && clothing.DataExtra >= hairs.Length)
+			clothing = null;
 		int hairIndex = 0;
 		if (clothing != null) {
 			hairIndex = clothing.DataExtra;
@@ -171,7 +174,8 @@ public class PlayerModel : MonoBehaviour
 		hair = avatar.hair;
 
 		DisableHairs ();
-		int hairIndex = God.itemCollection.findById (hair).DataExtra;
+		ItemClothing item = God.itemCollection.findById (hair);
+		int hairIndex = item != null ? item.DataExtra : 0;
 		if (hairs.Length == 0)
 			return;
 
@@ -196,6 +200,8 @@ public class PlayerModel : MonoBehaviour
 			renderer.materials [1].color = new Color(rgb,rgb,rgb,1);
 
 			ItemClothing serverItem = God.itemCollection.findById(hair);
+			if (serverItem != null && serverItem.DataExtra >= hairs.Length)
+				serverItem = null;
 			int hairIndex = 0;
 			if (serverItem != null) {
 				hairIndex = serverItem.DataExtra;

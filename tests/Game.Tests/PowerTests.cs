@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.GameRun;
 
@@ -48,6 +49,18 @@ namespace Game.Tests {
 				Assert.DoesNotContain("MissionComplete", shows[3]);
 				NoExceptions(output);
 			}
+		}
+
+		[Fact]
+		public void TheSpeedPowersAfterImageOfAModelWithoutHairMeshesShowsItsBody() {
+			// In-process: an after-image (PlayerModel.Init, SetGhostEffect) of a model with a known hair and no hair meshes.
+			God.itemCollection = ItemCollection.loadFromResources("player_items", null);
+			PlayerModel ghost = new GameObject("Ghost").AddComponent<PlayerModel>();
+			ghost.hairs = new MeshRenderer[0];
+			ghost.hair = 2;
+			ghost.Init(new GameObject("Player").AddComponent<Animator>());
+			ghost.SetGhostEffect(0.2f);
+			Assert.True(ghost.renderer.enabled);
 		}
 
 		[Fact]

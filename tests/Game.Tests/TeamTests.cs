@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -61,6 +62,30 @@ namespace Game.Tests {
 				Assert.Equal(JTokenType.Null, user["userTeam"]["players"][2].Type);
 				NoExceptions(output);
 			}
+		}
+
+		[Fact]
+		public void APlayerIsDressedInItsOwnMaterialsAndAHairNotInTheItemsShowsTheFirst() {
+			// In-process: a player dressed from its cached images, as the team screen dresses its five. The model's
+			// materials are the prefab's, shared in Unity by every model of it: they keep no player's images.
+			GameRun.OpenPrefs(TestSetup.TempDir("look"));
+			Scenes.Register();
+			God.itemCollection = ItemCollection.loadFromResources("player_items", null);
+			God.avatarController = new AvatarEditController();
+			Player p = new Player { avatar = new AvatarEdit(true, false) };
+			foreach (string image in new[] { p.avatar.getCacheNameShirt(), p.avatar.getCacheNameSkin() })
+				File.WriteAllBytes(Path.Combine(Application.persistentDataPath, image), new Texture2D(2, 2).EncodeToPNG());
+			CustomizePlayer custom = new GameObject("Player").AddComponent<CustomizePlayer>();
+			custom.Customize(p);
+			Assert.NotNull(custom.Model.renderer.materials[0].mainTexture);
+			Assert.NotNull(custom.Model.renderer.materials[1].mainTexture);
+			Assert.Null(custom.Model.matNormalShirt.mainTexture);
+			Assert.Null(custom.Model.matNormalSkin.mainTexture);
+
+			// A hair id this version's items lack (a player from a newer one): the first hair mesh.
+			p.avatar.hair = 9999;
+			custom.CustomizeHair(p);
+			Assert.True(custom.Model.hairs[0].gameObject.activeSelf);
 		}
 
 		[Fact]
