@@ -85,6 +85,7 @@ public class UIMCRewardItem : MonoBehaviour
 		end = false;
 		awarded = false;
 		bEXPGain = false;
+		xpAdd = 0;
 		
 		if (t == 's')
 		{
@@ -218,8 +219,8 @@ public class UIMCRewardItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Skip path: for XP it adds only what the per-frame gain has not yet added (xpToGain - xpAdd),
-	/// so nothing is counted twice; it does not handle level-ups.
+	/// Skip path: for XP it stops the per-frame gain and adds only what that has not yet added
+	/// (xpToGain - xpAdd), so nothing is counted twice; it does not handle level-ups.
 	/// </summary>
 	public void AwardInstant()
 	{
@@ -241,6 +242,7 @@ public class UIMCRewardItem : MonoBehaviour
 		{
             Game.Instance.match.MatchData.ControllerPlayer.experience += xpToGain - xpAdd;
 			awarded = true;
+			bEXPGain = false;
 		}
 	}
 	
