@@ -108,6 +108,7 @@ public class Ball :
 					timeQuietBall -= Time.deltaTime;
 					if ( timeQuietBall <= 0.0f ) {
 						God.logros.CompletarLogro(Logros.QuietBall);		
+						timeQuietBall = -2f;
 					}
 				}
 

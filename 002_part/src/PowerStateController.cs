@@ -103,7 +103,7 @@ public class PowerStateController : MonoBehaviour
 
 		//Check if there is already another power posting/active
 		bool isPowerAvailable = false;
-		// Only checks that some power is idle, not that power t itself is idle.
+		// Power t itself must be idle too (below), so that no two slots share its instance.
 		for(int i=0; i<powers.Length; i++){
 			if(powers[i] == null)
 				continue;
@@ -113,7 +113,7 @@ public class PowerStateController : MonoBehaviour
 			}
 		}
 		
-		if(isPowerAvailable && hasSlot){
+		if(isPowerAvailable && hasSlot && !powers[(int)t].IsActive && !powers[(int)t].IsGenerating){
 			//Power inmediately
 			slots[id].StartPower(t);
 		}
@@ -185,8 +185,8 @@ public class PowerStateController : MonoBehaviour
             //Generate list of active powers
             List<EPowerType> powersAvailable = new List<EPowerType>();
 
-			// League matches offer every power; other modes offer only the player's own powers
-			// that are inactive and not already spinning in another slot.
+			// League matches offer every power, other modes only the player's own; either way only
+			// powers that are inactive and not already spinning in another slot.
 			if(Game.instance.matchData.GameType == MatchData.EGameType.League){
 				//All powers
 				powersAvailable.Add(EPowerType.P_BONUS_SCORE);
@@ -195,6 +195,7 @@ public class PowerStateController : MonoBehaviour
 				powersAvailable.Add(EPowerType.P_PRECISION);
 				powersAvailable.Add(EPowerType.P_RAMPAGE);
 				powersAvailable.Add(EPowerType.P_TELETRANSPORT);
+				powersAvailable.RemoveAll(p => powers[(int)p].IsActive || powers[(int)p].IsGenerating);
 			}else{
 				for (int i = 0; i < playerData.activePowers.Length; i++)
 				{

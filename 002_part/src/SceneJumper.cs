@@ -211,8 +211,8 @@ public class SceneJumper
             God.UpdateMission(Mission.EMissionType.ConsecutiveShotsInGame, Game.Instance.Team1[0].maxConsecutiveShots);
             God.UpdateMission(Mission.EMissionType.NumberShots2InOverall, Game.Instance.Team1[0].num2Shots);
             God.UpdateMission(Mission.EMissionType.NumberShots3InOverall, Game.Instance.Team1[0].num3Shots);
-            // Shot percentage rounded. For example, 7 made out of 10 fired gives 70.
-            God.UpdateMission(Mission.EMissionType.PercentInGame, Mathf.RoundToInt( (Game.Instance.Team1[0].shotsIn + 0f) / (Game.Instance.Team1[0].shotsFired + 0f) * 100 ));
+            // Shot percentage rounded. For example, 7 made out of 10 fired gives 70; no shot fired gives 0.
+            God.UpdateMission(Mission.EMissionType.PercentInGame, Game.Instance.Team1[0].shotsFired == 0 ? 0 : Mathf.RoundToInt( (Game.Instance.Team1[0].shotsIn + 0f) / (Game.Instance.Team1[0].shotsFired + 0f) * 100 ));
             God.UpdateMission(Mission.EMissionType.TotalPointsInGame, Game.Instance.Team1[0].score);
             God.UpdateMission(Mission.EMissionType.TotalPointsOverall, Game.Instance.Team1[0].score);
             God.gameStates.saveMissions();
