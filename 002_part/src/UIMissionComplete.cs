@@ -725,9 +725,9 @@ public class UIMissionComplete : BaseUI {
                 buttonConnectFB.SetActive(false);
             }
             int i = 0;
-            // Row i matches ranking index i, so a ranking longer than uiFriends would go out of
-            // bounds. A null entry leaves its row as it was.
-            for (; i < Game.Instance.match.MatchRanking.Count; i++) {
+            // Row i matches ranking index i; entries past the last row are not shown. A null entry
+            // leaves its row as it was.
+            for (; i < Game.Instance.match.MatchRanking.Count && i < Game.Instance.uiGame.missionComplete.uiFriends.Length; i++) {
                 if (Game.Instance.match.MatchRanking[i] == null)
                     continue;
                 Game.Instance.uiGame.missionComplete.uiFriends[i].Fill(Game.Instance.match.MatchRanking[i], MatchResult.TypeResult.Gold);
