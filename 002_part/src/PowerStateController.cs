@@ -187,7 +187,7 @@ public class PowerStateController : MonoBehaviour
 
 			// League matches offer every power, other modes only the player's own; either way only
 			// powers that are inactive and not already spinning in another slot.
-			if(Game.instance.matchData.GameType == MatchData.EGameType.League){
+			if(Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EGameType.League){
 				//All powers
 				powersAvailable.Add(EPowerType.P_BONUS_SCORE);
 				powersAvailable.Add(EPowerType.P_BULLETTIME);
