@@ -48,17 +48,18 @@ namespace Game.Tests {
 		[Fact]
 		public void AfterAScoreTheReplayPlaysThenTheOtherTeamAttacksAndATapSkipsIt() {
 			using (GameRun run = new GameRun()) {
-				string[] shows = Shows(run, "wait 4", ThreePointer, "wait 5", "show", "wait 3", "show", "wait 16", "show",
-					"touch 360 640", "show");
+				string[] shows = Shows(run, "wait 4", ThreePointer, "wait 4", "show", "wait 2.5", "show", "wait 1.5", "show",
+					"wait 16", "show", "touch 360 640", "show");
 				// The possession clock stands while the replay of the user's basket plays: its 3.3 s of
 				// play, slowed to 0.85, are over 4 s after it starts, and the computer gets a new possession.
 				Assert.Contains("UIGame/TextScore: \"3 - 0\"", shows[1]);
 				Assert.Contains("UIGame/TextPossession: \"18\"", shows[1]);
-				Assert.Contains("UIGame/TextPossession: \"24\"", shows[2]);
+				Assert.Contains("UIGame/TextPossession: \"18\"", shows[2]);
+				Assert.Contains("UIGame/TextPossession: \"24\"", shows[3]);
 				// It attacks and scores; a tap skips its replay and the user attacks.
-				Assert.Contains("UIGame/TextScore: \"3 - 3\"", shows[3]);
-				Assert.Contains("UIGame/TextPossession: \"13\"", shows[3]);
-				Assert.Contains("UIGame/TextPossession: \"24\"", shows[4]);
+				Assert.Contains("UIGame/TextScore: \"3 - 3\"", shows[4]);
+				Assert.Contains("UIGame/TextPossession: \"13\"", shows[4]);
+				Assert.Contains("UIGame/TextPossession: \"24\"", shows[5]);
 			}
 		}
 	}
