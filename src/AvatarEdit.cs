@@ -156,8 +156,7 @@ public class AvatarEdit
 	public EditorAtlas.Race getMyRace()
 	{
 		EditorAtlas.Gender gender = (!this.isMale) ? EditorAtlas.female : EditorAtlas.male;
-		EditorAtlas.Race result = (!this.isBlack) ? gender.white : gender.black;
-		return result;
+		return (!this.isBlack) ? gender.white : gender.black;
 	}
 	/// <summary>
 	/// Returns null when no cached skin image exists yet; save on AvatarEditController writes it.

@@ -164,7 +164,7 @@ public class AvatarEditController : MonoBehaviour
 		if (File.Exists(Application.persistentDataPath + "/" + avatar.getCacheNameSkin()))
 		{
 			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/" + avatar.getCacheNameSkin());
-			Texture2D texture2D = new Texture2D(1024, 512);
+			Texture2D texture2D = new Texture2D(TEXTURE_SKIN_WIDTH, TEXTURE_SKIN_HEIGHT);
 			texture2D.LoadImage(data);
 			return texture2D;
 		}
@@ -175,7 +175,7 @@ public class AvatarEditController : MonoBehaviour
 		if (File.Exists(Application.persistentDataPath + "/" + avatar.getCacheNameShirt()))
 		{
 			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/" + avatar.getCacheNameShirt());
-			Texture2D texture2D = new Texture2D(512, 512);
+			Texture2D texture2D = new Texture2D(TEXTURE_SHIRT_WIDTH, TEXTURE_SHIRT_HEIGHT);
 			texture2D.LoadImage(data);
 			return texture2D;
 		}
@@ -192,9 +192,9 @@ public class AvatarEditController : MonoBehaviour
 		RenderTexture active = RenderTexture.active;
 		if (!File.Exists(Application.persistentDataPath + "/" + this.avataredit.getCacheNameSkin()))
 		{
-			Camera component = this.cameraSkin.GetComponent<Camera>();
-			RenderTexture.active = component.targetTexture;
-			component.Render();
+			Camera skinCamera = this.cameraSkin.GetComponent<Camera>();
+			RenderTexture.active = skinCamera.targetTexture;
+			skinCamera.Render();
 			this.renderImage1 = new Texture2D(RenderTexture.active.width, RenderTexture.active.height);
 			// ReadPixels copies from RenderTexture.active, so the camera's target must be made
 			// active before the read.
@@ -213,9 +213,9 @@ public class AvatarEditController : MonoBehaviour
 		}
 		if (!File.Exists(Application.persistentDataPath + "/" + this.avataredit.getCacheNameShirt()))
 		{
-			Camera component2 = this.cameraShirt.GetComponent<Camera>();
-			RenderTexture.active = component2.targetTexture;
-			component2.Render();
+			Camera shirtCamera = this.cameraShirt.GetComponent<Camera>();
+			RenderTexture.active = shirtCamera.targetTexture;
+			shirtCamera.Render();
 			this.renderImage1 = new Texture2D(RenderTexture.active.width, RenderTexture.active.height);
 			this.renderImage1.ReadPixels(new Rect(0f, 0f, (float)RenderTexture.active.width, (float)RenderTexture.active.height), 0, 0);
 			this.renderImage1.Apply();

@@ -384,20 +384,20 @@ public class CameraSingleGameState : BaseCameraState
 	{
 		Vector3 pos = cameraController.transform.position;
 		
-		Vector3 relativeFromBall = player.transform.position - player.canasta.position;
+		Vector3 relativeFromBasket = player.transform.position - player.canasta.position;
 		
-		relativeFromBall.y = 0;
-		relativeFromBall = relativeFromBall.normalized;
+		relativeFromBasket.y = 0;
+		relativeFromBasket = relativeFromBasket.normalized;
 		
 		var pos_dir = player.canasta.position - player.transform.position;
 		pos_dir.y = 0;
-		Vector3 res = -Vector3.Cross (pos_dir, Vector3.up);
+		Vector3 side = -Vector3.Cross (pos_dir, Vector3.up);
 		
 		
-		pos = (player.transform.position + relativeFromBall * cameraController.zRelOffset);
+		pos = (player.transform.position + relativeFromBasket * cameraController.zRelOffset);
 
 		pos.y = cameraController.yRelOffset;
-		pos += res * cameraController.xRelOffset;
+		pos += side * cameraController.xRelOffset;
 		
 		if (cameraController.immediateTransition) {
 			initial_lerp = 1.0f;

@@ -56,7 +56,7 @@ public class CameraTeamAttackState : BaseCameraState {
 	
 	public override void OnUpdate() {
 
-		UpdateStuff ();
+		UpdateTarget ();
 
 		// Time runs at 0.05 until the blend passes 0.1. immediateTransition starts the blend at 1,
 		// which skips this.
@@ -79,7 +79,7 @@ public class CameraTeamAttackState : BaseCameraState {
 		initial_lerp = Mathf.Clamp(initial_lerp, -1f, 2f);
 	}
 
-	private void UpdateStuff() {
+	private void UpdateTarget() {
 
 		if (player.handBouncing == 1) {
 			// The sideways offset slides at 6 per second toward the side given by handBouncing and

@@ -179,13 +179,13 @@ public class CustomizePlayer : MonoBehaviour
 	public void setRenderTextures(){
 		if( model == null ) return;
 
-		Material[] a = new Material[2];
-		a[0] = model.matNormalShirt;
-		a[1] = model.matNormalSkin;
-		a[0].mainTexture = shirtRenderTexture;
-		a[1].mainTexture = skinRenderTexture;
+		Material[] materials = new Material[2];
+		materials[0] = model.matNormalShirt;
+		materials[1] = model.matNormalSkin;
+		materials[0].mainTexture = shirtRenderTexture;
+		materials[1].mainTexture = skinRenderTexture;
 		
-		model.renderer.materials = a;
+		model.renderer.materials = materials;
 
 		for( int i=0; i< model.hairs.Length; i++){
 			if( model.hairs[i].gameObject.activeSelf ){

@@ -72,22 +72,22 @@ public class FacebookParser {
 			for (int i = 0; i < data.Count; i++) {
                 if (data[i] == null)
                     continue;
-                FBrequest ab = new FBrequest ();
+                FBrequest request = new FBrequest ();
 				var d = (Dictionary<string, object>)data[i];
 				if (d.ContainsKey ("id"))
-					ab.id = (string)d["id"];
+					request.id = (string)d["id"];
 				if (d.ContainsKey ("data"))
-					ab.type = (string)d["data"];
+					request.type = (string)d["data"];
 				if (d.ContainsKey ("created_time"))
-					ab.when = (string)d["created_time"];
+					request.when = (string)d["created_time"];
 				// A request without "from" is built but never added, so only requests with a known
 				// sender appear.
 				if (d.ContainsKey ("from")) {
 					var from = (Dictionary<string, object>)d["from"];
-					ab.from_id = (string)from["id"];
-					ab.from_name = SocialUtil.DecodeHtmlChars((string)from["name"]);
-                    ab.picture = "https://graph.facebook.com/" + ab.from_id + "/picture?width=100&height=100";
-                    FacebookCore.GetInstance().requests.Add(ab);
+					request.from_id = (string)from["id"];
+					request.from_name = SocialUtil.DecodeHtmlChars((string)from["name"]);
+                    request.picture = "https://graph.facebook.com/" + request.from_id + "/picture?width=100&height=100";
+                    FacebookCore.GetInstance().requests.Add(request);
 				}
 			}
 		}
@@ -112,12 +112,12 @@ public class FacebookParser {
 			
 			var images = (ArrayList)d["image"]; 
 			// Only the first image of each achievement is used, and at least one is required.
-			var i2 = (Dictionary<string, object>)images[0];
+			var firstImage = (Dictionary<string, object>)images[0];
 			FacebookCore.GetInstance().achievements[id] = new FBlogro(id,
 			                                                d["title"].ToString(),
 			                                                d["url"].ToString(),
 			                                                d["description"].ToString(),
-			                                                i2["url"].ToString(),
+			                                                firstImage["url"].ToString(),
 			                                                d2["points"].ToString());	
 		}
 		UnityEngine.PlayerPrefs.SetString("loadAchievements",text);
@@ -159,12 +159,12 @@ public class FacebookParser {
 				
 				if(achieveData != null)
 				{
-					string s = achieveData["id"].ToString();
+					string achievementId = achieveData["id"].ToString();
 					
 					// Progress for achievements not in the definitions is ignored.
-					if(FacebookCore.GetInstance().achievements.ContainsKey(s))
+					if(FacebookCore.GetInstance().achievements.ContainsKey(achievementId))
 					{
-						FacebookCore.GetInstance().achievements[s].achieve(d["id"].ToString(),likes["count"].ToString(),comments["count"].ToString());
+						FacebookCore.GetInstance().achievements[achievementId].achieve(d["id"].ToString(),likes["count"].ToString(),comments["count"].ToString());
 					}//achievements
 				}//if(achieveData != null)
 			}//for

@@ -60,8 +60,7 @@ public class GameStates  {
 		if (string.IsNullOrEmpty(json)) {
 			return null;
 		}
-		System.Collections.Generic.Dictionary<string, ProfileData> player = JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, ProfileData>>(json);
-		return player;
+		return JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, ProfileData>>(json);
 	}
 	
 	public void DebugState(string nomVariable , object classe){
@@ -154,7 +153,7 @@ public class GameStates  {
 			if (data.GetType () == typeof(double)) {
 				return (int)((double)(data));
 			} else if (data.GetType () == typeof(int)) {
-				return (int)((int)(data));
+				return (int)(data);
 			} else if (data.GetType () == typeof(long)) {
 				return (int)((long)(data));
 			} else if (data.GetType () == typeof(float)) {
@@ -167,7 +166,7 @@ public class GameStates  {
 			if (data.GetType () == typeof(float)) {
 				return (double)((float)(data));
 			} else if (data.GetType () == typeof(double)) {
-				return (double)((double)(data));
+				return (double)(data);
 			} else if (data.GetType () == typeof(int)) {
 				return (double)((int)(data));
 			} else if (data.GetType () == typeof(long)) {
@@ -179,7 +178,7 @@ public class GameStates  {
 			}
 		} else if (desired.ToLower () == "long") {
 			if (data.GetType () == typeof(long)) {
-				return (long)((long)(data));
+				return (long)(data);
 			} else if (data.GetType () == typeof(int)) {
 				return (long)((int)(data));
 			} else if (data.GetType () == typeof(double)) {
@@ -191,7 +190,7 @@ public class GameStates  {
 			}
 		} else if (desired.ToLower () == "float") {
 			if (data.GetType () == typeof(float)) {
-				return (float)((float)(data));
+				return (float)(data);
 			} else if (data.GetType () == typeof(int)) {
 				return (float)((int)(data));
 			} else if (data.GetType () == typeof(double)) {
@@ -201,26 +200,26 @@ public class GameStates  {
 			}
 		} else if (desired.ToLower () == "string") {
 			if (data.GetType () == typeof(string)) {
-				return (string)((string)(data));
+				return (string)(data);
 			} else {
 				return data.ToString ();
 			}
 		} else if (desired.ToLower () == "bool") {
 			if (data.GetType () == typeof(bool)) {
-				return (bool)((bool)(data));
+				return (bool)(data);
 			} else if (data.GetType () == typeof(string)) {
 				return bool.Parse (((string)(data)));
 			}
 		} else if (desired.ToLower () == "hashtable") {
 			if (data.GetType () == typeof(Hashtable)) {
-				return (Hashtable)((Hashtable)(data));
+				return (Hashtable)(data);
 			} else if (data.GetType () == typeof(string)) {
 				// Hashtable and ArrayList strings are decoded with MiniJSON, not Newtonsoft.
 				return (Hashtable)(MiniJSON.jsonDecode ((string)(data)));
 			}
 		} else if (desired.ToLower () == "arraylist") {
 			if (data.GetType () == typeof(ArrayList)) {
-				return (ArrayList)((ArrayList)(data));
+				return (ArrayList)(data);
 			} else if (data.GetType () == typeof(string)) {
 				return (ArrayList)(MiniJSON.jsonDecode ((string)(data)));
 			}

@@ -198,14 +198,14 @@ public class God : MonoBehaviour {
 	/**
 		Callback que recive el gamestate inicial desde el servidor
 	*/
-	private void callBackInit(string jsonData , bool istrue){
+	private void callBackInit(string jsonData , bool success){
 		// Replaces tempServerData with the parsed reply and flags that the user must be updated
 		// elsewhere.
 		tempServerData = gameStates.loadServerData(jsonData );
 		hasToUpdateUser = true;
 	}
 	
-	public static void callbackEventScore(string jsonData , bool istrue){
+	public static void callbackEventScore(string jsonData , bool success){
 
 	}
 	
@@ -364,9 +364,9 @@ public class God : MonoBehaviour {
 			LocaleManager.getLiteral("title_no_lifes"),
 			LocaleManager.getLiteral("des_no_lifes"),
 			StoreValues.CONSUMABLE_LIFE_RESTORE.val.ToString(),
-			delegate(UIGenericPopupLifes.ActionType ok) {
+			delegate(UIGenericPopupLifes.ActionType action) {
 			
-			if (ok == UIGenericPopupLifes.ActionType.FACEBOOK){
+			if (action == UIGenericPopupLifes.ActionType.FACEBOOK){
 				UIGenericPopup.Instance.ShowGeneric(LocaleManager.getLiteral("ask_for_lifes"), LocaleManager.getLiteral("lifes_facebook_description"), true, delegate(bool ok2) {
 					if (ok2){
 						facebookSwipe.askForLife(null, delegate (string data , bool success) {
@@ -376,14 +376,14 @@ public class God : MonoBehaviour {
 					UIGenericPopup.Instance.Hide();
 				});
 				
-			}else if(ok == UIGenericPopupLifes.ActionType.BUY){
+			}else if(action == UIGenericPopupLifes.ActionType.BUY){
 				store.spendCurrency(StoreValues.CONSUMABLE_LIFE_RESTORE, delegate(bool ok2) {
 					if (ok2){
 						usuari.AddConsumableItem (ItemConsumable.EItemConsumable.IC_LIFE_RESTORE);
 					}
 					UIGenericPopup.Instance.Hide();
 				});
-			}else if(ok == UIGenericPopupLifes.ActionType.VIDEO){
+			}else if(action == UIGenericPopupLifes.ActionType.VIDEO){
 				AdVideoManager.ShowAwardedVideo("GetLifeVideo", delegate(string name ,int n) {
 					// A watched video adds one life but never above maxLifes, though the
 					// given-lives counter always rises.
@@ -424,15 +424,15 @@ public class God : MonoBehaviour {
 		foreach (Player tm in usuari.userTeam.players) { 
 			if (tm !=null) {
 				
-				int numStr = 0; 
+				int powerCount = 0; 
 				for (int j=0; j<tm.activePowers.Length; j++){
 					if (tm.activePowers[j] != null && !superCharged)
-						numStr++;
+						powerCount++;
 					else if (superCharged && tm.activePowers[j] != null && tm.activePowers[j].level == 5){
-						numStr++;
+						powerCount++;
 					}
 				}
-				if (numStr == 3) { return true; } 
+				if (powerCount == 3) { return true; } 
 			}
 		}
 		return false;

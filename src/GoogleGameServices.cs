@@ -66,11 +66,11 @@ public class GoogleGameServices : GameServicesBase {
 
 	protected override bool isLoggedNative() {
 		// Reports false until initializeNative has cached the activity.
-		bool flag = false;
+		bool signedIn = false;
 		if (currentActivity != null) {
-			flag = currentActivity.Call<bool>("isSignedIn");
+			signedIn = currentActivity.Call<bool>("isSignedIn");
 		}
-		return flag;
+		return signedIn;
 	}
 
 	protected override void signInNative() {

@@ -25,8 +25,8 @@ public class ImageCache {
 		} else if (File.Exists(Application.persistentDataPath +"/"+ Connection.Md5Sum(name))){
 			// The stored size defaults to 256x256 when missing; LoadImage then replaces it with
 			// the PNG's real size.
-			string szx = PlayerPrefsEncrypted.GetString("SB2-mesures-"+name, "256#256");
-			string[] mes = szx.Split( "#"[0] );
+			string size = PlayerPrefsEncrypted.GetString("SB2-mesures-"+name, "256#256");
+			string[] mes = size.Split( "#"[0] );
 			int w = (int)GameStates.parseShitData(mes[0], "int");
 			int h = (int)GameStates.parseShitData(mes[1], "int");
 

@@ -142,7 +142,7 @@ public class InputDetection : MonoBehaviour, IPause
                 // dropped, unless power 0 is active.
                 if (Vector2.Distance(ini, fin) <= 20f || barPercent < 0.1f)
                 {
-                    if (!Player.powerController.Powers[0].IsActive)
+                    if (!Player.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
                     {
                         state = -1;
                         return false;
@@ -181,7 +181,7 @@ public class InputDetection : MonoBehaviour, IPause
 
     void FillPrecision(PlayerStateController Player)
     {
-        if (isMichaelJordan || Player.powerController.Powers[0].IsActive)
+        if (isMichaelJordan || Player.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             precision = 0f;
             precision2 = 0f;
@@ -195,7 +195,7 @@ public class InputDetection : MonoBehaviour, IPause
             precision2 = Mathf.Lerp(0, 1, ((100 - Player.skills.shot_2) / 100f));
             precision3 = Mathf.Lerp(0, 1, ((100 - Player.skills.shot_3) / 100f));
 
-            if (Player.powerController.Powers[3].IsActive)
+            if (Player.powerController.Powers[(int)EPowerType.P_PRECISION].IsActive)
             {
                 precision = precision * Player.skills.factor;
                 precision2 = precision2 * Player.skills.factor;
@@ -246,13 +246,13 @@ public class InputDetection : MonoBehaviour, IPause
         {
             if (Game.Instance.Team2.Length == 0 || Game.Instance.Team2[0] == null)
             {
-                if (Player.powerController.Powers[2].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPositionCenter.position) <= 0.05f)
+                if (Player.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPositionCenter.position) <= 0.05f)
                     points = 1;
             }
-            else if (Player.powerController.Powers[2].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPosition1.position) <= 0.05f)
+            else if (Player.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPosition1.position) <= 0.05f)
                 points = 1;
         }
-        else if (Player.powerController.Powers[2].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPosition2.position) <= 0.05f)
+        else if (Player.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive && Vector3.Distance(Player.transform.position, Game.Instance.freeThrowPosition2.position) <= 0.05f)
             points = 1;
 
         if (Player.inZone)
@@ -263,7 +263,7 @@ public class InputDetection : MonoBehaviour, IPause
 
         float speedM = 1f;
         CalculateColorBarMarginsAndSpeedMult(Player, indicatorHeight, barPercent, ref speedM);
-        if (isMichaelJordan || Player.powerController.Powers[0].IsActive)
+        if (isMichaelJordan || Player.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
             speedM = 1f;
 
         return speedM;

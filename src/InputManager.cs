@@ -64,15 +64,15 @@ public class InputManager : MonoBehaviour
 
     public INPUT DetectSwipe()
     {
-        INPUT de = INPUT.NONE;
+        INPUT detected = INPUT.NONE;
         if (UnityEngine.EventSystems.EventSystem.current != null && UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject && UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<UnityEngine.UI.Button>() != null)
         {
             toucheDeltaDistance = Vector2.zero;
             deltaDistanceInch = 0;
             swipped = false;
             moved = false;
-            de = INPUT.NONE;
-            return de;
+            detected = INPUT.NONE;
+            return detected;
         }
 
         if (Input.touchCount == 0)
@@ -81,8 +81,8 @@ public class InputManager : MonoBehaviour
             deltaDistanceInch = 0;
             swipped = false;
             moved = false;
-            de = INPUT.NONE;
-            return de;
+            detected = INPUT.NONE;
+            return detected;
         }
 
         if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
@@ -102,30 +102,30 @@ public class InputManager : MonoBehaviour
             if (deltaDistanceInch >= threshold_inch && swipped == false)
             {
                 fingerDown = false;
-                Vector2 aux = toucheDeltaDistance.normalized;
-                if (aux.x > 0 && aux.x > Mathf.Abs(aux.y))
+                Vector2 direction = toucheDeltaDistance.normalized;
+                if (direction.x > 0 && direction.x > Mathf.Abs(direction.y))
                 {
                     swipped = true;
-                    de = INPUT.SWIPE_RIGHT;
-                    return de;
+                    detected = INPUT.SWIPE_RIGHT;
+                    return detected;
                 }
-                else if (aux.x < 0 && Mathf.Abs(aux.x) > Mathf.Abs(aux.y))
+                else if (direction.x < 0 && Mathf.Abs(direction.x) > Mathf.Abs(direction.y))
                 {
                     swipped = true;
-                    de = INPUT.SWIPE_LEFT;
-                    return de;
+                    detected = INPUT.SWIPE_LEFT;
+                    return detected;
                 }
-                else if (aux.y > 0 && aux.y > Mathf.Abs(aux.x))
+                else if (direction.y > 0 && direction.y > Mathf.Abs(direction.x))
                 {
                     swipped = true;
-                    de = INPUT.SWIPE_UP;
-                    return de;
+                    detected = INPUT.SWIPE_UP;
+                    return detected;
                 }
-                else if (aux.y < 0 && Mathf.Abs(aux.y) > Mathf.Abs(aux.x))
+                else if (direction.y < 0 && Mathf.Abs(direction.y) > Mathf.Abs(direction.x))
                 {
                     swipped = true;
-                    de = INPUT.SWIPE_DOWN;
-                    return de;
+                    detected = INPUT.SWIPE_DOWN;
+                    return detected;
                 }
             }
         }
@@ -136,11 +136,11 @@ public class InputManager : MonoBehaviour
             // is 0.05 inch, which is 12 px at 240 dpi.
             if (fingerDown && deltaDistanceInch < threshold_inch)
             {
-                de = INPUT.TAP;
-                return de;
+                detected = INPUT.TAP;
+                return detected;
             }
             fingerDown = false;
         }
-        return de;
+        return detected;
     }
 }

@@ -54,9 +54,9 @@ public class ItemCollection
 	/// </summary>
 	public ItemClothing findById(int idItem){
 		foreach(var entry in closet){
-			foreach(ItemClothing _closet in entry.Value){
-				if(_closet.ItemID == idItem){
-						return _closet;
+			foreach(ItemClothing item in entry.Value){
+				if(item.ItemID == idItem){
+						return item;
 				}
 			}
 		}
@@ -69,9 +69,9 @@ public class ItemCollection
 	/// </summary>
 	public ItemClothing findByName(string itemName){
 		foreach(var entry in closet){
-			foreach(ItemClothing _closet in entry.Value){
-				if(_closet.Name == itemName){
-						return _closet;
+			foreach(ItemClothing item in entry.Value){
+				if(item.Name == itemName){
+						return item;
 				}
 			}
 		}

@@ -104,8 +104,7 @@ public class Keys
 	//  Returns true or false if the key is there or not
 	//
 	public static bool HasKey(string key) {
-		bool result = PlayerPrefs.HasKey(key);
-		return result;
+		return PlayerPrefs.HasKey(key);
 	}
 
 	//------------------------------------------------------------

@@ -162,7 +162,7 @@ public class LocaleManager
 	}
 
 	public static void loadLocale(string locale_name) {
-		bool errors = false;
+		bool success = false;
 		TextAsset text_asset = (TextAsset)Resources.Load("locales/"+locale_name);
 		
 		// A missing locale falls back to "en"; if "en" itself is missing, text_asset is null at
@@ -172,11 +172,11 @@ public class LocaleManager
 			return;
 		}
 
-		Dictionary<string, object> new_locale = (Dictionary<string, object>)JsonParser.JsonDecode (text_asset.text, ref errors);
+		Dictionary<string, object> new_locale = (Dictionary<string, object>)JsonParser.JsonDecode (text_asset.text, ref success);
 		
 		// The locale is kept only when this flag is true after decoding; otherwise it falls back
 		// to "en".
-		if (errors) {
+		if (success) {
 			locale = new_locale;
 			currentLanguage = locale_name;
 		} else {

@@ -196,9 +196,9 @@ public class Logros : MonoBehaviour
 	/// Completion is checked after every addition, so reaching the target twice still completes
 	/// only once.
 	/// </summary>
-	public void AddCountLogro(string id_logro, int num){
+	public void AddCountLogro(string id_logro, int amount){
 		Logro l = logros [id_logro];
-		if (l.Add (num)) {
+		if (l.Add (amount)) {
 			CompletarLogro(id_logro);
 		}
 	}
@@ -218,20 +218,20 @@ public class Logro {
 	public bool done;
 	public bool paid;
 
-	public Logro(int num, string i, int r, int q, bool rt){
-		id = i;
-		title = LocaleManager.getLiteral ("title_logro_" + num);
-		description = LocaleManager.getLiteral ("text_logro_" + num);
-		reward = r;
-		quantity = q;
-		hardReward = rt;
+	public Logro(int localeNumber, string logroId, int rewardAmount, int targetCount, bool hardCurrency){
+		id = logroId;
+		title = LocaleManager.getLiteral ("title_logro_" + localeNumber);
+		description = LocaleManager.getLiteral ("text_logro_" + localeNumber);
+		reward = rewardAmount;
+		quantity = targetCount;
+		hardReward = hardCurrency;
 		// The running count is persisted per id, so progress survives restarts independently of
 		// the user record.
 		count = PlayerPrefsEncrypted.GetInt ("swipe2-logros-" + id, 0);
 	}
 
-	public bool Add(int num){
-		count += num;
+	public bool Add(int amount){
+		count += amount;
 		PlayerPrefsEncrypted.SetInt ("swipe2-logros-" + id, count);
 		return count >= quantity;
 	}

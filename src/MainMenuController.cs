@@ -234,7 +234,7 @@ public class MainMenuController : MonoBehaviour {
                 // Local minus server check-in time, in seconds.
                 God.localTimeOffset = (int)DateTime.Now.Subtract(GameStates.formatTime(God.usuari.thisTimeCheckin)).TotalSeconds;
 
-                int extraLifeItems = God.usuari.Items.Count > 4 ? God.usuari.Items[4].Quantity : 0;
+                int extraLifeItems = God.usuari.Items.Count > (int)ItemConsumable.EItemConsumable.IC_MAX_LIFE ? God.usuari.Items[(int)ItemConsumable.EItemConsumable.IC_MAX_LIFE].Quantity : 0;
                 // Each extra-life item (inventory slot 4) adds 5 lives, at most 4 items: 3 items
                 // give startingLifes + 15, and 7 give startingLifes + 20.
                 God.maxLifes = God.startingLifes + 5 * (extraLifeItems <= 4 ? extraLifeItems : 4);

@@ -68,8 +68,7 @@ public class PlayerCoveringState : BasePlayerState
 
         // The speed parameter eases toward zero each frame, more slowly during a jump, and the
         // moving branch pushes it back up.
-        float nv = Mathf.Lerp(playerController.animator.GetFloat("defense_speed"), 0, Time.deltaTime * (jump ? 2 : 10));
-        playerController.animator.SetFloat("defense_speed", nv);
+        playerController.animator.SetFloat("defense_speed", Mathf.Lerp(playerController.animator.GetFloat("defense_speed"), 0, Time.deltaTime * (jump ? 2 : 10)));
 
         // Set by the attacker on each feint so a jump from the last feint does not carry into this
         // one.

@@ -33,14 +33,14 @@ public class PlayerDunkState : BasePlayerState
         canastaPos = Game.Instance.canasta.transform.position;
         canastaPos.y = 0.0f;
 
-        // Despite the name, this points from the player toward the basket, so the spot is 1.65 m
+        // This points from the player toward the basket, so the spot is 1.65 m
         // short of the basket on the player's side.
-        Vector3 basketToPlayer = (canastaPos - playerController.transform.position).normalized;
+        Vector3 playerToBasket = (canastaPos - playerController.transform.position).normalized;
 
-        wantedPos = canastaPos - basketToPlayer * 1.65f;
+        wantedPos = canastaPos - playerToBasket * 1.65f;
         distanceToWanted = (wantedPos - playerController.transform.position).magnitude;
 
-        playerController.transform.rotation = Quaternion.LookRotation(basketToPlayer);
+        playerController.transform.rotation = Quaternion.LookRotation(playerToBasket);
 
         // Prepare lerp from current position to decided position
         initialPos = playerController.transform.position;

@@ -34,7 +34,7 @@ public class PlayerGoToBasketState : BasePlayerState
 
         speed = playerController.MoveSpeed;
         PositionData endPos;
-        Vector3 aux;
+        Vector3 heading;
 
         Vector3 posPlayer = playerController.currentPos.transform.position;
         float dist = Vector3.Distance(posPlayer, playerController.transform.position);
@@ -95,9 +95,9 @@ public class PlayerGoToBasketState : BasePlayerState
             }
         }
 
-        Vector3 aux2 = Game.Instance.canasta.transform.position;
+        Vector3 basketPos = Game.Instance.canasta.transform.position;
         // Only the horizontal direction to the basket is used, so its height is dropped.
-        aux2.y = 0;
+        basketPos.y = 0;
 
         // The target becomes the new current position before the move starts, so later drives
         // branch from it.
@@ -136,21 +136,21 @@ public class PlayerGoToBasketState : BasePlayerState
             {
                 baseAng = 10;
             }
-            aux = Quaternion.Euler(0, (playerController.goToBasketDir == 1) ? baseAng : -baseAng, 0) *
-                   (aux2 - playerController.transform.position).normalized;
+            heading = Quaternion.Euler(0, (playerController.goToBasketDir == 1) ? baseAng : -baseAng, 0) *
+                   (basketPos - playerController.transform.position).normalized;
 
         }
         else
         {
             // Outer positions aim 35 degrees off the target, turned against the drive side, so the
             // run curves in.
-            aux = Quaternion.Euler(0, (playerController.goToBasketDir == 1) ? -35f : 35f, 0) *
+            heading = Quaternion.Euler(0, (playerController.goToBasketDir == 1) ? -35f : 35f, 0) *
                    (destinyPos - playerController.transform.position).normalized;
         }
 
-        dirMove = aux.normalized;
+        dirMove = heading.normalized;
 
-        rStart = Quaternion.LookRotation(aux.normalized);
+        rStart = Quaternion.LookRotation(heading.normalized);
 
         lerp = 0;
 
@@ -194,7 +194,7 @@ public class PlayerGoToBasketState : BasePlayerState
         }
         else if (state == 2)// move forward to bounce target
         {
-            float distY = Vector3.Distance(destinyPos, playerController.transform.position);
+            float remainingDist = Vector3.Distance(destinyPos, playerController.transform.position);
             dirMove = playerController.transform.forward;
             dirMove.y = 0;
 
@@ -208,7 +208,7 @@ public class PlayerGoToBasketState : BasePlayerState
             // Leaves the straight run after covering 35% of the distance that remains to the
             // target, measured each frame; for example, with 4 units left it switches once 1.4
             // units have been covered.
-            if (acumul >= distY * 0.35f)
+            if (acumul >= remainingDist * 0.35f)
             {
                 state = 3;
                 return;
@@ -222,7 +222,7 @@ public class PlayerGoToBasketState : BasePlayerState
         {
             // The distance is taken on the ground plane, so height differences never block
             // arrival.
-            float distY = Vector2.Distance(new Vector2(playerController.transform.position.x, playerController.transform.position.z), new Vector2(destinyPos.x, destinyPos.z));
+            float remainingDist = Vector2.Distance(new Vector2(playerController.transform.position.x, playerController.transform.position.z), new Vector2(destinyPos.x, destinyPos.z));
             Quaternion desiredQ = UpdateDirection();
             if (straight)
             {
@@ -243,7 +243,7 @@ public class PlayerGoToBasketState : BasePlayerState
 
             // Snaps onto the target when the next step would reach or pass it, which prevents
             // oscillating around it.
-            if (distY <= dMoveMag)
+            if (remainingDist <= dMoveMag)
             {
                 playerController.transform.position = destinyPos;
                 Vector3 finalDir = Game.Instance.canasta.position - playerController.transform.position;

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerHoldPositionState : BasePlayerState
 {
-    private float time;
-    private float time2;
+    private float slowMotionTime;
+    private float reactionTime;
 
     public PlayerHoldPositionState(PlayerStateController pc) : base(pc)
     {
@@ -57,24 +57,24 @@ public class PlayerHoldPositionState : BasePlayerState
             TimeManagement.SetTimeScale(1);
         }
 
-        time = 0.3f;
+        slowMotionTime = 0.3f;
 
         if (playerController.isControlled)
         {
             // Faster controlled defenders react sooner: velocity 100 gives 0.2 s and velocity 0
             // gives 1 s.
-            time2 = Mathf.Lerp(0.2f, 1, (100f - playerController.skills.velocity) / 100);
+            reactionTime = Mathf.Lerp(0.2f, 1, (100f - playerController.skills.velocity) / 100);
         }
         else
         {
             // AI reaction time: 1 s below difficulty 20, then shorter delays; for example,
             // difficulty 60 gives Lerp(0, 0.2, 0.4) = 0.08 s.
             if (playerController.difficultyIA < 20)
-                time2 = 1;
+                reactionTime = 1;
             else if (playerController.difficultyIA < 50)
-                time2 = Mathf.Lerp(0.2f, 0.6f, (100f - playerController.difficultyIA) / 100);
+                reactionTime = Mathf.Lerp(0.2f, 0.6f, (100f - playerController.difficultyIA) / 100);
             else
-                time2 = Mathf.Lerp(0, 0.2f, (100f - playerController.difficultyIA) / 100);
+                reactionTime = Mathf.Lerp(0, 0.2f, (100f - playerController.difficultyIA) / 100);
         }
     }
 
@@ -93,30 +93,30 @@ public class PlayerHoldPositionState : BasePlayerState
             return;
         }
 
-        time -= Time.deltaTime;
+        slowMotionTime -= Time.deltaTime;
         // Normal time returns after 0.3 s, or as soon as the attacker stops driving.
-        if (time <= 0 || playerController.playerDefending.currentStateEnum != EPlayerState.PS_TEAM_MODE_GOTO_BASKET)
+        if (slowMotionTime <= 0 || playerController.playerDefending.currentStateEnum != EPlayerState.PS_TEAM_MODE_GOTO_BASKET)
         {
             TimeManagement.SetTimeScale(1);
         }
 
-        Vector3 dirBall = Game.instance.canasta.transform.position - playerController.transform.position;
-        dirBall.y = 0;
+        Vector3 dirDefender = Game.instance.canasta.transform.position - playerController.transform.position;
+        dirDefender.y = 0;
 
         Vector3 dirAttacker = Game.instance.canasta.transform.position - playerController.playerDefending.transform.position;
         dirAttacker.y = 0;
 
         // Beaten when the defender is no nearer the basket, the gap is 2.5 units or more, the
-        // attacker shoots, or the two basket directions differ by 15 degrees or more; time2 must
-        // then run out.
+        // attacker shoots, or the two basket directions differ by 15 degrees or more; reactionTime
+        // must then run out.
         if (GetDistanceToBasket() >= playerController.playerDefending.CurrentState.GetDistanceToBasket() ||
             playerController.playerDefending.CurrentState.GetDistanceFromDefender() >= 2.5f ||
             playerController.playerDefending.currentStateEnum == EPlayerState.PS_SHOOTING ||
-            Vector3.Angle(dirBall, dirAttacker) >= 15
+            Vector3.Angle(dirDefender, dirAttacker) >= 15
             )
         {
-            time2 -= Time.deltaTime;
-            if (time2 <= 0)
+            reactionTime -= Time.deltaTime;
+            if (reactionTime <= 0)
             {
                 playerController.ChangeState(EPlayerState.PS_COVERING);
             }

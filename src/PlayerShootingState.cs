@@ -95,7 +95,7 @@ public class PlayerShootingState : BasePlayerState
 
         // Tutorial step 6 moves on to 7 when a shot starts. PlayerWaitingState switches it back
         // from 7 to 6.
-        if (God.instance.tutorial.status == 0 && God.instance.tutorial.step == 6) {
+        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL && God.instance.tutorial.step == 6) {
             God.instance.tutorial.step = 7;
             God.instance.tutorial.DoMagic();
         }
@@ -121,7 +121,7 @@ public class PlayerShootingState : BasePlayerState
 
     public override void OnUpdate()
     {
-        bool a = false;
-        OnUpdate(ref a);
+        bool finished = false;
+        OnUpdate(ref finished);
     }
 }

@@ -30,7 +30,7 @@ public class PlayerWaitingState : BasePlayerState
 
         // Tutorial step 7 goes back to 6 when waiting, so the tutorial switches between 6 and 7
         // with each shot.
-        if (God.instance.tutorial.status == 0 && God.instance.tutorial.step == 7) {
+        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL && God.instance.tutorial.step == 7) {
             God.instance.tutorial.step = 6;
             God.instance.tutorial.DoMagic();
         }

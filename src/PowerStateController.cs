@@ -65,12 +65,12 @@ public class PowerStateController : MonoBehaviour
         // Array index must match the EPowerType value, since Slot and StopAllPowers index powers
         // by (int)type.
         powers = new BasePowerState[6];
-        powers[0] = new PowerRampageState(this);
-        powers[1] = new PowerBullettimeState(this);
-        powers[2] = new PowerFreeThrowState(this);
-        powers[5] = new PowerTeletransport(this);
-        powers[3] = new PowerPrecisionState(this);
-        powers[4] = new PowerBonusScoreState(this);
+        powers[(int)EPowerType.P_RAMPAGE] = new PowerRampageState(this);
+        powers[(int)EPowerType.P_BULLETTIME] = new PowerBullettimeState(this);
+        powers[(int)EPowerType.P_FREE_THROW] = new PowerFreeThrowState(this);
+        powers[(int)EPowerType.P_TELETRANSPORT] = new PowerTeletransport(this);
+        powers[(int)EPowerType.P_PRECISION] = new PowerPrecisionState(this);
+        powers[(int)EPowerType.P_BONUS_SCORE] = new PowerBonusScoreState(this);
 
         init = true;
     }
@@ -350,10 +350,9 @@ public class PowerStateController : MonoBehaviour
 
             //Log Info powerup
             GhostData ghostdata = powerController.player.ghost;
-            EPowerType _type = this.type;
             ghostdata.AddEvent(new GhostEventData(
                 GhostEventData.EGhostEventType.E_POWERUP,
-                Game.Instance.gameTime, Vector3.zero, 0, _type, -1));
+                Game.Instance.gameTime, Vector3.zero, 0, type, -1));
         }
 
 		private void Break(){

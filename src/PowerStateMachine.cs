@@ -70,7 +70,7 @@ public class BasePowerState
                 continue;
             if (powerController.PlayerData.activePowers[i].powerType == this.powerType)
             {
-                powerup = (PowerUp)powerController.PlayerData.activePowers[i];
+                powerup = powerController.PlayerData.activePowers[i];
                 // level is 1-based here; level 0 would index -1.
                 return powerup.levelDurations[powerup.level - 1];
 			}
@@ -115,7 +115,7 @@ public class BasePowerState
                 continue;
             if (powerController.PlayerData.activePowers[i].powerType == this.powerType)
             {
-                powerup = (PowerUp)powerController.PlayerData.activePowers[i];
+                powerup = powerController.PlayerData.activePowers[i];
                 // Unlike GetDuration, an out-of-range level falls through to the fallbacks instead
                 // of throwing.
                 if (powerup != null && powerup.level - 1 >= 0 && powerup.level - 1 < powerup.levelPowers.Length)

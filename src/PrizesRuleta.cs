@@ -677,15 +677,15 @@ public static class PrizesRuleta {
 		float accumulate = 0;
 		
 		// The silver table is the default, and any call with isGoldBall false uses it.
-		List<PrizeGroup> currentGroup = silverPrizeGroups;
+		List<PrizeGroup> groups = silverPrizeGroups;
 		
 		if(isGoldBall){
-			currentGroup = goldPrizeGroups;
+			groups = goldPrizeGroups;
 		}
 		
 		// The order the groups were added in decides where each band sits. Reordering the Add
 		// calls moves the bands even when no percentage changes.
-		foreach (PrizeGroup pg in currentGroup) {
+		foreach (PrizeGroup pg in groups) {
 			// The total is raised before the checks, so inside the loop it already holds the upper
 			// edge of the current group's band.
 			accumulate += pg.percentage;

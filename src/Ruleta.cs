@@ -123,16 +123,16 @@ public class Ruleta : MonoBehaviour {
 
 		// Removes 5% of the roll. Example: a roll of 60 gives 57, and each decoy is drawn between
 		// 57 and 100.
-		float secondPercentage = prizePercentage - ((prizePercentage * 5) / 100);
-		float thirdPercentage = Random.Range(secondPercentage, 100.0f);
-		float forthPercentage = Random.Range(secondPercentage, 100.0f);
-		float firstPercentage = Random.Range(secondPercentage, 100.0f);
+		float decoyMinPercentage = prizePercentage - ((prizePercentage * 5) / 100);
+		float secondPercentage = Random.Range(decoyMinPercentage, 100.0f);
+		float thirdPercentage = Random.Range(decoyMinPercentage, 100.0f);
+		float forthPercentage = Random.Range(decoyMinPercentage, 100.0f);
 
 		// Only the real prize depends on the ball type; decoys are always drawn as gold.
 		prizeToGive = PrizesRuleta.giveMePrize(prizePercentage, isGoldBall);
-		PrizeRuleta prizeSecond = PrizesRuleta.giveMePrize(thirdPercentage, true);
-		PrizeRuleta prizeThird = PrizesRuleta.giveMePrize(forthPercentage, true);
-		PrizeRuleta prizeForth = PrizesRuleta.giveMePrize(firstPercentage, true);
+		PrizeRuleta prizeSecond = PrizesRuleta.giveMePrize(secondPercentage, true);
+		PrizeRuleta prizeThird = PrizesRuleta.giveMePrize(thirdPercentage, true);
+		PrizeRuleta prizeForth = PrizesRuleta.giveMePrize(forthPercentage, true);
 
 		// Slot 2 always holds the prize that is awarded; slots 0, 1 and 3 hold decoys. The text
 		// loop below has to keep the same order.

@@ -157,7 +157,6 @@ public class StoreValues {
 		
 		// Remaining hard coins are rounded up. For example, 3000 soft gives bucket 1 with a base
 		// of 30, then 2000 × 0.027 = 54, for a total of 84.
-		int conversion = hardCoinBase + (int)Mathf.Ceil(remainingHardCoin);
-		return conversion;
+		return hardCoinBase + (int)Mathf.Ceil(remainingHardCoin);
 	}
 }

@@ -65,7 +65,7 @@ public class ThreePointGameState : BaseGameState {
 			
 			
 			//Revisar si todos los carritos estan sin balones
-			bool loose = true;
+			bool allCartsEmpty = true;
 			for(int i=0;i<Game.Instance.carts.Length;i++)
 			{
 				bool thisCartIsOn = false;
@@ -73,7 +73,7 @@ public class ThreePointGameState : BaseGameState {
 				{
 					if(Game.Instance.carts[i].GetRealBalls()[j].gameObject.activeSelf)
 					{
-						loose = false;
+						allCartsEmpty = false;
 						thisCartIsOn=true;
 						break;
 					}
@@ -81,7 +81,7 @@ public class ThreePointGameState : BaseGameState {
 				}
 			}
 			
-			if(loose)
+			if(allCartsEmpty)
 			{
 				bEnd = true;
 				for(int i = 0; i < Game.Instance.Team1.Length; i++)

@@ -439,7 +439,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
             return;
 
         // Show hand to signal powerup
-        if (Game.instance.Team1[0].powerController.Powers[0].IsActive)
+        if (Game.instance.Team1[0].powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             if (!goMano)
             {

@@ -32,9 +32,9 @@ public class UIAchievements : BaseUI {
             Destroy(child.gameObject);
         }
         foreach (string key in God.logros.logros.Keys) {
-            GameObject N = (GameObject)Instantiate(boxAchievement, Vector3.zero, Quaternion.identity);
-            N.transform.SetParent(content.transform, false);
-            N.GetComponent<UIMCAchievementEntry>().Fill(God.logros.logros[key]);
+            GameObject entry = (GameObject)Instantiate(boxAchievement, Vector3.zero, Quaternion.identity);
+            entry.transform.SetParent(content.transform, false);
+            entry.GetComponent<UIMCAchievementEntry>().Fill(God.logros.logros[key]);
         }
         RectTransform listRect = content.GetComponent<RectTransform>();
         listRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 137f * God.logros.logros.Count);

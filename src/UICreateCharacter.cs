@@ -18,7 +18,7 @@ public class UICreateCharacter : BaseUI
     public Color unselectedColor;
     public Color selectedColor;
 
-    private Player p;
+    private Player player;
 
     private float start_rotation;
 
@@ -45,12 +45,12 @@ public class UICreateCharacter : BaseUI
         UIGenericPopup.Instance.ShowBoss(EditedMatch.PopupType.CoachPose2, "_tutorial_start_game", string.Empty);
         UIGenericPopup.Instance.HideLoading();
 
-        p = new Player();
-        p = p.createBronzePlayer();
+        player = new Player();
+        player = player.createBronzePlayer();
 
-        God.avatarController.applyEdit(p.avatar);
+        God.avatarController.applyEdit(player.avatar);
 
-        playerClosetCustom.Customize(p);
+        playerClosetCustom.Customize(player);
         playerClosetCustom.setRenderTextures();
 
         setButtons();
@@ -59,7 +59,7 @@ public class UICreateCharacter : BaseUI
 
     void setButtons()
     {
-        if (p.avatar.isMale)
+        if (player.avatar.isMale)
         {
             buttonMale.color = selectedColor;
             buttonFemale.color = unselectedColor;
@@ -70,7 +70,7 @@ public class UICreateCharacter : BaseUI
             buttonFemale.color = selectedColor;
         }
 
-        if (p.avatar.isBlack)
+        if (player.avatar.isBlack)
         {
             
             ColorBlock w = buttonWhite.colors;
@@ -94,43 +94,43 @@ public class UICreateCharacter : BaseUI
             buttonBlack.colors = b;
         }
 
-        playerName.text = p.name;
-        playerNumber.text = p.numero;
+        playerName.text = player.name;
+        playerNumber.text = player.numero;
 
-        playerMastery.text = LocaleManager.getLiteral(p.masteryToText());
+        playerMastery.text = LocaleManager.getLiteral(player.masteryToText());
     }
 
     void customize()
     {
-        p.giveMeRandomMastery();
-        p.avatar.generateNewFace();
-        p.name = p.avatar.name;
+        player.giveMeRandomMastery();
+        player.avatar.generateNewFace();
+        player.name = player.avatar.name;
 
-        God.avatarController.applyEdit(p.avatar);
+        God.avatarController.applyEdit(player.avatar);
 
-        playerClosetCustom.Customize(p);
+        playerClosetCustom.Customize(player);
         playerClosetCustom.setRenderTextures();
     }
 
     public void changeSex(bool isMale)
     {
-        p.avatar.isMale = isMale;
+        player.avatar.isMale = isMale;
         customize();
         setButtons();
     }
     
     public void changeSkin(bool isWhite)
     {
-        p.avatar.isBlack = !isWhite;
+        player.avatar.isBlack = !isWhite;
         customize();
         setButtons();
     }
     
     public void nameChange()
     {
-        p.name = playerName.text;
-        p.avatar.name = playerName.text;
-        God.avatarController.applyEdit(p.avatar);
+        player.name = playerName.text;
+        player.avatar.name = playerName.text;
+        God.avatarController.applyEdit(player.avatar);
     }
 
     public void nameEndEdit()
@@ -151,9 +151,9 @@ public class UICreateCharacter : BaseUI
 
     public void numberChange()
     {
-        p.numero = playerNumber.text;
-        p.avatar.number = playerNumber.text;
-        God.avatarController.applyEdit(p.avatar);
+        player.numero = playerNumber.text;
+        player.avatar.number = playerNumber.text;
+        God.avatarController.applyEdit(player.avatar);
     }
     
     public void numberEndEdit()
@@ -170,10 +170,10 @@ public class UICreateCharacter : BaseUI
 
     public void continueButton()
     {
-        God.usuari.userTeam.players[0] = p;
+        God.usuari.userTeam.players[0] = player;
 
-        God.avatarController.applyEdit(p.avatar);
-        playerClosetCustom.Customize(p);
+        God.avatarController.applyEdit(player.avatar);
+        playerClosetCustom.Customize(player);
         God.avatarController.save();
 
         God.gameStates.saveUser();

@@ -532,8 +532,7 @@ public class UIEvents: BaseUI {
                 // open.
                 if (endDate > now) {
                     System.TimeSpan dif = endDate - now;
-                    string endDateString = string.Format("{0:0}d {1:00}h {2:00}m {3:00}s", dif.Days, dif.Hours, dif.Minutes, dif.Seconds);
-                    remainingTime.text = endDateString;
+                    remainingTime.text = string.Format("{0:0}d {1:00}h {2:00}m {3:00}s", dif.Days, dif.Hours, dif.Minutes, dif.Seconds);
                     this.play.interactable = true;
                 } else {
                     remainingTime.text = LocaleManager.getLiteral("event_has_end");

@@ -63,7 +63,7 @@ public class UIFriendsPopup: BaseUI {
                 }
 
 
-                RectTransform rt = content.GetComponent<RectTransform>() as RectTransform;
+                RectTransform rt = content.GetComponent<RectTransform>();
                 rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 137 * God.userFriends.Count);
                 rt.localPosition = new Vector3(rt.localPosition.x, -548 * God.userFriends.Count, rt.localPosition.z);
             }

@@ -13,7 +13,7 @@ public class UIGameBar : MonoBehaviour {
 
 
 	private bool visible;
-	private bool hand;
+	private bool handIsLeft;
 	
 	public void Init()
 	{
@@ -21,18 +21,18 @@ public class UIGameBar : MonoBehaviour {
 		ResetTriggers();
 		animator.Play("BarDisabled",0,0f);
 		// A missing preference defaults to 1, which selects the left-handed layout.
-		int l = PlayerPrefs.GetInt("hand_isleft",1);
+		int leftPref = PlayerPrefs.GetInt("hand_isleft",1);
 		
-		if (l == 1)
+		if (leftPref == 1)
 		{
-			hand = true;
+			handIsLeft = true;
 		}
 		else
 		{
-			hand = false;
+			handIsLeft = false;
 		}
 		
-		animator.SetBool("left", hand);
+		animator.SetBool("left", handIsLeft);
 	}
 	
 	void ShowBar()
@@ -113,16 +113,16 @@ public class UIGameBar : MonoBehaviour {
 			float heightA = (player.input.IndicatorHeight - player.input.DMult);
 			// Bar heights from 0 to 1 map to y -148..153; for example 0.5 gives 2.5. The arrows
 			// sit at the indicator height plus and minus DMult.
-			float hairegA = Mathf.Lerp(-148,153, heightA);
-			bPos.y = Mathf.Lerp(bPos.y, hairegA, Time.deltaTime*30);
+			float bottomY = Mathf.Lerp(-148,153, heightA);
+			bPos.y = Mathf.Lerp(bPos.y, bottomY, Time.deltaTime*30);
 			rectArrowBottom.anchoredPosition = bPos;
 		}
 
 		Vector2 tPos = rectArrowTop.anchoredPosition;
 		if (player != null) {
 			float heightB = (player.input.IndicatorHeight + player.input.DMult);
-			float hairegB = Mathf.Lerp(-148,153, heightB);
-			tPos.y = Mathf.Lerp(tPos.y, hairegB, Time.deltaTime*30);
+			float topY = Mathf.Lerp(-148,153, heightB);
+			tPos.y = Mathf.Lerp(tPos.y, topY, Time.deltaTime*30);
 			rectArrowTop.anchoredPosition = tPos;
 		}
 		

@@ -22,7 +22,7 @@ public class UIGenericPopupRankupBox : MonoBehaviour {
 	Delegate_OnButton callback;
 	
 	
-	public void Fill(string des,  int ra, Sprite spriteCoin, string cost, 
+	public void Fill(string des,  int currentRank, Sprite spriteCoin, string cost, 
 	                 Sprite fromRank, Sprite toRank, Delegate_OnButton _callback ){
 		once = false;
 		callback = _callback; 
@@ -35,7 +35,7 @@ public class UIGenericPopupRankupBox : MonoBehaviour {
 		imgToRank.sprite = toRank;
 		
 		// Kept only for tracking.
-		rank = ra;
+		rank = currentRank;
 	}
 	
 	public void OnOk(){

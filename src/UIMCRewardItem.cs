@@ -63,8 +63,8 @@ public class UIMCRewardItem : MonoBehaviour
     public GameObject iconHard;
     public GameObject pCurrecySoft;
     public GameObject pCurrecyHard;
-    bool Sbool;
-    bool Hbool;
+    bool softTransferred;
+    bool hardTransferred;
 	void Start()
 	{
 		animator = GetComponent<Animator>();
@@ -100,9 +100,9 @@ public class UIMCRewardItem : MonoBehaviour
 		else if (t == 'x')
 		{
 
-			int levelUp = Game.Instance.match.MatchData.ControllerPlayer.experience;
+			int currentXP = Game.Instance.match.MatchData.ControllerPlayer.experience;
 
-            int lvlUpTo = Player.GetXPRequiredToLevelUp(Game.Instance.match.MatchData.ControllerPlayer.level);
+            int xpRequired = Player.GetXPRequiredToLevelUp(Game.Instance.match.MatchData.ControllerPlayer.level);
 			
 			xpGORankUp.SetActive(false);
 			xpGOLevelUp.SetActive(false);
@@ -122,16 +122,16 @@ public class UIMCRewardItem : MonoBehaviour
 
 			// In tutorial phase 3 the XP gain is topped up so the player lands exactly on the
 			// level threshold, e.g. 80 of 100 with a gain of 10 becomes a gain of 20.
-			if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3 && Game.instance.match.MatchData.ControllerPlayer.experience + n < lvlUpTo)
+			if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3 && Game.instance.match.MatchData.ControllerPlayer.experience + n < xpRequired)
 			{
-				n += lvlUpTo - (Game.instance.match.MatchData.ControllerPlayer.experience + n);
+				n += xpRequired - (Game.instance.match.MatchData.ControllerPlayer.experience + n);
 			}
 
 			xpToGain = n;
 			xpGain.text = "+ " + LocaleManager.formatNumber(n) + " XP";
 			xpPrevLvl.text = Game.Instance.match.MatchData.ControllerPlayer.level.ToString();
 			xpNextLvl.text = (Game.Instance.match.MatchData.ControllerPlayer.level + 1).ToString();
-			SetFillXP((float)levelUp / (float)lvlUpTo);
+			SetFillXP((float)currentXP / (float)xpRequired);
 		}
 	}
 
@@ -189,7 +189,7 @@ public class UIMCRewardItem : MonoBehaviour
 			iTween.MoveTo(softImgs[i].gameObject, iTween.Hash("position", iconSoft.transform.position, "time", 0.32f, "delay", (i) * 0.1f, "oncompletetarget", gameObject, "oncomplete", "OnCompleteGive", "oncompleteparams", softImgs[i]));
 			iTween.ScaleTo(softImgs[i].gameObject, iTween.Hash("scale", new Vector3(0.6f, 0.6f, 1.0f), "time", 0.32f, "delay", (i) * 0.1f));
 		}
-        Sbool = true;	
+        softTransferred = true;	
 	}
 
 	public void PlayHardTransfer()
@@ -207,7 +207,7 @@ public class UIMCRewardItem : MonoBehaviour
 			iTween.MoveTo(hardImgs[i].gameObject, iTween.Hash("position", iconHard.transform.position, "time", 0.32f, "delay", (i) * 0.1f, "oncompletetarget", gameObject, "oncomplete", "OnCompleteGive", "oncompleteparams", hardImgs[i]));
 			iTween.ScaleTo(hardImgs[i].gameObject, iTween.Hash("scale", new Vector3(0.6f, 0.6f, 1.0f), "time", 0.32f, "delay", (i) * 0.1f));
 		}
-        Hbool = true;
+        hardTransferred = true;
 	}
 	
 	void SetFillXP(float percent)
@@ -372,8 +372,8 @@ public class UIMCRewardItem : MonoBehaviour
     /// </summary>
     public void OnFillRankup()
     {
-        int levelUp = Game.Instance.match.MatchData.ControllerPlayer.experience;
-        int lvlUpTo = Player.GetXPRequiredToLevelUp(Game.Instance.match.MatchData.ControllerPlayer.level);
+        int currentXP = Game.Instance.match.MatchData.ControllerPlayer.experience;
+        int xpRequired = Player.GetXPRequiredToLevelUp(Game.Instance.match.MatchData.ControllerPlayer.level);
 
         xpGORankUp.SetActive(false);
         xpGOLevelUp.SetActive(false);
@@ -393,17 +393,17 @@ public class UIMCRewardItem : MonoBehaviour
 
         xpPrevLvl.text = Game.Instance.match.MatchData.ControllerPlayer.level.ToString();
         xpNextLvl.text = (Game.Instance.match.MatchData.ControllerPlayer.level + 1).ToString();
-        SetFillXP((float)levelUp / (float)lvlUpTo);
+        SetFillXP((float)currentXP / (float)xpRequired);
     }
 
     void delayProcess()
     {
-        if (Sbool)
+        if (softTransferred)
         {
             pCurrecySoft.gameObject.SetActive(true);
         }
 
-        if (Hbool)
+        if (hardTransferred)
         {
             pCurrecyHard.gameObject.SetActive(true);
         }

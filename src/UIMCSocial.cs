@@ -31,13 +31,12 @@ public class UIMCSocial : MonoBehaviour
 		fbid=friend.FacebookID;
 		name.text = friend.NamePlayer;
 		
-		God.connection.fetchImage(friend.Image, delegate(Texture2D tex, bool success2) 
+		God.connection.fetchImage(friend.Image, delegate(Texture2D tex, bool success) 
 		                          {
-			if (success2 && tex!=null) 
+			if (success && tex!=null) 
 			{
 				// 128 pixels per unit with the pivot at the bottom-left corner.
-				Sprite s = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
-				image.sprite = s;
+				image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
 			}
 		});
 	}

@@ -323,8 +323,8 @@ public class UIPlayerEdit : BaseUI {
 
 		// The prefab path is built from the item Name, so a ball item needs a prefab of the same
 		// name under Prefabs/Balls.
-		GameObject parent = (GameObject)Resources.Load("Prefabs/Balls/" + balls[current_ball].Name);
-		current_ball_object = (GameObject)GameObject.Instantiate(parent, playerClosetCustom.gameObject.transform.position + new Vector3(0.53f, 0.22f, 0.66f), Quaternion.Euler(310, 38, 239));
+		GameObject prefab = (GameObject)Resources.Load("Prefabs/Balls/" + balls[current_ball].Name);
+		current_ball_object = (GameObject)GameObject.Instantiate(prefab, playerClosetCustom.gameObject.transform.position + new Vector3(0.53f, 0.22f, 0.66f), Quaternion.Euler(310, 38, 239));
 
 		// The shown ball is kinematic and its Ball component disabled so it stays still as a
 		// display model instead of taking part in play.
