@@ -26,7 +26,7 @@ public class ArcadeController : MonoBehaviour {
 	/// <summary>
 	/// Places the avatar on mission 1..5 of this road.
 	/// </summary>
-	public void SetPlayerAtMisison(int mission) {
+	public void SetPlayerAtMission(int mission) {
 		road.player = player;
 		road.SetPlayerAtMission(mission);
 	}
@@ -34,7 +34,7 @@ public class ArcadeController : MonoBehaviour {
 	/// <summary>
 	/// Runs the avatar to the next mission; with start it runs the path of the current one.
 	/// </summary>
-	public void AdvanceMisison(bool start = false) {
+	public void AdvanceMission(bool start = false) {
 		road.player = player;
 		road.AdvanceMission(start);
 	}

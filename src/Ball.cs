@@ -73,15 +73,15 @@ public class Ball :
 
 	void Update()
 	{
-		if (Game.instance.gameType == Game.GAME_TYPE.TEAM_ONE_VS_ONE) {
-			float d1 = Vector3.Distance(transform.position, Game.instance.canastaCheck.transform.position);
+		if (Game.Instance.gameType == Game.GAME_TYPE.TEAM_ONE_VS_ONE) {
+			float d1 = Vector3.Distance(transform.position, Game.Instance.canastaCheck.transform.position);
 			
 			if(d1 < 0.8f){
-				if(Game.instance.replay != null && Game.Instance.replay.isReplayOn && Game.Instance.cameraController.currentState is CameraTeamReplayState){
+				if(Game.Instance.replay != null && Game.Instance.replay.isReplayOn && Game.Instance.cameraController.currentState is CameraTeamReplayState){
 					(Game.Instance.cameraController.currentState as CameraTeamReplayState).StopLookingAtBall(0.0f);
 				}
 			}else{
-				if(Game.instance.replay != null && Game.Instance.replay.isReplayOn && Game.Instance.cameraController.currentState is CameraTeamReplayState){
+				if(Game.Instance.replay != null && Game.Instance.replay.isReplayOn && Game.Instance.cameraController.currentState is CameraTeamReplayState){
 					(Game.Instance.cameraController.currentState as CameraTeamReplayState).LookAtBall();
 				}
 			}
@@ -89,16 +89,16 @@ public class Ball :
 
 		// The kinematic state is only lifted once the ball has no parent, so a ball still held by
 		// a player stays kinematic until released.
-		if (rigidbody.isKinematic && !Game.instance.isPaused && transform.parent == null && rigidbody.isKinematic)
+		if (rigidbody.isKinematic && !Game.Instance.isPaused && transform.parent == null && rigidbody.isKinematic)
 		{
 			rigidbody.isKinematic = false;
 		}
 
-		if (!Game.instance.isPaused && !rigidbody.isKinematic) {
+		if (!Game.Instance.isPaused && !rigidbody.isKinematic) {
 			
 			// A ball that sits almost still within one metre of the basket counts down about three
 			// seconds before the achievement fires; -10 from Reset marks the timer as unarmed.
-			if (rigidbody.velocity.magnitude < 0.1f && Vector3.Distance(transform.position, Game.instance.canasta.position) < 1.0f) {
+			if (rigidbody.velocity.magnitude < 0.1f && Vector3.Distance(transform.position, Game.Instance.canasta.position) < 1.0f) {
 				
 				// Values below -5 mean the countdown has not started; after firing, the timer
 				// drops below -1 and stops counting until the next Reset.
@@ -169,7 +169,7 @@ public class Ball :
 			return;
 		}
 
-		if (v_psc.powerController.Powers [(int)PowerUpController.EPowerUp.NONET].IsActive || multPower > 1.01f) {
+		if (v_psc.powerController.Powers [(int)EPowerType.P_BONUS_SCORE].IsActive || multPower > 1.01f) {
 			// The fire effect wins over the other effects, so none of them are switched on while
 			// it is showing.
 			if (!fxBonus.activeSelf && !fxFire.activeSelf) {
@@ -180,12 +180,12 @@ public class Ball :
 			renderer.material = mat1;
 		}
 
-		if (v_psc.powerController.Powers [(int)PowerUpController.EPowerUp.PRECISION].IsActive && 
+		if (v_psc.powerController.Powers [(int)EPowerType.P_PRECISION].IsActive && 
 			!fxPrec.activeSelf && !fxFire.activeSelf) {
 			fxPrec.SetActive(true);
 		}
 		
-		if (v_psc.powerController.Powers [(int)PowerUpController.EPowerUp.RAMPAGE].IsActive && 
+		if (v_psc.powerController.Powers [(int)EPowerType.P_RAMPAGE].IsActive && 
 			!fxRampage.activeSelf && !fxFire.activeSelf) {
 			fxRampage.SetActive(true);
 		}
@@ -225,7 +225,7 @@ public class Ball :
 			if(player.ghost!=null){
 				if(!player.ghost.isFilled && Game.Instance.powerUpsEnabled && God.instance.tutorial.status == Tutorial.ETutorialState.T_FINISHED && player.powerController.IsThereFreeSlot()){
 					
-					if (player.powerController.Powers [(int)PowerUpController.EPowerUp.RAMPAGE].IsActive){
+					if (player.powerController.Powers [(int)EPowerType.P_RAMPAGE].IsActive){
 						if (Random.Range (0, 20) == 0) {
 							bShouldGivePowerup = true;
 						}
@@ -255,7 +255,7 @@ public class Ball :
 		}
 		
 		// Roulette games always show fire but do not add to the player's fire-ball count.
-		if (bShouldGivePowerup && Game.instance.gameType != Game.GAME_TYPE.RULETA) {
+		if (bShouldGivePowerup && Game.Instance.gameType != Game.GAME_TYPE.RULETA) {
 			player.numberFireBalls++;
 		}
 		
@@ -302,7 +302,7 @@ public class Ball :
 	{
 		if (other.gameObject.name == "canastaCheck") {
 
-			if(Game.instance.replay != null && Game.instance.replay.isReplayOn){
+			if(Game.Instance.replay != null && Game.Instance.replay.isReplayOn){
 
 				// A dunk during replay plays the rim sound and restarts the rim animation from the
 				// beginning.
@@ -370,7 +370,7 @@ public class Ball :
 					rigidbody.AddForce (Vector3.up * 40);
 				}
 				
-				if (Game.instance.cameraController.currentState is CameraTeamShootingState) {
+				if (Game.Instance.cameraController.currentState is CameraTeamShootingState) {
 					(Game.Instance.cameraController.currentState as CameraTeamShootingState).Block();
 				}
 				
@@ -406,7 +406,7 @@ public class Ball :
 				
 				// Recording stops on the second floor bounce, once the outcome can no longer
 				// change.
-				if (bounces == 2 && Game.instance.replay != null) {
+				if (bounces == 2 && Game.Instance.replay != null) {
 					Game.Instance.replay.StopRecording ();
 				}
 				

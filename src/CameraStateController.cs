@@ -414,7 +414,7 @@ public class CameraSingleGameState : BaseCameraState
 		// comprobar colisiones con la cámara.
 
 		RaycastHit hit;
-		Vector3 player_pos1 = Game.instance.Team1[0].transform.position + Vector3.up;
+		Vector3 player_pos1 = Game.Instance.Team1[0].transform.position + Vector3.up;
 		
 		Vector3 vdir = virtualPosition - player_pos1;
 		float d = vdir.magnitude;

@@ -68,7 +68,7 @@ public class CanastaCheckTrigger : MonoBehaviour {
 					b.playerShot.powerController.bGeneratePower = true;
 					
 					if( b.playerShot.isControlled ) {
-						Game.instance.uiGame.GetComponent<TutorialGame>().OnScoredFire();
+						Game.Instance.uiGame.GetComponent<TutorialGame>().OnScoredFire();
 					}
 				}
 			}

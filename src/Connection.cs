@@ -94,13 +94,6 @@ public class Connection : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The checksum the server compares with its copy (huser, hevent): the MD5 of the text.
-	/// </summary>
-	public static string getChecksum(string text) {
-		return Md5Sum(text);
-	}
-
-	/// <summary>
 	/// MD5 of the UTF-8 bytes as 32 lower-case hex digits, like PHP's md5(), e.g. "" gives
 	/// "d41d8cd98f00b204e9800998ecf8427e".
 	/// </summary>

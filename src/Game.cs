@@ -10,7 +10,7 @@ public class Game : MonoBehaviour
 {
 	public enum GAME_TYPE { SINGLEPLAYER, VS_COMPUTER_THROW, THREE_POINT, TEAM_ONE_VS_ONE, RULETA }
 
-	public static Game instance;
+	private static Game instance;
 	public static Game Instance { get { return instance; } }
 	public static bool isMultiplayer;
 

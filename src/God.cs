@@ -302,7 +302,7 @@ public class God : MonoBehaviour {
 		if (instance.tutorial.status != Tutorial.ETutorialState.T_FINISHED)
 			return;
 
-		if( Game.instance != null &&  Game.instance.matchData !=null && Game.instance.matchData.GameType == MatchData.EGameType.Tutorial )
+		if( Game.Instance != null &&  Game.Instance.matchData !=null && Game.Instance.matchData.GameType == MatchData.EGameType.Tutorial )
 			return;
 
 		if ( missionsData == null) { 

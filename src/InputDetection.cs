@@ -82,7 +82,7 @@ public class InputDetection : MonoBehaviour, IPause
 
     public void Reset()
     {
-        if (Game.instance.isPaused)
+        if (Game.Instance.isPaused)
             return;
         
         ini = Vector2.zero;
@@ -96,7 +96,7 @@ public class InputDetection : MonoBehaviour, IPause
 
     public bool DetectInput(PlayerStateController Player)
     {
-        if (Game.instance != null && Game.instance.isPaused)
+        if (Game.Instance != null && Game.Instance.isPaused)
             return false;
         
         if (state == -1)

@@ -259,12 +259,12 @@ public class MainArcadeController : MonoBehaviour {
             if (completedMission)
             {
                 //Continue
-                activeArcades[1].SetPlayerAtMisison(Mathf.Clamp(playerPos - 1, 1, 5));
+                activeArcades[1].SetPlayerAtMission(Mathf.Clamp(playerPos - 1, 1, 5));
             }
             else
             {
                 ///idleAtMission
-                activeArcades[1].SetPlayerAtMisison(playerPos);
+                activeArcades[1].SetPlayerAtMission(playerPos);
             }
         }
         else
@@ -309,12 +309,12 @@ public class MainArcadeController : MonoBehaviour {
             if (completedMission)
             {
                 //Continue
-                activeArcades[1].SetPlayerAtMisison(Mathf.Clamp(playerPos - 1, 1, 5));
+                activeArcades[1].SetPlayerAtMission(Mathf.Clamp(playerPos - 1, 1, 5));
             }
             else
             {
                 ///idleAtMission
-                activeArcades[1].SetPlayerAtMisison(playerPos);
+                activeArcades[1].SetPlayerAtMission(playerPos);
             }
         }
         else
@@ -416,12 +416,12 @@ public class MainArcadeController : MonoBehaviour {
                 if (completedMission)
                 {
                     //Continue
-                    activeArcades[1].SetPlayerAtMisison(Mathf.Clamp(playerPos - 1, 1, 5));
+                    activeArcades[1].SetPlayerAtMission(Mathf.Clamp(playerPos - 1, 1, 5));
                 }
                 else
                 {
                     ///idleAtMission
-                    activeArcades[1].SetPlayerAtMisison(playerPos);
+                    activeArcades[1].SetPlayerAtMission(playerPos);
                 }
             }
             else
@@ -448,15 +448,15 @@ public class MainArcadeController : MonoBehaviour {
             completedMission = false;
 
 
-            // At mission 1, AdvanceMisison gets true; the initial spot was clamped up to 1 rather
+            // At mission 1, AdvanceMission gets true; the initial spot was clamped up to 1 rather
             // than set to playerPos - 1.
             if (playerPos == 1)
             {
-                this.activeArcades[1].AdvanceMisison(true);
+                this.activeArcades[1].AdvanceMission(true);
             }
             else
             {
-                this.activeArcades[1].AdvanceMisison();
+                this.activeArcades[1].AdvanceMission();
             }
         }
     }

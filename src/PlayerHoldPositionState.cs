@@ -100,10 +100,10 @@ public class PlayerHoldPositionState : BasePlayerState
             TimeManagement.SetTimeScale(1);
         }
 
-        Vector3 dirDefender = Game.instance.canasta.transform.position - playerController.transform.position;
+        Vector3 dirDefender = Game.Instance.canasta.transform.position - playerController.transform.position;
         dirDefender.y = 0;
 
-        Vector3 dirAttacker = Game.instance.canasta.transform.position - playerController.playerDefending.transform.position;
+        Vector3 dirAttacker = Game.Instance.canasta.transform.position - playerController.playerDefending.transform.position;
         dirAttacker.y = 0;
 
         // Beaten when the defender is no nearer the basket, the gap is 2.5 units or more, the

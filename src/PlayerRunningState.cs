@@ -87,7 +87,7 @@ public class PlayerRunningState : BasePlayerState
             return;
         }
         float dt;
-        if (playerController.powerController.Powers[(int)EPowerType.P_SET_TIME].IsActive)
+        if (playerController.powerController.Powers[(int)EPowerType.P_BULLETTIME].IsActive)
             dt = TimeManagement.GetDT();
         else
             dt = Time.deltaTime;
@@ -111,7 +111,7 @@ public class PlayerRunningState : BasePlayerState
         if (state == 1)
         {
             float Speed = playerController.RotationSpeed;
-            if (playerController.powerController.Powers[(int)EPowerType.P_SPEED].IsActive)
+            if (playerController.powerController.Powers[(int)EPowerType.P_TELETRANSPORT].IsActive)
             {
                 // The speed power uses a fixed turn rate of 150 in place of RotationSpeed.
                 Speed = 150;
@@ -133,7 +133,7 @@ public class PlayerRunningState : BasePlayerState
             playerController.transform.rotation = Quaternion.Slerp(playerController.transform.rotation, rFinal, playerController.RotationSpeed * dt);
             float speed = playerController.goWalk ? playerController.walkSpeed : playerController.MoveSpeed;
 
-            if (playerController.powerController.Powers[(int)EPowerType.P_SPEED].IsActive)
+            if (playerController.powerController.Powers[(int)EPowerType.P_TELETRANSPORT].IsActive)
             {
                 speed = 20;
                 playerController.SetOneGhostModel(0.2f);
@@ -165,7 +165,7 @@ public class PlayerRunningState : BasePlayerState
         {
             // The final turn uses twice the normal rate so the player faces the basket quickly.
             float Speed = playerController.RotationSpeed * 2;
-            if (playerController.powerController.Powers[(int)EPowerType.P_SPEED].IsActive)
+            if (playerController.powerController.Powers[(int)EPowerType.P_TELETRANSPORT].IsActive)
             {
                 Speed = 150;
             }

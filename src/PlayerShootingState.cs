@@ -27,7 +27,7 @@ public class PlayerShootingState : BasePlayerState
         }
         //Rampage
         
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive);
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
         if (!playerController.isControlled)
         {
             playerController.input.calculateSpeed(playerController);
@@ -95,7 +95,7 @@ public class PlayerShootingState : BasePlayerState
 
         // Tutorial step 6 moves on to 7 when a shot starts. PlayerWaitingState switches it back
         // from 7 to 6.
-        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL && God.instance.tutorial.step == 6) {
+        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1 && God.instance.tutorial.step == 6) {
             God.instance.tutorial.step = 7;
             God.instance.tutorial.DoMagic();
         }
@@ -107,7 +107,7 @@ public class PlayerShootingState : BasePlayerState
 
     public override void OnUpdate(ref bool finished)
     {
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive);
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
         if (playerController.animator.GetCurrentAnimatorStateInfo(0).IsTag("SHOOT"))
         {
             // The state ends once the shoot-tagged animation is 90% done, not when it fully ends.

@@ -17,7 +17,7 @@ public class PlayerShootingWaitState : BasePlayerState
     {
         // While the warrior power is active the pause drops from 0.5 s to 0.05 s, so the player
         // can shoot again almost at once.
-        if (playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive)
+        if (playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
             remaining = 0.05f;
         else
             remaining = 0.5f;
@@ -36,11 +36,11 @@ public class PlayerShootingWaitState : BasePlayerState
             {
                 playerController.ChangeState(EPlayerState.PS_IDLE_NO_BALL);
             }
-            else if (!playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive)
+            else if (!playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
             {
                 // With the bless power the player returns to a free throw spot. The center spot is
                 // used when team 1 has no opponent in Team2.
-                if (playerController.powerController.Powers[(int)EPowerType.P_BLESS].IsActive)
+                if (playerController.powerController.Powers[(int)EPowerType.P_FREE_THROW].IsActive)
                 {
                     Vector3 ptThrow;
                     if (playerController.team == 1)

@@ -20,7 +20,7 @@ public class PlayerWaitingState : BasePlayerState
         playerController.GetBall();
         //Manage Animation
         
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive);
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
         playerController.ResetAllTriggers();
         playerController.animator.SetTrigger("waiting_to_shoot_idle");
 
@@ -30,7 +30,7 @@ public class PlayerWaitingState : BasePlayerState
 
         // Tutorial step 7 goes back to 6 when waiting, so the tutorial switches between 6 and 7
         // with each shot.
-        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL && God.instance.tutorial.step == 7) {
+        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1 && God.instance.tutorial.step == 7) {
             God.instance.tutorial.step = 6;
             God.instance.tutorial.DoMagic();
         }
@@ -43,16 +43,16 @@ public class PlayerWaitingState : BasePlayerState
 
     public override void OnUpdate()
     {
-        if (Game.instance != null && Game.instance.isPaused)
+        if (Game.Instance != null && Game.Instance.isPaused)
         {
             return;
         }
         //Animation update
-        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive);
+        playerController.animator.SetBool("isRampage", playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive);
 
         // Firing waiting_to_shoot_idle again makes the animator switch between the rampage and
         // normal idle when the warrior power changes.
-        if (playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive)
+        if (playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             if (!playerController.animator.GetCurrentAnimatorStateInfo(0).IsName("rampage_idle"))
             {
@@ -60,7 +60,7 @@ public class PlayerWaitingState : BasePlayerState
             }
         }
         
-        if (!playerController.powerController.Powers[(int)EPowerType.P_WARRIOR].IsActive)
+        if (!playerController.powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             if (playerController.animator.GetCurrentAnimatorStateInfo(0).IsName("rampage_idle"))
             {

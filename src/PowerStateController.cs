@@ -51,7 +51,7 @@ public class PowerStateController : MonoBehaviour
         if (!Game.Instance.powerUpsEnabled)
             numPowers = 0;
 
-        if (Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EGameType.League)
+        if (Game.Instance.matchData != null && Game.Instance.matchData.GameType == MatchData.EGameType.League)
         {
             numPowers = 6; //Default mode
         }
@@ -187,7 +187,7 @@ public class PowerStateController : MonoBehaviour
 
 			// League matches offer every power, other modes only the player's own; either way only
 			// powers that are inactive and not already spinning in another slot.
-			if(Game.instance.matchData != null && Game.instance.matchData.GameType == MatchData.EGameType.League){
+			if(Game.Instance.matchData != null && Game.Instance.matchData.GameType == MatchData.EGameType.League){
 				//All powers
 				powersAvailable.Add(EPowerType.P_BONUS_SCORE);
 				powersAvailable.Add(EPowerType.P_BULLETTIME);

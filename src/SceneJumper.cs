@@ -127,7 +127,7 @@ public class SceneJumper
 	public static void SaveMatchResult(Match data, int stars)
 	{
 		// Multiplayer test matches record nothing.
-		if(Game.instance.matchData.GameType == MatchData.EGameType.MultiplayerTests)
+		if(Game.Instance.matchData.GameType == MatchData.EGameType.MultiplayerTests)
 			return;
 
 		result = new MatchResult();
@@ -205,7 +205,7 @@ public class SceneJumper
     public static void EndGame(Match data, int stars, bool retry = false)
     {
         bool jump_to_main_menu = true;
-        if (Game.instance.matchData.GameType != MatchData.EGameType.MultiplayerTests) // save missions if reached
+        if (Game.Instance.matchData.GameType != MatchData.EGameType.MultiplayerTests) // save missions if reached
         {
             God.UpdateMission(Mission.EMissionType.ConsecutivePointsInGame, Game.Instance.Team1[0].maxConsecutivePoints);
             God.UpdateMission(Mission.EMissionType.ConsecutiveShotsInGame, Game.Instance.Team1[0].maxConsecutiveShots);

@@ -18,7 +18,7 @@ public class ServerData {
 			args.Add("fid", God.usuari.Perfil.FacebookID);
 			// The server compares this checksum of the serialized user with its copy to decide
 			// whether to return newer data.
-			args.Add("huser", Connection.getChecksum(God.gameStates.GetAsString(God.usuari)));
+			args.Add("huser", Connection.Md5Sum(God.gameStates.GetAsString(God.usuari)));
 		}
 
 		args.Add("hpath", God.gameStates.getArcadeHash());
@@ -36,9 +36,9 @@ public class ServerData {
 
 		if(isCloudConnected()) {
 			args.Add("fid", God.usuari.Perfil.FacebookID);
-			args.Add("huser", Connection.getChecksum(God.gameStates.GetAsString(God.usuari)));
+			args.Add("huser", Connection.Md5Sum(God.gameStates.GetAsString(God.usuari)));
 		}
-		args.Add("hevent", Connection.getChecksum(string.Empty));
+		args.Add("hevent", Connection.Md5Sum(string.Empty));
 		
 		God.connection.postUrl(Connection.swipe2Url+"get.php", args, callback);
 	}

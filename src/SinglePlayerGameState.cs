@@ -20,7 +20,7 @@ public class SinglePlayerGameState : BaseGameState {
 
 		Game.Instance.replay.Init();
 		// The tutorial's first match shows the swipe hint while the player waits to shoot (step 6).
-		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL)
+		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
 		{
 			God.instance.tutorial.step = 6;
 			God.instance.tutorial.DoMagic();

@@ -112,7 +112,7 @@ public class SpectatorController : MonoBehaviour {
 
 			float speedMultiplier;
 
-			if (Game.Instance.Team1[0].powerController.Powers[(int)eGamePower.SUPER_DEFENSE].IsActive)
+			if (Game.Instance.Team1[0].powerController.Powers[(int)EPowerType.P_BULLETTIME].IsActive)
 				speedMultiplier = 0.1f;
 			else
 				speedMultiplier = 1.0f;

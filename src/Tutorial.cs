@@ -13,14 +13,9 @@ public class Tutorial {
 
 	public enum ETutorialState {
 		/// <summary>
-		/// First phase, up to the first win. The menu camera calls it NONE, the menu footers
-		/// T_NOT_STARTED, the match T_INITIAL and the results screen T_FASE1 (its step 8 there leads
-		/// to the match's step 9), and some states test it as 0.
+		/// First phase, up to the first win (the results screen's step 8 leads to the match's step 9).
 		/// </summary>
-		T_INITIAL,
-		NONE = T_INITIAL,
-		T_NOT_STARTED = T_INITIAL,
-		T_FASE1 = T_INITIAL,
+		T_FASE1,
 		T_FASE2_ARCADE,
 		T_FASE3,
 		T_FASE4_ITEM,

@@ -28,7 +28,7 @@ public class TutorialArrowSwipe : MonoBehaviour,ITutorial
 		butArrowLeft.interactable = true;
 		butArrowRight.interactable = true;
 
-		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_NOT_STARTED)
+		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
 		{
 			if(God.instance.tutorial.step == 0){}
 		}

@@ -83,7 +83,7 @@ public class TutorialFooter : MonoBehaviour,ITutorial
 
 		// Later branches only ever override the enabled defaults above, so their order decides the
 		// final state.
-		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_NOT_STARTED)
+		if(God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
 		{
 		}
 		else if(God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE2_ARCADE)//Arcade

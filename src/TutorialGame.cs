@@ -68,7 +68,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
         buttonPause.interactable = true;
         rectContinueMissionCompleted.gameObject.GetComponent<Button>().interactable = true;
 
-        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_INITIAL)
+        if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE1)
         {
             // The pause button stays locked for the whole opening tutorial.
             buttonPause.interactable = false;
@@ -193,8 +193,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
             {
                 // goToBasketDir 1 goes with ANTICIPATE_RIGHT here, and -1 with ANTICIPATE_LEFT at
                 // steps 23 and 39; the direction is set before the state change.
-                Game.instance.Team2[0].goToBasketDir = 1;
-                Game.instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
+                Game.Instance.Team2[0].goToBasketDir = 1;
+                Game.Instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
                 nextActionDelayed = true;
                 // The short delay lets the opponent's move start before Update runs the next step.
                 nextActionTime = 0.1f;
@@ -219,19 +219,19 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             else if (God.instance.tutorial.step == 22)
             {
-                (Game.instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
+                (Game.Instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
                 // Triggers are reset first so that an earlier trigger cannot override the
                 // defensive jump animation.
-                Game.instance.Team1[0].ResetAllTriggers();
-                Game.instance.Team1[0].animator.SetTrigger("jump_defense_right");
+                Game.Instance.Team1[0].ResetAllTriggers();
+                Game.Instance.Team1[0].animator.SetTrigger("jump_defense_right");
                 nextActionDelayed = true;
                 // 0.8 s gives the jump time to play before the next step runs.
                 nextActionTime = 0.8f;
             }
             else if (God.instance.tutorial.step == 23)
             {
-                Game.instance.Team2[0].goToBasketDir = -1;
-                Game.instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
+                Game.Instance.Team2[0].goToBasketDir = -1;
+                Game.Instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
                 nextActionDelayed = true;
                 nextActionTime = 0.1f;
             }
@@ -253,15 +253,15 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             else if (God.instance.tutorial.step == 27)
             {
-                (Game.instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
-                Game.instance.Team1[0].ResetAllTriggers();
-                Game.instance.Team1[0].animator.SetTrigger("jump_defense_left");
+                (Game.Instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
+                Game.Instance.Team1[0].ResetAllTriggers();
+                Game.Instance.Team1[0].animator.SetTrigger("jump_defense_left");
                 nextActionDelayed = true;
                 nextActionTime = 0.8f;
             }
             else if (God.instance.tutorial.step == 28)
             {
-                Game.instance.Team2[0].ChangeState(EPlayerState.PS_SHOOTING);
+                Game.Instance.Team2[0].ChangeState(EPlayerState.PS_SHOOTING);
                 nextActionDelayed = true;
                 nextActionTime = 0.5f;
             }
@@ -303,7 +303,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             else if (God.instance.tutorial.step == 35)
             {
-                Game.instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_MODE_HIT_AND_FALL);
+                Game.Instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_MODE_HIT_AND_FALL);
                 nextActionDelayed = true;
                 // Step 35 waits 1.5 s so the hit-and-fall plays out.
                 nextActionTime = 1.5f;
@@ -328,8 +328,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             else if (God.instance.tutorial.step == 39)
             {
-                Game.instance.Team2[0].goToBasketDir = -1;
-                Game.instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
+                Game.Instance.Team2[0].goToBasketDir = -1;
+                Game.Instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
                 nextActionDelayed = true;
                 nextActionTime = 0.1f;
             }
@@ -353,9 +353,9 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             else if (God.instance.tutorial.step == 43)
             {
-                (Game.instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
-                Game.instance.Team1[0].ResetAllTriggers();
-                Game.instance.Team1[0].animator.SetTrigger("jump_defense_left");
+                (Game.Instance.Team1[0].CurrentState as PlayerCoveringState).Jump();
+                Game.Instance.Team1[0].ResetAllTriggers();
+                Game.Instance.Team1[0].animator.SetTrigger("jump_defense_left");
                 nextActionDelayed = true;
                 nextActionTime = 1.0f;
             }
@@ -435,11 +435,11 @@ public class TutorialGame : MonoBehaviour, ITutorial
     /// </summary>
     void Update()
     {
-        if (Game.instance.isPaused)
+        if (Game.Instance.isPaused)
             return;
 
         // Show hand to signal powerup
-        if (Game.instance.Team1[0].powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
+        if (Game.Instance.Team1[0].powerController.Powers[(int)EPowerType.P_RAMPAGE].IsActive)
         {
             if (!goMano)
             {
@@ -468,7 +468,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
         if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE6_BOSS)
         {
             // Recover when a scripted move ended in an unexpected state
-            if (God.instance.tutorial.step == 17 && Game.instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            if (God.instance.tutorial.step == 17 && Game.Instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // Team1 went back to bouncing while step 17 was still waiting, so the sequence
                 // rewinds to step 6 and the coach pop-up is shown again.
@@ -476,14 +476,14 @@ public class TutorialGame : MonoBehaviour, ITutorial
                 God.instance.tutorial.DoMagic();
                 return;
             }
-            else if (God.instance.tutorial.step == 17 && Game.instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            else if (God.instance.tutorial.step == 17 && Game.Instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // Team2 bouncing at step 17 means the scripted move finished as planned, so the
                 // tutorial moves on.
                 God.instance.tutorial.DoMagicStep();
                 return;
             }
-            else if (God.instance.tutorial.step == 31 && Game.instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            else if (God.instance.tutorial.step == 31 && Game.Instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // At step 31 Team2 bouncing means the block sequence has to be replayed, so the
                 // tutorial rewinds to step 18.
@@ -491,14 +491,14 @@ public class TutorialGame : MonoBehaviour, ITutorial
                 God.instance.tutorial.DoMagic();
                 return;
             }
-            else if (God.instance.tutorial.step == 31 && Game.instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            else if (God.instance.tutorial.step == 31 && Game.Instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // At step 31 Team1 bouncing means the sequence finished as planned, so the
                 // tutorial moves on.
                 God.instance.tutorial.DoMagicStep();
                 return;
             }
-            else if (God.instance.tutorial.step == 38 && Game.instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            else if (God.instance.tutorial.step == 38 && Game.Instance.Team1[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // At step 38 Team1 bouncing means the dunk sequence has to be replayed, so the
                 // tutorial rewinds to step 32.
@@ -506,7 +506,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
                 God.instance.tutorial.DoMagic();
                 return;
             }
-            else if (God.instance.tutorial.step == 38 && Game.instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
+            else if (God.instance.tutorial.step == 38 && Game.Instance.Team2[0].currentStateEnum == EPlayerState.PS_TEAM_IDLE_BOUNCING)
             {
                 // At step 38 Team2 bouncing means the sequence finished as planned, so the
                 // tutorial moves on.
@@ -525,7 +525,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
                 if (player2JumpDelayTime <= 0)
                 {
                     player2JumpDelayed = false;
-                    (Game.instance.Team2[0].CurrentState as PlayerCoveringState).Jump();
+                    (Game.Instance.Team2[0].CurrentState as PlayerCoveringState).Jump();
                     nextActionDelayed = true;
                     nextActionTime = 1.1f;
                 }
@@ -551,7 +551,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
             {
                 // Any swipe that does not match the current step is ignored, so the tutorial waits
                 // until the taught gesture is made.
-                InputManager.INPUT input = Game.instance.Team1[0].inputManager.DetectSwipe();
+                InputManager.INPUT input = Game.Instance.Team1[0].inputManager.DetectSwipe();
 
                 switch (input)
                 {
@@ -560,8 +560,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].goToBasketDir = -1;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
+                            Game.Instance.Team1[0].goToBasketDir = -1;
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_LEFT);
                             // We want to make sure to invoke the jump after the anticipate animation ended, but before initiating own move 
                             player2JumpDelayTime = 0.3f;
                             player2JumpDelayed = true;
@@ -583,8 +583,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].goToBasketDir = 1;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
+                            Game.Instance.Team1[0].goToBasketDir = 1;
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
                             God.instance.tutorial.DoMagicStep();
                             player2JumpDelayTime = 0.3f;
                             player2JumpDelayed = true;
@@ -601,8 +601,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].goToBasketDir = 1;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
+                            Game.Instance.Team1[0].goToBasketDir = 1;
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_ANTICIPATE_RIGHT);
                             God.instance.tutorial.DoMagicStep();
                             nextActionDelayed = true;
                             nextActionTime = 0.4f;
@@ -621,7 +621,7 @@ public class TutorialGame : MonoBehaviour, ITutorial
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_HOLD);
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_HOLD);
                             God.instance.tutorial.DoMagicStep();
                             nextActionDelayed = true;
                             // Step 45 waits 4 s after the hold, the longest delay here, before the
@@ -634,14 +634,14 @@ public class TutorialGame : MonoBehaviour, ITutorial
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_MODE_JUMP_BLOCK);
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_MODE_JUMP_BLOCK);
                             God.instance.tutorial.DoMagicStep();                           
                         }
                         else if (God.instance.tutorial.step == 37)
                         {
                             God.instance.tutorial.shouldCountTime1v1 = true;
                             God.instance.tutorial.freeze = false;
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_DUNK);
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_DUNK);
                             God.instance.tutorial.DoMagicStep();                         
                         }
                         break;
@@ -652,8 +652,8 @@ public class TutorialGame : MonoBehaviour, ITutorial
                             God.instance.tutorial.freeze = false;
                             // The fake and the opponent's jump block start in the same frame so
                             // the opponent always bites on the fake.
-                            Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_FAINT);
-                            Game.instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_MODE_JUMP_BLOCK);
+                            Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_FAINT);
+                            Game.Instance.Team2[0].ChangeState(EPlayerState.PS_TEAM_MODE_JUMP_BLOCK);
                             God.instance.tutorial.DoMagicStep();                           
                             nextActionDelayed = true;
                             nextActionTime = 0.8f;
@@ -665,24 +665,24 @@ public class TutorialGame : MonoBehaviour, ITutorial
             }
             // Step 16 takes its input from the player's own detector instead of the swipe switch
             // above, so it responds even though step 16 has no case in that switch.
-            if (God.instance.tutorial.step == 16 && Game.instance.Team1[0].input.DetectInput(Game.instance.Team1[0]))
+            if (God.instance.tutorial.step == 16 && Game.Instance.Team1[0].input.DetectInput(Game.Instance.Team1[0]))
             {
                 God.instance.tutorial.shouldCountTime1v1 = true;
                 God.instance.tutorial.freeze = false;
                 
                 // Distance from the player to the point on the floor below the basket
-                float goalDistance = Vector3.Distance(Game.instance.Team1[0].transform.position, new Vector3(Game.Instance.canasta.position.x, 0, Game.Instance.canasta.position.z));
+                float goalDistance = Vector3.Distance(Game.Instance.Team1[0].transform.position, new Vector3(Game.Instance.canasta.position.x, 0, Game.Instance.canasta.position.z));
                 
                 // Example: with no defender in front and the player 2.5 units from the point under
                 // the basket, this is a dunk; at 3 units or more, or with a defender in front, it
                 // is a shot.
-                if (!Game.instance.Team1[0].CurrentState.IsDefenderInFront() && goalDistance < 3)
+                if (!Game.Instance.Team1[0].CurrentState.IsDefenderInFront() && goalDistance < 3)
                 {
-                    Game.instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_DUNK);
+                    Game.Instance.Team1[0].ChangeState(EPlayerState.PS_TEAM_DUNK);
                 }
                 else
                 {
-                    Game.instance.Team1[0].ChangeState(EPlayerState.PS_SHOOTING);
+                    Game.Instance.Team1[0].ChangeState(EPlayerState.PS_SHOOTING);
                 }
                 
                 // The step advances for whichever shot was chosen.

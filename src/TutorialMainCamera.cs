@@ -68,7 +68,7 @@ public class TutorialMainCamera : MonoBehaviour, ITutorial {
 
 		switch(God.instance.tutorial.status)
 		{
-		case Tutorial.ETutorialState.NONE: 
+		case Tutorial.ETutorialState.T_FASE1: 
 			canSwipeLeft  = false;
 			canSwipeRight = false;
 			canSwipe = false;

@@ -22,7 +22,7 @@ public class UIGameBubbleBox : MonoBehaviour {
 		// Arcade uses the match description and Events the event description; Multiplayer clears
 		// the text, and other types leave it unchanged.
 		animator.Play("BBIntroGo");
-		if (Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
+		if (Game.Instance.matchData.GameType == MatchData.EGameType.Arcade)
 			textInfo.text = LocaleManager.getLiteral(Game.Instance.match.Description,
 			                                         new Dictionary<string, string>{
 				{"n",string.Empty+Game.Instance.matchData.Objectiu.objective.score.minimumScore},
@@ -30,7 +30,7 @@ public class UIGameBubbleBox : MonoBehaviour {
 				{"c",string.Empty+Game.Instance.matchData.Objectiu.objective.shots.minimumShots},
 				{"b",string.Empty+Game.Instance.matchData.Objectiu.objective.intents.intentsRestriction}
 			});
-		else if (Game.instance.matchData.GameType == MatchData.EGameType.Events)
+		else if (Game.Instance.matchData.GameType == MatchData.EGameType.Events)
 			textInfo.text = LocaleManager.getLiteral(God.eventsData.EventDescription,
                                                           new Dictionary<string, string>{
 				{"n",string.Empty+Game.Instance.matchData.Objectiu.objective.score.minimumScore},
@@ -38,7 +38,7 @@ public class UIGameBubbleBox : MonoBehaviour {
 				{"c",string.Empty+Game.Instance.matchData.Objectiu.objective.shots.minimumShots},
 				{"b",string.Empty+Game.Instance.matchData.Objectiu.objective.intents.intentsRestriction}
 			});
-		else if (Game.instance.matchData.GameType == MatchData.EGameType.Multiplayer)
+		else if (Game.Instance.matchData.GameType == MatchData.EGameType.Multiplayer)
 			textInfo.text = string.Empty;
 	}
 

@@ -476,7 +476,7 @@ public class UIGenericPopup : MonoBehaviour {
 		
 		// menu_soundtrack.enabled doubles as the guard for running menu music, so the music starts
 		// only once after leaving a match.
-		if ( Game.instance == null &&
+		if ( Game.Instance == null &&
 			menu_soundtrack.enabled == false ){
 			// MENÚ PRINCIPAL
 			
@@ -488,7 +488,7 @@ public class UIGenericPopup : MonoBehaviour {
 			for(int i = 0; i < game_ambients.Length; ++i)
 				game_ambients[ i ].enabled = false;
 			game_ambients_enabled = false;
-		}else if( Game.instance != null &&
+		}else if( Game.Instance != null &&
 			game_ambients_enabled == false &&
 		    Application.loadedLevelName != "scene_loteria" ){
 			// DENTRO DEL JUEGO 

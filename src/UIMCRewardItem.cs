@@ -122,9 +122,9 @@ public class UIMCRewardItem : MonoBehaviour
 
 			// In tutorial phase 3 the XP gain is topped up so the player lands exactly on the
 			// level threshold, e.g. 80 of 100 with a gain of 10 becomes a gain of 20.
-			if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3 && Game.instance.match.MatchData.ControllerPlayer.experience + n < xpRequired)
+			if (God.instance.tutorial.status == Tutorial.ETutorialState.T_FASE3 && Game.Instance.match.MatchData.ControllerPlayer.experience + n < xpRequired)
 			{
-				n += xpRequired - (Game.instance.match.MatchData.ControllerPlayer.experience + n);
+				n += xpRequired - (Game.Instance.match.MatchData.ControllerPlayer.experience + n);
 			}
 
 			xpToGain = n;

@@ -165,7 +165,7 @@ public class UIMissionComplete : BaseUI {
     public void Fill() {
         TimeManagement.SetTimeScale(1.0f);
 
-        Game.instance.uiGame.gameObject.GetComponent<TutorialGame>().OnEnd();
+        Game.Instance.uiGame.gameObject.GetComponent<TutorialGame>().OnEnd();
 
         continueClicked = false;
 
@@ -576,7 +576,7 @@ public class UIMissionComplete : BaseUI {
                         if (rankingData != null && rankingData.ranking != null) {
                             // The buzzer-beater achievement needs a new best over the stored
                             // server score and a shot made at the buzzer.
-                            if (Game.instance.Team1[0].score > rankingData.score && Game.instance.Team1[0].buzzBeater)
+                            if (Game.Instance.Team1[0].score > rankingData.score && Game.Instance.Team1[0].buzzBeater)
                                 God.logros.CompletarLogro(Logros.BuzzerBeater);
                             Game.Instance.match.MatchRanking = rankingData.ranking;
                             int myPos = -1;
@@ -653,7 +653,7 @@ public class UIMissionComplete : BaseUI {
 
         // The result is saved after every change to it above, including the event and multiplayer
         // overrides.
-        SceneJumper.SaveMatchResult(Game.instance.match, result);
+        SceneJumper.SaveMatchResult(Game.Instance.match, result);
 
         
 

@@ -55,7 +55,7 @@ public class UIPause : MonoBehaviour
 			}
         }
 
-        if (Game.instance.matchData.GameType == MatchData.EGameType.Arcade)
+        if (Game.Instance.matchData.GameType == MatchData.EGameType.Arcade)
         {
 			textMissionName.text = LocaleManager.getLiteral(Game.Instance.match.Name);
 			// Placeholders n, t, c and b in the description are filled from the match objective.
@@ -67,7 +67,7 @@ public class UIPause : MonoBehaviour
                	{ "b", string.Empty + Game.Instance.matchData.Objectiu.objective.intents.intentsRestriction}
              });
         }
-        else if (Game.instance.matchData.GameType == MatchData.EGameType.Events)
+        else if (Game.Instance.matchData.GameType == MatchData.EGameType.Events)
         {
 			textMissionName.text = LocaleManager.getLiteral(God.eventsData.EventName);
 			textMissionDes.text = LocaleManager.getLiteral(God.eventsData.EventDescription, new System.Collections.Generic.Dictionary<string, string>()
@@ -78,7 +78,7 @@ public class UIPause : MonoBehaviour
                	{ "b", string.Empty + Game.Instance.matchData.Objectiu.objective.intents.intentsRestriction}
              });
         }
-        else if (Game.instance.matchData.GameType == MatchData.EGameType.Multiplayer)
+        else if (Game.Instance.matchData.GameType == MatchData.EGameType.Multiplayer)
         {
 			textMissionName.text = LocaleManager.getLiteral("_multiplayer_min");
 			if (UIPlayerSelect.forFun)
@@ -172,7 +172,7 @@ public class UIPause : MonoBehaviour
     public void OnEventStartResumCountDown()
     {
         Game.Instance.uiGame.SetPause(false);
-        if (!Game.instance.gameStateController.currentState.start)
+        if (!Game.Instance.gameStateController.currentState.start)
         {
             Game.Instance.gameStateController.currentState.StartGame();
 

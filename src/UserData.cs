@@ -70,7 +70,7 @@ public class UserData {
 		userTeam.players = new Player[5];
 		userTeam.players[0] = new Player().createBronzePlayer();
 		userTeam.teamLevel = 1;
-		tutorialState = Tutorial.ETutorialState.T_INITIAL;
+		tutorialState = Tutorial.ETutorialState.T_FASE1;
 
 		SoftCurrency = StoreValues.PURCHASE_PLAYER[0].val;
 		HardCurrency = 0;

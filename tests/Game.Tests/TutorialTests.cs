@@ -43,7 +43,7 @@ namespace Game.Tests {
 				string[] outputs = new string[Phases.Length];
 				for (int i = 0; i < Phases.Length; i++) {
 					outputs[i] = run.Play(Phases[i]);
-					// The phase after T_INITIAL, T_FASE2_ARCADE ... up to T_FINISHED after the last.
+					// The phase after T_FASE1, T_FASE2_ARCADE ... up to T_FINISHED after the last.
 					Assert.Equal((Tutorial.ETutorialState)(i + 1), (Tutorial.ETutorialState)(int)run.Saved("usuari")["tutorialState"]);
 				}
 				Assert.Contains("Boost2x/TextCount: \"1\"", outputs[1]);
