@@ -21,8 +21,8 @@ public class CameraTeamShootingState : BaseCameraState {
 	private Quaternion initial_rot;
 	private Vector3 initial_pos;
 
-	private Vector3 targetPos;
-	private Quaternion targetRot;
+	private Vector3 p;
+	private Quaternion r;
 
 	private bool possessionScored;
 
@@ -49,19 +49,19 @@ public class CameraTeamShootingState : BaseCameraState {
 		// its field of view.
 		if (Game.Instance.ball.playerShot == null) {
 			fovOriginal = cameraController.camera.fieldOfView;
-			initial_pos = targetPos = cameraController.transform.position;
-			initial_rot = targetRot = cameraController.transform.rotation;
+			initial_pos = p = cameraController.transform.position;
+			initial_rot = r = cameraController.transform.rotation;
 			initial_lerp = 1f;
 			return;
 		}
 
 		defender = Game.Instance.GetDefenderFromAttacker (Game.Instance.ball.playerShot);
 
-		targetPos = Game.Instance.ball.playerShot.transform.position;
-		targetPos.y = 1.1f;
+		p = Game.Instance.ball.playerShot.transform.position;
+		p.y = 1.1f;
 
 		// 3.5 m behind the shooter and 0.8 m to the side chosen by handBouncing, at 1.1 m height.
-		targetPos = targetPos + Game.Instance.ball.playerShot.transform.right * (Game.Instance.ball.playerShot.handBouncing == 1 ? 0.8f : -0.8f)
+		p = p + Game.Instance.ball.playerShot.transform.right * (Game.Instance.ball.playerShot.handBouncing == 1 ? 0.8f : -0.8f)
 			- Game.Instance.ball.playerShot.transform.forward * 3.5f;
 
 		fovOriginal = cameraController.camera.fieldOfView;
@@ -75,10 +75,10 @@ public class CameraTeamShootingState : BaseCameraState {
 		initial_pos = cameraController.transform.position;
 		initial_rot = cameraController.transform.rotation;
 
-		// Aims from targetPos at a point 1 m below the basket.
+		// Aims from p at a point 1 m below the basket.
 		Vector3 d = Game.Instance.canasta.position - Vector3.up;
 
-		targetRot = Quaternion.LookRotation( (d - targetPos).normalized, Vector3.up);
+		r = Quaternion.LookRotation( (d - p).normalized, Vector3.up);
 
 		lookDamping = 20f;
 		rotating = true;
@@ -134,7 +134,7 @@ public class CameraTeamShootingState : BaseCameraState {
 		if (lookDefender) {
 			Vector3 d = defender.transform.position + Vector3.up;
 
-			targetRot = Quaternion.LookRotation( (d - targetPos).normalized, Vector3.up);
+			r = Quaternion.LookRotation( (d - p).normalized, Vector3.up);
 			timeSlow -= TimeManagement.GetDT();
 			if (timeSlow <= 0f) {
 				// Time scale climbs at 2 per second. Once above 1 it is pinned to 1 and the state
@@ -161,10 +161,10 @@ public class CameraTeamShootingState : BaseCameraState {
 		if (lookBall) {
 			Vector3 d = Game.Instance.ball.transform.position;
 			d.y = Mathf.Clamp(d.y, 0.5f, 2f);
-			targetRot = Quaternion.LookRotation((d - cameraController.transform.position).normalized, Vector3.up);
+			r = Quaternion.LookRotation((d - cameraController.transform.position).normalized, Vector3.up);
 		}
 
-		cameraController.transform.position = Vector3.Slerp (initial_pos, targetPos, initial_lerp);
+		cameraController.transform.position = Vector3.Slerp (initial_pos, p, initial_lerp);
 
 		if (delayLook >= 0f) {
 			delayLook -= Time.deltaTime;
@@ -183,9 +183,9 @@ public class CameraTeamShootingState : BaseCameraState {
 		// After a score the zoom eases at 0.5 instead of 3, for a slower pull back.
 		cameraController.camera.fieldOfView = Mathf.Lerp(cameraController.camera.fieldOfView, fov , Time.deltaTime * (possessionScored ? 0.5f : 3));
 
-		cameraController.transform.rotation = Quaternion.Lerp (initial_rot, targetRot, initial_lerp);
+		cameraController.transform.rotation = Quaternion.Lerp (initial_rot, r, initial_lerp);
 
-		// Clamped to 0..2. Slerp and Lerp clamp at 1, so past 1 the camera rests on targetPos and targetRot.
+		// Clamped to 0..2. Slerp and Lerp clamp at 1, so past 1 the camera rests on p and r.
 		initial_lerp += TimeManagement.GetDT() * 1.5f;
 		initial_lerp = Mathf.Clamp (initial_lerp, 0f, 2f);
 

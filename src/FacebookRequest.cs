@@ -46,7 +46,6 @@ public class FacebookCore : MonoBehaviour {
 	private bool initialized = false;
 	private Texture2D imageFetchContainer;
 
-    private static FacebookDelegate gl;
     public string AppID { get { return FB.AppId; } }
 	
 	public static FacebookCore GetInstance() {

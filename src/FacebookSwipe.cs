@@ -28,8 +28,6 @@ public class FacebookSwipe : FacebookCore
 
     public delegate void _callbackLogin(bool result);
 
-    private static Connection.GeneralCallback dq;
-
     protected override void Awake()
     {
         base.Awake();

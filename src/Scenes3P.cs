@@ -13,7 +13,7 @@ public static partial class Scenes {
 		Camera[] cams = new Camera[5];
 		game.carts = new BallCart[5];
 		for (int i = 0; i < game.carts.Length; i++) {
-			// From one corner (-70 degrees) to the other, 6.2 m from the basket.
+			// From one corner (-70 degrees) to the other, 7 m from the basket.
 			Quaternion turn = Quaternion.Euler(0f, -70f + 35f * i, 0f);
 			BallCart cart = Node<BallCart>("Cart" + (i + 1));
 			cart.transform.position = turn * new Vector3(0f, 0f, 7f);

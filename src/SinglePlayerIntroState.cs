@@ -7,8 +7,6 @@ using UnityEngine;
 public class SinglePlayerIntroState : BaseGameState {
 	private CutSceneMaker cutscene;
 	private Vector3 finalPosition;
-	
-	private static CutSceneMaker.OnFinished dt;
 
 	public SinglePlayerIntroState(GameStateController sm) : base(sm) { }
 

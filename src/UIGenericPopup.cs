@@ -569,7 +569,4 @@ public class UIGenericPopup : MonoBehaviour {
 	private bool game_ambients_enabled;
 
 	private ItemClothing unlocked_item;
-
-	//rate
-	private static UIGenericPopupRate.Delegate_OnButton jt;
 }
