@@ -163,11 +163,11 @@ public class AvatarEdit
 	/// </summary>
 	public Texture2D getTextureSkin()
 	{
-		return this.getTexture(this.getCacheNameSkin(), 1024, 512);
+		return this.getTexture(this.getCacheNameSkin(), AvatarEditController.TEXTURE_SKIN_WIDTH, AvatarEditController.TEXTURE_SKIN_HEIGHT);
 	}
 	public Texture2D getTextureShirt()
 	{
-		return this.getTexture(this.getCacheNameShirt(), 512, 512);
+		return this.getTexture(this.getCacheNameShirt(), AvatarEditController.TEXTURE_SHIRT_WIDTH, AvatarEditController.TEXTURE_SHIRT_HEIGHT);
 	}
 	/// <summary>
 	/// The width and height only size the new texture. LoadImage replaces them with the image's own

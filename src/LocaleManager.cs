@@ -92,9 +92,9 @@ public class LocaleManager
 			// Reads the Android default locale to tell simplified from traditional Chinese; this
 			// needs the Android runtime.
 			AndroidJavaClass jclass = new AndroidJavaClass("java/util/Locale");
-			AndroidJavaObject jlanguage = jclass.CallStatic<AndroidJavaObject> ("getDefault");
-			string language = jlanguage.Call<string>("getLanguage");
-			string country = jlanguage.Call<string>("getCountry").ToLower();
+			AndroidJavaObject jlocale = jclass.CallStatic<AndroidJavaObject> ("getDefault");
+			string language = jlocale.Call<string>("getLanguage");
+			string country = jlocale.Call<string>("getCountry").ToLower();
 			// simile to Locale.SIMPLIFIED_CHINESE
 			if (country == "cn" || country == "sg") {
 				llanguage = "cs";
