@@ -48,13 +48,19 @@ namespace Game.Tests {
 
 		/// <summary>The server's clock runs at serverTime (Unix seconds) when given, else at the real time.</summary>
 		public GameRun(long serverTime = 0) {
-			int port = FreePort();
-			ServerUrl = "http://127.0.0.1:" + port + "/";
-			ProcessStartInfo si = Dotnet(Path.Combine(Root, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll"), port.ToString());
-			si.Environment["GAME_SERVER_DATA"] = TestSetup.TempDir("server");
-			if (serverTime > 0) si.Environment["GAME_SERVER_TIME"] = serverTime.ToString();
-			server = Process.Start(si);
-			for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
+			string data = TestSetup.TempDir("server");
+			int tries = 0;
+			// The server prints its first line once it listens; it exits without one when another process took the port
+			// since FreePort, and is started again on another (five tries). Its request log is then read on, so that it never waits on a full pipe.
+			do {
+				int port = FreePort();
+				ServerUrl = "http://127.0.0.1:" + port + "/";
+				ProcessStartInfo si = Dotnet(Path.Combine(Root, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll"), port.ToString());
+				si.Environment["GAME_SERVER_DATA"] = data;
+				if (serverTime > 0) si.Environment["GAME_SERVER_TIME"] = serverTime.ToString();
+				server = Process.Start(si);
+			} while (server.StandardOutput.ReadLine() == null && ++tries < 5);
+			server.StandardOutput.ReadToEndAsync();
 		}
 
 		/// <summary>Starts the game, types the commands (quit is added) and gives back all it printed.</summary>
@@ -139,14 +145,6 @@ namespace Game.Tests {
 			int port = ((IPEndPoint)l.LocalEndpoint).Port;
 			l.Stop();
 			return port;
-		}
-
-		static bool Listening(int port) {
-			try {
-				using (TcpClient c = new TcpClient()) { c.Connect(IPAddress.Loopback, port); return true; }
-			} catch (SocketException) {
-				return false;
-			}
 		}
 
 		public void Dispose() {
